@@ -4,6 +4,14 @@ using System.Windows.Forms;
 
 namespace Boot.UI
 {
+	/// <summary>
+	/// The Win32 ShowWindow command FadeForm passes (SW_SHOWNOACTIVATE).
+	/// </summary>
+	internal enum ShowWindowCommands
+	{
+		ShowNoActivate=4
+	}
+
 	internal class FadeForm : System.Windows.Forms.Form
 	{
 		TabDrawMode drawMode=TabDrawMode.Normal;

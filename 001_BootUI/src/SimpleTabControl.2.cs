@@ -19,6 +19,7 @@ namespace Boot.UI
 	}
 	public enum TabDrawMode{
 		Normal,
-		Gradient
+		Gradient,
+		TextAndIcons
 	}
 }
