@@ -19,7 +19,7 @@ namespace System.Data.OleDb
             SelectCommand = selectCommand;
         }
 
-        public OleDbCommand SelectCommand { get; set; }
+        public OleDbCommand SelectCommand { get; private set; }
 
         public int Fill(DataSet dataSet, string srcTable)
         {
