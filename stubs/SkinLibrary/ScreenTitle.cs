@@ -6,13 +6,14 @@ using System.Windows.Forms;
 namespace SkinLibrary
 {
     /// <summary>
-    /// A plain Label for a screen's title.
+    /// A plain Label for a screen's title, sized to its text.
     /// </summary>
     public class ScreenTitle : Label
     {
         public ScreenTitle(IContainer container)
         {
             container.Add(this);
+            AutoSize = true;
         }
     }
 }
