@@ -1454,8 +1454,8 @@ namespace TimeTable.Database
                                 }
                             }
                         }
-                        drR["CombinedClass"] = ClsIds;
-                        drR["CombinedTutor"] = tutors;
+                        drR["CombinedClass"] = ClsIds.TrimEnd(',', ' ');
+                        drR["CombinedTutor"] = tutors.TrimEnd(',', ' ');
                         dtR.Rows.Add(drR);
                     }
                     drR = dtR.NewRow();
