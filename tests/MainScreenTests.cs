@@ -61,10 +61,23 @@ namespace TimeTable.Tests
             List<Type> opened = new List<Type>();
             using (new DialogAnswers(f => { opened.Add(f.GetType()); f.DialogResult = DialogResult.Cancel; }))
             {
+                Button("WorkAllotmentsButton").PerformClick();
+                Button("WorkAllotmentsEntryButton").PerformClick();
                 Button("ClassTimeTableButton").PerformClick();
                 Button("TutorTimeTableButton").PerformClick();
             }
-            Assert.Equal(new[] { typeof(ViewTimeTableForm), typeof(ViewTimeTableTutorForm) }, opened);
+            Assert.Equal(new[] { typeof(WorkAllotmentsForm), typeof(WorkAllotmentsEntryDetailsForm), typeof(ViewTimeTableForm), typeof(ViewTimeTableTutorForm) }, opened);
+        }
+
+        [Fact]
+        public void SchoolTimeTableOpensWithTheModifyFlag()
+        {
+            form.m_TimeTableModify = true;
+            form.Show();
+            ViewTimeTableSchoolForm opened = null;
+            using (new DialogAnswers(f => { opened = f as ViewTimeTableSchoolForm; f.DialogResult = DialogResult.Cancel; }))
+                Button("SchoolTimeTableButton").PerformClick();
+            Assert.True(opened.m_TimeTableModify);
         }
     }
 }

@@ -48,10 +48,12 @@ namespace TimeTable
 
         private void WorkAllotmentsButton_Click(object sender, EventArgs e)
         {
+            new WorkAllotmentsForm().ShowDialog(this);
         }
 
         private void WorkAllotmentsEntryButton_Click(object sender, EventArgs e)
         {
+            new WorkAllotmentsEntryDetailsForm().ShowDialog(this);
         }
 
         private void GenerateButton_Click(object sender, EventArgs e)
@@ -74,6 +76,9 @@ namespace TimeTable
 
         private void SchoolTimeTableButton_Click(object sender, EventArgs e)
         {
+            ViewTimeTableSchoolForm myViewTimeTableSchoolForm = new ViewTimeTableSchoolForm();
+            myViewTimeTableSchoolForm.m_TimeTableModify = m_TimeTableModify;
+            myViewTimeTableSchoolForm.ShowDialog(this);
         }
 
         private void MainScreenForm_FormClosed(object sender, FormClosedEventArgs e)
