@@ -1226,7 +1226,7 @@ namespace TimeTable
                 return false;
         }
         /// <summary>
-        /// Replaces every Time_Table row of unlocked classes with the rows of InsertRecords, using
+        /// Replaces every Time_Table row of unlocked classes with the rows added to InsertRecords, using
         /// consecutive ids that start one past the current maximum. The delete runs outside the
         /// transaction and only when there is something to insert, so an empty result leaves the
         /// stored rows untouched.
@@ -1247,6 +1247,8 @@ namespace TimeTable
                 OleDbTransaction tr = cn.BeginTransaction();
                 foreach (DataRow dr in InsertRecords.Rows)
                 {
+                    if (dr.RowState != DataRowState.Added)
+                        continue;
                     try
                     {
                         cmd = new OleDbCommand("Insert into Time_Table(id, cday, cls_id, period, tutorid, subjectid, RecordType) values(@id, @day, @cls_id, @period, @tutorid, @subjectid, @RecordType)", cn, tr);

@@ -856,8 +856,8 @@ namespace TimeTable.Database
                         }
                     }
                 }
-                // Everything built in memory, locked-class rows included, is passed on to be
-                // stored. The returned count is not used.
+                // Insert stores the rows added in memory; the locked-class rows loaded at the
+                // start stay as stored. The returned count is not used.
                 Insert(TimeTable);
                 return true;
             }
@@ -961,6 +961,8 @@ namespace TimeTable.Database
                 OleDbTransaction myOleDbTransaction = Con.BeginTransaction();
                 foreach (DataRow Row in InsertRecords.Rows)
                 {
+                    if (Row.RowState != DataRowState.Added)
+                        continue;
                     try
                     {
                         cmd = new OleDbCommand("Insert into Time_Table(id, cday, cls_id, period, tutorid, subjectid, RecordType) values(@id, @day, @cls_id, @period, @tutorid, @subjectid, @RecordType)", Con, myOleDbTransaction);
