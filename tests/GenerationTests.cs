@@ -15,7 +15,7 @@ namespace TimeTable.Tests
         // on five days. School_Info is saved as the General tab saves "no half day": halfday is the
         // filler "Saturday" and every period is a half-day period. 9+8+8 lessons fill the
         // 5 x 5 class periods, so no workload question is asked.
-        const string School = @"
+        internal const string School = @"
 INSERT INTO School_Info(school_name, Workingday, halfday, halfday_periods, classteacher_period, halfdaySel)
     VALUES('Test School', 'Mo,Tu,We,Th,Fr', 'Saturday', '1,2,3,4,5,6', '1', 'No');
 INSERT INTO class_info(Class, sec) VALUES('VI', 2);

@@ -42,6 +42,20 @@ namespace TimeTable.Tests
         }
 
         [Fact]
+        public void GenerateFillsTheTimetableAndSaysSo()
+        {
+            TestDb.Create("Main", GenerationTests.School);
+            form.m_GenerateTimeTable = true;
+            form.Show();
+            using (DialogAnswers answers = new DialogAnswers())
+            {
+                Button("GenerateButton").PerformClick();
+                Assert.Equal(new[] { "Time Table generated." }, answers.Messages);
+            }
+            Assert.NotEqual(0L, TestDb.Scalar("Main", "select count(*) from Time_Table"));
+        }
+
+        [Fact]
         public void SchoolInformationOpensTheMastersWithTheFlags()
         {
             form.m_MastersView = true;
