@@ -28,14 +28,14 @@ namespace TimeTable
 
         /// <summary>
         /// These are the primary keys of the records being edited. Zero means a new record: PkId is
-        /// set only when a stored school record is loaded, and the other two only by the grid Edit
-        /// menus.
+        /// set when a stored school record is loaded or first saved, and the other two only by the
+        /// grid Edit menus.
         /// </summary>
         private int PkId,PkId_Subject,PkId_Tutor;
 
         /// <summary>
-        /// This DataSet is shared by the Periods grid, the half-day list and the class teacher
-        /// period combo. The General tab replaces it with a fresh copy each time it opens.
+        /// This DataSet holds the Periods grid's rows and edits. The General tab fills its half-day
+        /// list and class teacher period combo from a fresh copy of its own.
         /// </summary>
         private DataSet myPeriods;
         private Boot.UI.SimpleTabControl simpleTabControl1;
@@ -1284,7 +1284,7 @@ namespace TimeTable
             myPeriods = PeriodsClass.GetPeriods();
             this.PeriodsDataGridView.AutoGenerateColumns = false;
             // The grid edits this table in place, so the Periods save button writes exactly what
-            // the grid shows while myPeriods still holds this DataSet.
+            // the grid shows.
             this.PeriodsDataGridView.DataSource = myPeriods.Tables[0];
             // Setting the count fires NoofPeriodsTextBox_TextChanged. No rows are added, because
             // the count equals the rows already present.
@@ -1375,7 +1375,10 @@ namespace TimeTable
                     {
                         ret = School_InfoClass.Insert_Modify(SchoolInfo);
                         if (ret > 0)
+                        {
                             MessageLabel.Text = "Data Saved";
+                            PkId = School_InfoClass.GetSchoolInfo().id;
+                        }
                     }
                     else
                     {
@@ -1798,7 +1801,7 @@ namespace TimeTable
         private void simpleTabPage1_ActivatedTab(object sender, EventArgs e)
         {
             MessageLabel.Text = "";
-            myPeriods = PeriodsClass.GetPeriods();
+            DataSet myPeriods = PeriodsClass.GetPeriods();
             // The list is filled before the blank row is appended below, so the blank choice
             // appears only in the class teacher combo and never as a half-day period.
             HalfDayPeriodsListView.Items.Clear();
@@ -1891,8 +1894,6 @@ namespace TimeTable
                 MessageBox.Show("You can not save trail version.", "", MessageBoxButtons.OK, MessageBoxIcon.Information);
             else
             {
-                // This saves whichever DataSet myPeriods holds at this moment, and that reference
-                // is replaced whenever the General tab is activated.
                 int ret = PeriodsClass.SavePeriods(myPeriods);
                 if (ret > 0)
                     MessageLabel.Text = "Data Saved";
