@@ -153,7 +153,7 @@ namespace TimeTable
             this.MinimizeBox = false;
             this.Name = "ClassIdsForm";
             this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Classes";
             this.Load += new System.EventHandler(this.ClassIdsForm_Load);
             this.ResumeLayout(false);

@@ -162,7 +162,7 @@ namespace TimeTable
             this.MinimizeBox = false;
             this.Name = "TutorIdsForm";
             this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Tutors";
             this.Load += new System.EventHandler(this.TutorIdsForm_Load);
             this.ResumeLayout(false);
