@@ -1,4 +1,3 @@
-using System;
 using Microsoft.VisualBasic.ApplicationServices;
 using TimeTable;
 
@@ -20,7 +19,7 @@ namespace DigitalSchool_BackUp.My
 
     internal class MyApplication : WindowsFormsApplicationBase
     {
-        [STAThread]
+        [System.STAThread]
         internal static void Main(string[] Args)
         {
             MyProject.Application.Run(Args);
@@ -32,6 +31,17 @@ namespace DigitalSchool_BackUp.My
             this.EnableVisualStyles = true;
             this.SaveMySettingsOnExit = true;
             this.ShutdownStyle = ShutdownMode.AfterMainFormCloses;
+            this.UnhandledException += new UnhandledExceptionEventHandler(MyApplication_UnhandledException);
+        }
+
+        /// <summary>
+        /// An error that no screen catches, such as opening a written .doc on a machine that has no
+        /// program for it, is reported and the program goes on.
+        /// </summary>
+        void MyApplication_UnhandledException(object sender, UnhandledExceptionEventArgs e)
+        {
+            System.Windows.Forms.MessageBox.Show(e.Exception.Message, "", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+            e.ExitApplication = false;
         }
 
         /// <summary>
