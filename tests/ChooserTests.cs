@@ -106,6 +106,17 @@ namespace TimeTable.Tests
         }
 
         [Fact]
+        public void CreateBlankWithMastersKeepsTheMastersAndClearsTheTimetable()
+        {
+            TestDb.Execute("TimeTable", "insert into Time_Table(id, cday, cls_id, period, tutorid, subjectid) values(1, 'Mo', 'VI-A', 1, 1, 1);");
+            string dbName;
+            Assert.Equal(1, Database.TimeTablesListClass.CreateBlankwithMasters("Term 3", out dbName));
+            Assert.Equal(1L, TestDb.Scalar(dbName, "select count(*) from Subject"));
+            Assert.Equal(0L, TestDb.Scalar(dbName, "select count(*) from Time_Table"));
+            Assert.Equal(dbName, TestDb.Scalar("TimeTable", "select dbName from TimeTablesList where title='Term 3'"));
+        }
+
+        [Fact]
         public void DeleteRemovesTheRowTheFileAndTheLinks()
         {
             using (DialogAnswers answers = new DialogAnswers())
