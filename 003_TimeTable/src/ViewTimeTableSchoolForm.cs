@@ -566,6 +566,7 @@ namespace TimeTable
         {
             Color fontcolor = ColorTranslator.FromHtml("#808080");
             Color backcolor = ColorTranslator.FromHtml("#CECED3");
+            HeaderBackColor = backcolor;
             Font font = new Font("Lucida Console", 8.25f, FontStyle.Bold);
 
             Panel p = new Panel();
@@ -1289,10 +1290,12 @@ namespace TimeTable
             {
                 TableLayoutPanelCellPosition ColumnRow = TimeTableLayoutPanel.GetCellPosition(StartPanel);
 
-                // Clicking the cell that is already lifted cancels the pick.
+                // Clicking the cell that is already lifted cancels the pick. It is visible again
+                // here when a tray tile was picked after it, so that tile goes back to the tray.
                 if (Row == ColumnRow.Row & Col == ColumnRow.Column)
                 {
-                    SourcePanel.Visible = true;
+                    StartPanel.Visible = true;
+                    if (FreePanel != null) FreePanel.Visible = true;
                     Row = -1;
                     Col = -1;
                     PreviousId = -1;
@@ -1782,7 +1785,9 @@ namespace TimeTable
             {
                 SubjectPanel.BackColor = Color.Yellow;
 
-                Panel DayPanel = (Panel)TimeTableLayoutPanel.GetControlFromPosition(SelectedColumn, 0);
+                // Found by name ("H" + the day code), as Mono finds a spanning control only at
+                // its first cell.
+                Panel DayPanel = (Panel)TimeTableLayoutPanel.Controls["H" + SubjectPanel.Name.Substring(1, 2)];
                 DayPanel.BackColor = Color.Yellow;
             }
 
@@ -1794,12 +1799,13 @@ namespace TimeTable
 
                 DataRow[] dr;
                 dr = myTimeTable.Select("cDay='" + Tag[1] + "' and cls_id='" + Tag[0] + "' and pid=" + Tag[2] + "");
-                // One row means a plain lesson. Several rows at one slot mean team teaching, shown
-                // as comma lists of distinct subjects, tutors and classes.
+                // One row means a plain lesson, named from its row (a move or insert changes only
+                // the labels' texts). Several rows at one slot mean team teaching, shown as comma
+                // lists of distinct subjects, tutors and classes.
                 if (dr.Length == 1)
                 {
-                    SubjectLabel.Text = DataPanel.Controls[0].Tag.ToString();
-                    TutorLabel.Text = DataPanel.Controls[1].Tag.ToString();
+                    SubjectLabel.Text = dr[0]["subject"].ToString();
+                    TutorLabel.Text = dr[0]["tutor_name"].ToString();
                     ClassLabel.Text = DataPanel.Tag.ToString().Split('_')[0];
                 }
                 else if (dr.Length > 1)
@@ -1860,7 +1866,9 @@ namespace TimeTable
             {
                 SubjectPanel.BackColor = HeaderBackColor;
 
-                Panel DayPanel = (Panel)TimeTableLayoutPanel.GetControlFromPosition(SelectedColumn, 0);
+                // Found by name ("H" + the day code), as Mono finds a spanning control only at
+                // its first cell.
+                Panel DayPanel = (Panel)TimeTableLayoutPanel.Controls["H" + SubjectPanel.Name.Substring(1, 2)];
                 DayPanel.BackColor = HeaderBackColor;
             }
 
@@ -2033,8 +2041,8 @@ namespace TimeTable
                         }
                     }
                 }
-                // After removal the cell becomes an empty "x0" slot. The labels lose their click
-                // handler while the panel keeps its own, so drops onto the panel still work.
+                // After removal the cell becomes an empty "x0" slot. The panel and its labels keep
+                // their click handlers, so the cell can take a drop.
                 if (Result > 0)
                 {
                     p.BackColor = ColorTranslator.FromHtml("#CECED3");
@@ -2043,8 +2051,6 @@ namespace TimeTable
                     p.Controls[1].Text = "";
                     p.Controls[1].Tag = "";
                     p.Name = "x" + 0;
-                    p.Controls[0].MouseClick -= new MouseEventHandler(Subject_MouseClick);
-                    p.Controls[1].MouseClick -= new MouseEventHandler(Subject_MouseClick);
                     p.ContextMenuStrip = null;
                 }
             }
@@ -2673,7 +2679,7 @@ namespace TimeTable
                     if (islocked == "Y") TimeTableLayoutPanel.GetControlFromPosition(i, row).Enabled = false;
                     else TimeTableLayoutPanel.GetControlFromPosition(i, row).Enabled = true;
                 }
-                MessageLabel.Text = ClsId + " class locked";
+                MessageLabel.Text = ClsId + (islocked == "Y" ? " class locked" : " class unlocked");
             }
         }
 
