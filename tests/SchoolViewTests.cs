@@ -1,7 +1,5 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -245,11 +243,7 @@ INSERT INTO Time_Table(id, cday, cls_id, period, tutorid, subjectid, RecordType)
         {
             using (ViewTimeTableSchoolForm f = Open())
             {
-                string path = Path.Combine(Application.StartupPath, "SchoolTimeTable.doc");
-                File.Delete(path);
-                // Mono cannot open the written .doc: Process.Start throws after the file is saved.
-                Assert.Throws<Win32Exception>(() => ((Button)f.Controls.Find(button, true)[0]).PerformClick());
-                string doc = File.ReadAllText(path);
+                string doc = TestDb.Printed((Button)f.Controls.Find(button, true)[0], "SchoolTimeTable.doc");
                 Assert.Contains("SCHOOL TIME TABLE", doc);
                 Assert.Contains("6-B", doc);
                 Assert.Contains(lesson, doc);

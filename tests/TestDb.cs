@@ -1,8 +1,10 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
 using Mono.Data.Sqlite;
 using TimeTable.Database;
+using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -46,6 +48,18 @@ namespace TimeTable.Tests
                 using (SqliteCommand cmd = new SqliteCommand(sql, con))
                     return cmd.ExecuteScalar();
             }
+        }
+    
+        /// <summary>
+        /// Clicks a Print or export button and returns the document it wrote beside the program.
+        /// Mono cannot open the written .doc, so Process.Start throws after the file is saved.
+        /// </summary>
+        public static string Printed(Button print, string doc)
+        {
+            string path = Path.Combine(Application.StartupPath, doc);
+            File.Delete(path);
+            Assert.Throws<Win32Exception>(() => print.PerformClick());
+            return File.ReadAllText(path);
         }
     }
 }

@@ -1,5 +1,3 @@
-using System.ComponentModel;
-using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
@@ -30,12 +28,8 @@ namespace TimeTable.Tests
         /// <summary>Clicks Show then Print; returns the document Print wrote beside the program.</summary>
         static string ShowAndPrint(Form f, string doc)
         {
-            string path = Path.Combine(Application.StartupPath, doc);
-            File.Delete(path);
             ((Button)f.Controls.Find("ShowPeriodButton", true)[0]).PerformClick();
-            // Mono cannot open the written .doc: Process.Start throws after the file is saved.
-            Assert.Throws<Win32Exception>(() => ((Button)f.Controls.Find("PrintButton", true)[0]).PerformClick());
-            return File.ReadAllText(path);
+            return TestDb.Printed((Button)f.Controls.Find("PrintButton", true)[0], doc);
         }
 
         [Fact]

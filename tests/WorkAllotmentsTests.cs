@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -58,11 +57,7 @@ INSERT INTO ConstraintsTable(cDay, cls_id, Period, Subject, Tutor, Combined) VAL
         /// <summary>Clicks Print on the shown form and returns the document it wrote.</summary>
         static string Print(Form f)
         {
-            string path = Path.Combine(Application.StartupPath, "WorkAllotments.doc");
-            File.Delete(path);
-            // Mono cannot open the written .doc: Process.Start throws after the file is saved.
-            Assert.ThrowsAny<Exception>(() => Field<Button>(f, "PrintButton").PerformClick());
-            return File.ReadAllText(path);
+            return TestDb.Printed(Field<Button>(f, "PrintButton"), "WorkAllotments.doc");
         }
 
         /// <summary>Clicks the chooser on the form; the dialog gets the given ticks, then OK (or Cancel if null).</summary>
