@@ -46,9 +46,13 @@ namespace TimeTable.Database
 				cn.Open();
 				OleDbCommand cmd;
 				// Deletion is refused when a constraint for this class uses one of its periods.
-				// The -1 result means nothing was deleted.
-				cmd = new OleDbCommand("select id from ConstraintsTable where cls_id like @ClsLike and Period in (Select period from class_periods Where cls_id=@cls_id)", cn);
-				cmd.Parameters.AddWithValue("@ClsLike", "%" + ClsId + "%");
+				// The -1 result means nothing was deleted. A constraint's cls_id is a
+				// comma-separated list, so ClsId must be the whole list or one of its items.
+				cmd = new OleDbCommand("select id from ConstraintsTable where (cls_id=@ClsId or cls_id like @ClsFirst or cls_id like @ClsIn or cls_id like @ClsLast) and Period in (Select period from class_periods Where cls_id=@cls_id)", cn);
+				cmd.Parameters.AddWithValue("@ClsId", ClsId);
+				cmd.Parameters.AddWithValue("@ClsFirst", ClsId + ",%");
+				cmd.Parameters.AddWithValue("@ClsIn", "%," + ClsId + ",%");
+				cmd.Parameters.AddWithValue("@ClsLast", "%," + ClsId);
 				cmd.Parameters.AddWithValue("@cls_id", ClsId);
 				object retValue = cmd.ExecuteScalar();
 				if (!(retValue == null || retValue is DBNull))

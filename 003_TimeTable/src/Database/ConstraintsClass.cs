@@ -122,11 +122,15 @@ namespace TimeTable.Database
 			using (OleDbConnection cn = ConnectionClass.GetConnection())
 			{
 				cn.Open();
-				// The % on both sides makes these substring matches. Day "Mon" matches any cDay
-				// containing "Mon", and the same applies to cls_id.
-				OleDbCommand cmd = new OleDbCommand("Select id from ConstraintsTable Where cDay like @cDay and cls_id like @cls_id and Period=@Period", cn);
+				// The % on both sides makes the day a substring match: Day "Mon" matches any cDay
+				// containing "Mon". cls_id holds comma-separated class ids, so ClassId must be the
+				// whole list or its first, a middle or its last item; "7-A" does not match "17-A".
+				OleDbCommand cmd = new OleDbCommand("Select id from ConstraintsTable Where cDay like @cDay and (cls_id=@cls_id or cls_id like @ClsFirst or cls_id like @ClsIn or cls_id like @ClsLast) and Period=@Period", cn);
 				cmd.Parameters.AddWithValue("@cDay", "%" + Day + "%");
-				cmd.Parameters.AddWithValue("@cls_id", "%" + ClassId + "%");
+				cmd.Parameters.AddWithValue("@cls_id", ClassId);
+				cmd.Parameters.AddWithValue("@ClsFirst", ClassId + ",%");
+				cmd.Parameters.AddWithValue("@ClsIn", "%," + ClassId + ",%");
+				cmd.Parameters.AddWithValue("@ClsLast", "%," + ClassId);
 				cmd.Parameters.AddWithValue("@Period", Period);
 				object retValue = cmd.ExecuteScalar();
 				if (retValue == null)
@@ -143,19 +147,21 @@ namespace TimeTable.Database
 			using (OleDbConnection cn = ConnectionClass.GetConnection())
 			{
 				cn.Open();
-				// Tutor holds comma-separated tutor ids, so three forms are tried in turn. For
-				// Tutors "3", this one matches "3,7".
+				// Tutor holds comma-separated tutor ids, so three forms are tried in turn, each
+				// matching whole ids only. For Tutors "3", this one matches "3,7" but not "13,7".
 				OleDbCommand cmd = new OleDbCommand("Select id from ConstraintsTable Where cDay like @cDay and Tutor like @Tutor and Period=@Period", cn);
 				cmd.Parameters.AddWithValue("@cDay", "%" + Day + "%");
-				cmd.Parameters.AddWithValue("@Tutor", "%" + Tutors + ",%");
+				cmd.Parameters.AddWithValue("@Tutor", Tutors + ",%");
 				cmd.Parameters.AddWithValue("@Period", Period);
 				object retValue = cmd.ExecuteScalar();
 				if (retValue == null)
 				{
-					cmd = new OleDbCommand("Select id from ConstraintsTable Where cDay like @cDay and Tutor like @Tutor and Period=@Period", cn);
+					cmd = new OleDbCommand("Select id from ConstraintsTable Where cDay like @cDay and (Tutor like @Tutor or Tutor like @TutorIn) and Period=@Period", cn);
 					cmd.Parameters.AddWithValue("@cDay", "%" + Day + "%");
-					// A leading comma covers an id at the end of a list, e.g. "7,3".
-					cmd.Parameters.AddWithValue("@Tutor", "%," + Tutors + "%");
+					// A leading comma covers an id at the end of a list, e.g. "7,3", and commas on
+					// both sides one inside it, e.g. "7,3,9".
+					cmd.Parameters.AddWithValue("@Tutor", "%," + Tutors);
+					cmd.Parameters.AddWithValue("@TutorIn", "%," + Tutors + ",%");
 					cmd.Parameters.AddWithValue("@Period", Period);
 					object retValue1 = cmd.ExecuteScalar();
 					if (retValue1 == null)
