@@ -249,13 +249,13 @@ namespace TimeTable.Database
 				// Every row of the group is folded into a single output row.
 				foreach (DataRow dr in dt.Select("Combined='" + de.Key + "'"))
 				{
-					// A value already present as text in the list is skipped, so repeated classes,
-					// subjects or tutors appear once.
-					if (!strClsId.Contains(dr["cls_id"].ToString()))
+					// A value already present as a whole item of the list is skipped, so repeated
+					// classes, subjects or tutors appear once; "7-A" is not skipped after "17-A".
+					if (!("," + strClsId).Contains("," + dr["cls_id"].ToString() + ","))
 						strClsId = strClsId + dr["cls_id"].ToString() + ",";
-					if (!strSubject.Contains(dr["subject"].ToString()))
+					if (!("," + strSubject).Contains("," + dr["subject"].ToString() + ","))
 						strSubject = strSubject + dr["subject"].ToString() + ",";
-					if (!strTutor.Contains(dr["Tutor"].ToString()))
+					if (!("," + strTutor).Contains("," + dr["Tutor"].ToString() + ","))
 						strTutor = strTutor + dr["Tutor"].ToString() + ",";
 					// Day, period and Combined come from the last row of the group.
 					strcDay = dr["cDay"].ToString();
