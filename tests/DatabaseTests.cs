@@ -61,6 +61,30 @@ namespace TimeTable.Tests
         }
 
         [Fact]
+        public void AClassOrTutorIsFreeWhenOnlyALongerIdContainingItIsConstrained()
+        {
+            ConstraintsClass.Insert_Modify(new ConstraintsClass_Properties { cDay = "Mo", cls_id = "17-A,7-B", Period = 2, Subject = 1, Tutor = "13,5,31", Combined = "0" });
+            Assert.False(ConstraintsClass.DataExists("Mo", "7-A", 2));
+            Assert.True(ConstraintsClass.DataExists("Mo", "7-B", 2));
+            Assert.False(ConstraintsClass.DataExists_Tutor("Mo", "3", 2));
+            Assert.True(ConstraintsClass.DataExists_Tutor("Mo", "5", 2));
+            Assert.True(ConstraintsClass.DataExists_Tutor("Mo", "31", 2));
+
+            Class_PeriodsClass.Insert(new Class_PeriodsClass_Properties { cls_id = "7-A", period = new[] { "2" } });
+            Assert.Equal(1, Class_PeriodsClass.Delete("7-A"));
+        }
+
+        [Fact]
+        public void ACombinedLessonListsEveryClassAndTutorOfItsGroup()
+        {
+            TestDb.Execute("Db", "insert into Tutor(id, tutor_name, sht_name) values(13, 'Cini Paul', 'CP');");
+            ConstraintsClass.Insert_Modify(new ConstraintsClass_Properties { cDay = "Mo", cls_id = "17-A", Period = 2, Subject = 1, Tutor = "13", Combined = "1" });
+            ConstraintsClass.Insert_Modify(new ConstraintsClass_Properties { cDay = "Mo", cls_id = "7-A", Period = 2, Subject = 1, Tutor = "3", Combined = "1" });
+            DataRow combined = ConstraintsClass.CombinedSubjectData().Rows[0];
+            Assert.Equal("17-A,7-A Maths Anu Rao, Cini Paul", string.Join(" ", combined["cls_id"], combined["subject"], combined["TutorName"]));
+        }
+
+        [Fact]
         public void TutorClassesListOnlyTheClassSubjectsOfTheTutor()
         {
             Tutor_Class.Insert(3, "VI-A", 1);
