@@ -42,7 +42,9 @@ namespace TimeTable.Database
                     cmd.Parameters.AddWithValue("@halfday", InsertRecord.halfday);
                     cmd.Parameters.AddWithValue("@halfday_periods", InsertRecord.halfday_periods);
                     cmd.Parameters.AddWithValue("@classteacher_period", InsertRecord.classteacher_period);
-                    cmd.Parameters.AddWithValue("@halfdaySel", InsertRecord.halfdaySel);
+                    // GetSchoolInfo leaves halfdaySel null for an empty column, and OLE DB takes a
+                    // null value as a parameter not supplied, so null is passed as DBNull.
+                    cmd.Parameters.AddWithValue("@halfdaySel", (object)InsertRecord.halfdaySel ?? DBNull.Value);
                     cmd.Parameters.AddWithValue("@id", InsertRecord.id);
 
                     return cmd.ExecuteNonQuery();
@@ -61,7 +63,7 @@ namespace TimeTable.Database
                     cmd.Parameters.AddWithValue("@halfday", InsertRecord.halfday);
                     cmd.Parameters.AddWithValue("@halfday_periods", InsertRecord.halfday_periods);
                     cmd.Parameters.AddWithValue("@classteacher_period", InsertRecord.classteacher_period);
-                    cmd.Parameters.AddWithValue("@halfdaySel", InsertRecord.halfdaySel);
+                    cmd.Parameters.AddWithValue("@halfdaySel", (object)InsertRecord.halfdaySel ?? DBNull.Value);
 
                     return cmd.ExecuteNonQuery();
                 }
