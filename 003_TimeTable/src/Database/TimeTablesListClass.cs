@@ -69,11 +69,11 @@ namespace TimeTable.Database
 
             //Create TimeTable DB
 
-            string cTitle = "TimeTable_" + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() +
-                DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString();
+            string cTitle = "TimeTable_" + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString("00") + DateTime.Now.Day.ToString("00") +
+                DateTime.Now.Hour.ToString("00") + DateTime.Now.Minute.ToString("00") + DateTime.Now.Second.ToString("00");
 
 
-            // The name parts are not zero-padded, so 9 hours 7 minutes become "97". Two creations
+            // The name parts are zero-padded, so 1:11 and 11:01 give different names. Two creations
             // in the same second give the same name, and File.Copy throws an IOException when the
             // target exists. Nothing here catches it.
             File.Copy(Application.StartupPath + "\\" + "TimeTable.mdb", Application.StartupPath + "\\" + cTitle + ".mdb");
@@ -164,8 +164,8 @@ namespace TimeTable.Database
         {
 
             //Create TimeTable DB
-            string cTitle = "TimeTable_" + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() +
-               DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString();
+            string cTitle = "TimeTable_" + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString("00") + DateTime.Now.Day.ToString("00") +
+               DateTime.Now.Hour.ToString("00") + DateTime.Now.Minute.ToString("00") + DateTime.Now.Second.ToString("00");
 
             File.Copy(Application.StartupPath + "\\" + "TimeTable.mdb", Application.StartupPath + "\\" + cTitle + ".mdb");
 
@@ -216,8 +216,8 @@ namespace TimeTable.Database
         public static int CreateBlankwithExisting(string Title,string ExistingDBName, out string DBTitle)
         {
             //Create TimeTable DB
-            string cTitle = "TimeTable_" + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() +
-              DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString();
+            string cTitle = "TimeTable_" + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString("00") + DateTime.Now.Day.ToString("00") +
+              DateTime.Now.Hour.ToString("00") + DateTime.Now.Minute.ToString("00") + DateTime.Now.Second.ToString("00");
 
            try
             {
