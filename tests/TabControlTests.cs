@@ -1,4 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -9,7 +13,7 @@ namespace TimeTable.Tests
 {
     /// <summary>
     /// Boot.UI's SimpleTabControl: tabs that do not fit are reached through the arrow areas, and
-    /// user-drawn tabs are drawn by the DrawItem handler.
+    /// user-drawn tabs are drawn by the DrawItem handler; at design time its verbs edit the pages.
     /// </summary>
     public class TabControlTests
     {
@@ -71,6 +75,44 @@ namespace TimeTable.Tests
                 tabs.Refresh();
                 Assert.Contains("Page 0", drawn);
                 Assert.Contains("Page 4", drawn);
+            }
+        }
+    
+        [Fact]
+        public void ATabHeightOf25IsSavedAndResetGivesTheStartHeight()
+        {
+            using (SimpleTabControl tabs = new SimpleTabControl())
+            {
+                PropertyDescriptor height = TypeDescriptor.GetProperties(tabs)["TabHeight"];
+                int start = tabs.TabHeight;
+                tabs.TabHeight = 25;
+                Assert.True(height.ShouldSerializeValue(tabs));
+                height.ResetValue(tabs);
+                Assert.Equal(start, tabs.TabHeight);
+            }
+        }
+
+        // The test project does not reference System.Design, where the design surface lives.
+        static readonly Type DesignSurface = Type.GetType("System.ComponentModel.Design.DesignSurface, System.Design, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
+
+        [Fact]
+        public void TheRemoveVerbTakesThePageOutOfTheDesignedForm()
+        {
+            using (DialogAnswers answers = new DialogAnswers())
+            using (IDisposable surface = (IDisposable)Activator.CreateInstance(DesignSurface))
+            {
+                DesignSurface.GetMethod("BeginLoad", new[] { typeof(Type) }).Invoke(surface, new object[] { typeof(Form) });
+                IDesignerHost host = (IDesignerHost)((IServiceProvider)surface).GetService(typeof(IDesignerHost));
+                SimpleTabControl tabs = (SimpleTabControl)host.CreateComponent(typeof(SimpleTabControl));
+                DesignerVerbCollection verbs = host.GetDesigner(tabs).Verbs;
+                verbs[0].Invoke();
+                SimpleTabPage page = tabs.SelectedItem;
+                Assert.Contains(page, host.Container.Components.Cast<IComponent>());
+
+                verbs[1].Invoke();
+                Assert.Empty(tabs.Tabs);
+                Assert.DoesNotContain(page, host.Container.Components.Cast<IComponent>());
+                Assert.Empty(answers.Messages);
             }
         }
     }

@@ -529,7 +529,7 @@ namespace Boot.UI
 				Invalidate();
 			}
 		}
-		[Browsable(true),Category("Apperance"),DefaultValue(25)]
+		[Browsable(true),Category("Apperance"),DefaultValue(20)]
 		public int TabHeight 
 		{
 			get{return _TabHeight;}

@@ -120,6 +120,7 @@ namespace Boot.UI
 				ccService.OnComponentChanging(tabControl,null);
 				tabControl.Tabs.Remove(selectedPage);
 				ccService.OnComponentChanged(tabControl,null,null,null);
+				designerHost.DestroyComponent(selectedPage);
 				transaction.Commit();
 
 			}
