@@ -114,6 +114,8 @@ namespace Boot.UI
 			IntPtr hFile, 
 			uint dwFlags);
 		[DllImport("kernel32.dll")]
+		private static extern bool FreeLibrary(IntPtr hModule);
+		[DllImport("kernel32.dll", CharSet=CharSet.Unicode)]
 		public static extern int FormatMessage(uint dwFlags, IntPtr lpSource, 
 			int dwMessageId, int dwLanguageId, out IntPtr lpBuffer, uint nSize, 
 			IntPtr argumentsLong);
@@ -140,6 +142,8 @@ namespace Boot.UI
 				sMsg=Marshal.PtrToStringUni(bufferPtr);
 				Marshal.FreeHGlobal(bufferPtr);
 			}
+			if ( IntPtr.Zero != hmodule )
+				FreeLibrary(hmodule);
 			return sMsg;
 		}
 		#endregion
@@ -181,6 +185,7 @@ namespace Boot.UI
 							   new float[] {0f, 0f, 0f, 0f, 1f}
 					   }));
 				g.DrawImage(image,rct,0,0,image.Size.Width,image.Size.Height,GraphicsUnit.Pixel,attr);
+				attr.Dispose();
 			}
 			else
 			{
@@ -207,6 +212,7 @@ namespace Boot.UI
 				ildp.Frame = -100;
 				ImageList_DrawIndirect(ref ildp);
 				g.ReleaseHdc(hdc);
+				imlist.Dispose();
 			}
 		}
 		#endregion
