@@ -75,6 +75,10 @@ namespace Boot.UI
 				Image  m=Image.FromStream(s);
 				((Bitmap)m).MakeTransparent(Color.White);
 				leftRightImages.Images.AddStrip(m);
+				// The list copies the strip only when its handle is made, so the handle is made
+				// before the bitmap is disposed.
+				IntPtr handle=leftRightImages.Handle;
+				m.Dispose();
 				s.Close();
 				s=null;
 			}
@@ -117,6 +121,7 @@ namespace Boot.UI
 				brush=new SolidBrush(this.TabsBackColor);
 				Rectangle r=new Rectangle(1,1,this.Width-2,UpperSpace+TabHeight);
 				g.FillRectangle(brush,r);
+				brush.Dispose();
 			}
 			if(DrawMode==TabDrawMode.Normal)
 				brush=new SolidBrush(SelectedTabColor);
@@ -341,9 +346,9 @@ namespace Boot.UI
 				Point p=base.PointToScreen(this.ItemsParent.Location);
 				fadeForm.Bounds=new Rectangle(p.X,p.Y,this.ItemsParent.Width,this.ItemsParent.Height);
 				fadeForm.Show();
-				// Raises opacity by 0.02 per step, so it takes about 50 steps to cover the old
-				// page fully. The check inside the loop stops before 1, and the line after the
-				// loop sets 1.
+				// Raises opacity by 0.02 per step, so it takes about 50 steps of 10 ms to cover
+				// the old page fully. The check inside the loop stops before 1, and the line after
+				// the loop sets 1.
 				while(opacity<1)
 				{
 					opacity+=0.02;
@@ -351,6 +356,7 @@ namespace Boot.UI
 					if(opacity>=1 || opacity<0)
 						break;
 					fadeForm.Opacity=opacity;
+					Thread.Sleep(10);
 				}
 			
 				oldSelected.Visible=false;		
@@ -423,6 +429,7 @@ namespace Boot.UI
 				this.selectedFont.Dispose();
 				this.textFormat.Dispose();
 				this.leftRightImages.Dispose();
+				this.fadeForm.Dispose();
 				// Finalization is suppressed only when disposing explicitly.
 				System.GC.SuppressFinalize(this);
 			}
@@ -539,6 +546,8 @@ namespace Boot.UI
 					return;
 				
 				_TabHeight=value;
+				CalculateVariables();
+				Tabs.Calculated=false;
 				Invalidate();
 			}
 		}
@@ -667,6 +676,7 @@ namespace Boot.UI
 				if(_FixTabWidth==value)
 					return;
 				_FixTabWidth=value;
+				Tabs.Calculated=false;
 				Invalidate();
 			}
 
