@@ -40,6 +40,16 @@ namespace Boot.UI
 				MessageBox.Show("Could not Initialize Simple Tab Control Designer.\r\n"+StaticPaint.ToErrorString(ex),"Error in Tab Control Designer",MessageBoxButtons.OK,MessageBoxIcon.Error);
 			}
 		}
+		protected override void Dispose(bool disposing)
+		{
+			if(disposing)
+			{
+				ISelectionService service=(ISelectionService)GetService(typeof(ISelectionService));
+				if(service!=null)
+					service.SelectionChanged-=new EventHandler(this.OnServiceSelectionChange);
+			}
+			base.Dispose(disposing);
+		}
 		private void OnServiceSelectionChange(object sender, EventArgs e)
 		{
 			try

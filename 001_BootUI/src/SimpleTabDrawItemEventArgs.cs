@@ -74,7 +74,9 @@ namespace Boot.UI
 				Graphics.DrawLine(myPen,TabPath[1],TabPath[2]);
 				Graphics.DrawLine(myPen,TabPath[2],TabPath[3]);
 				Graphics.DrawLine(myPen,TabPath[3],TabPath[4]);
-				Graphics.DrawLine(new Pen(Item.TabControl.SelectedTabColor),TabPath[4],TabPath[0]);
+				Pen selectedPen=new Pen(Item.TabControl.SelectedTabColor);
+				Graphics.DrawLine(selectedPen,TabPath[4],TabPath[0]);
+				selectedPen.Dispose();
 			}
 			myPen.Dispose();
 
