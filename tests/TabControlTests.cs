@@ -92,17 +92,13 @@ namespace TimeTable.Tests
             }
         }
 
-        // The test project does not reference System.Design, where the design surface lives.
-        static readonly Type DesignSurface = Type.GetType("System.ComponentModel.Design.DesignSurface, System.Design, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
-
         [Fact]
         public void TheRemoveVerbTakesThePageOutOfTheDesignedForm()
         {
             using (DialogAnswers answers = new DialogAnswers())
-            using (IDisposable surface = (IDisposable)Activator.CreateInstance(DesignSurface))
+            using (DesignSurface surface = new DesignSurface(typeof(Form)))
             {
-                DesignSurface.GetMethod("BeginLoad", new[] { typeof(Type) }).Invoke(surface, new object[] { typeof(Form) });
-                IDesignerHost host = (IDesignerHost)((IServiceProvider)surface).GetService(typeof(IDesignerHost));
+                IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
                 SimpleTabControl tabs = (SimpleTabControl)host.CreateComponent(typeof(SimpleTabControl));
                 DesignerVerbCollection verbs = host.GetDesigner(tabs).Verbs;
                 verbs[0].Invoke();
