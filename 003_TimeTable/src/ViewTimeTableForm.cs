@@ -492,18 +492,18 @@ namespace TimeTable
                             string Tutor = "";
 
                             // Gathers every entry for this day and period into one comma list. The
-                            // Contains check on value + "," drops repeats. Example: rows (T1, M)
-                            // and (T2, M) give Tutor "T1,T2" and Subject "M". Because Contains
-                            // matches substrings, a value that is the tail of one already listed
-                            // (such as "A" after "BA") is also dropped.
+                            // Contains check on "," + value + "," drops repeats. Example: rows
+                            // (T1, M) and (T2, M) give Tutor "T1,T2" and Subject "M". The leading
+                            // comma keeps a value that is the tail of one already listed (such as
+                            // "A" after "BA").
                             DataRow[] drowtts = dtTimeTable.Select("cDay='Mo' and period='" + dr["period"].ToString() + "'");
 
                             foreach (DataRow drowtt in drowtts)
                             {
-                                if (!Tutor.Contains(drowtt["shortname"].ToString() + ","))
+                                if (!("," + Tutor).Contains("," + drowtt["shortname"].ToString() + ","))
                                     Tutor = Tutor + drowtt["shortname"].ToString() + ",";
 
-                                if (!Subject.Contains(drowtt["sht_name"].ToString() + ","))
+                                if (!("," + Subject).Contains("," + drowtt["sht_name"].ToString() + ","))
                                     Subject = Subject + drowtt["sht_name"].ToString() + ",";
                             }
 
@@ -533,10 +533,10 @@ namespace TimeTable
 
                             foreach (DataRow drowtt in drowtts)
                             {
-                                if (!Tutor.Contains(drowtt["shortname"].ToString() + ","))
+                                if (!("," + Tutor).Contains("," + drowtt["shortname"].ToString() + ","))
                                     Tutor = Tutor + drowtt["shortname"].ToString() + ",";
 
-                                if (!Subject.Contains(drowtt["sht_name"].ToString() + ","))
+                                if (!("," + Subject).Contains("," + drowtt["sht_name"].ToString() + ","))
                                     Subject = Subject + drowtt["sht_name"].ToString() + ",";
                             }
 
@@ -563,10 +563,10 @@ namespace TimeTable
 
                             foreach (DataRow drowtt in drowtts)
                             {
-                                if (!Tutor.Contains(drowtt["shortname"].ToString() + ","))
+                                if (!("," + Tutor).Contains("," + drowtt["shortname"].ToString() + ","))
                                     Tutor = Tutor + drowtt["shortname"].ToString() + ",";
 
-                                if (!Subject.Contains(drowtt["sht_name"].ToString() + ","))
+                                if (!("," + Subject).Contains("," + drowtt["sht_name"].ToString() + ","))
                                     Subject = Subject + drowtt["sht_name"].ToString() + ",";
                             }
 
@@ -593,10 +593,10 @@ namespace TimeTable
 
                             foreach (DataRow drowtt in drowtts)
                             {
-                                if (!Tutor.Contains(drowtt["shortname"].ToString() + ","))
+                                if (!("," + Tutor).Contains("," + drowtt["shortname"].ToString() + ","))
                                     Tutor = Tutor + drowtt["shortname"].ToString() + ",";
 
-                                if (!Subject.Contains(drowtt["sht_name"].ToString() + ","))
+                                if (!("," + Subject).Contains("," + drowtt["sht_name"].ToString() + ","))
                                     Subject = Subject + drowtt["sht_name"].ToString() + ",";
                             }
 
@@ -623,10 +623,10 @@ namespace TimeTable
 
                             foreach (DataRow drowtt in drowtts)
                             {
-                                if (!Tutor.Contains(drowtt["shortname"].ToString() + ","))
+                                if (!("," + Tutor).Contains("," + drowtt["shortname"].ToString() + ","))
                                     Tutor = Tutor + drowtt["shortname"].ToString() + ",";
 
-                                if (!Subject.Contains(drowtt["sht_name"].ToString() + ","))
+                                if (!("," + Subject).Contains("," + drowtt["sht_name"].ToString() + ","))
                                     Subject = Subject + drowtt["sht_name"].ToString() + ",";
                             }
 
@@ -653,10 +653,10 @@ namespace TimeTable
 
                             foreach (DataRow drowtt in drowtts)
                             {
-                                if (!Tutor.Contains(drowtt["shortname"].ToString() + ","))
+                                if (!("," + Tutor).Contains("," + drowtt["shortname"].ToString() + ","))
                                     Tutor = Tutor + drowtt["shortname"].ToString() + ",";
 
-                                if (!Subject.Contains(drowtt["sht_name"].ToString() + ","))
+                                if (!("," + Subject).Contains("," + drowtt["sht_name"].ToString() + ","))
                                     Subject = Subject + drowtt["sht_name"].ToString() + ",";
                             }
 
@@ -683,10 +683,10 @@ namespace TimeTable
 
                             foreach (DataRow drowtt in drowtts)
                             {
-                                if (!Tutor.Contains(drowtt["shortname"].ToString() + ","))
+                                if (!("," + Tutor).Contains("," + drowtt["shortname"].ToString() + ","))
                                     Tutor = Tutor + drowtt["shortname"].ToString() + ",";
 
-                                if (!Subject.Contains(drowtt["sht_name"].ToString() + ","))
+                                if (!("," + Subject).Contains("," + drowtt["sht_name"].ToString() + ","))
                                     Subject = Subject + drowtt["sht_name"].ToString() + ",";
                             }
 

@@ -569,11 +569,11 @@ namespace TimeTable
 								// Subjects and classes collect as comma-terminated lists with
 								// repeats skipped. The last comma is then cut, e.g. "MATH,ENG,"
 								// becomes "MATH,ENG". The text is upper-cased for the document.
-								if (!subjects.Contains(dayEntry["shortname"].ToString() + ","))
+								if (!("," + subjects).Contains("," + dayEntry["shortname"].ToString() + ","))
 								{
 									subjects = subjects + dayEntry["shortname"].ToString() + ",";
 								}
-								if (!classes.Contains(dayEntry["cls_id"].ToString() + ","))
+								if (!("," + classes).Contains("," + dayEntry["cls_id"].ToString() + ","))
 								{
 									classes = classes + dayEntry["cls_id"].ToString() + ",";
 								}
@@ -609,11 +609,11 @@ namespace TimeTable
 								for (int k = 0; k < dayEntries.Length; k++)
 								{
 									DataRow dayEntry = dayEntries[k];
-									if (!subjects.Contains(dayEntry["shortname"].ToString() + ","))
+									if (!("," + subjects).Contains("," + dayEntry["shortname"].ToString() + ","))
 									{
 										subjects = subjects + dayEntry["shortname"].ToString() + ",";
 									}
-									if (!classes.Contains(dayEntry["cls_id"].ToString() + ","))
+									if (!("," + classes).Contains("," + dayEntry["cls_id"].ToString() + ","))
 									{
 										classes = classes + dayEntry["cls_id"].ToString() + ",";
 									}
@@ -649,11 +649,11 @@ namespace TimeTable
 									for (int k = 0; k < dayEntries.Length; k++)
 									{
 										DataRow dayEntry = dayEntries[k];
-										if (!subjects.Contains(dayEntry["shortname"].ToString() + ","))
+										if (!("," + subjects).Contains("," + dayEntry["shortname"].ToString() + ","))
 										{
 											subjects = subjects + dayEntry["shortname"].ToString() + ",";
 										}
-										if (!classes.Contains(dayEntry["cls_id"].ToString() + ","))
+										if (!("," + classes).Contains("," + dayEntry["cls_id"].ToString() + ","))
 										{
 											classes = classes + dayEntry["cls_id"].ToString() + ",";
 										}
@@ -689,11 +689,11 @@ namespace TimeTable
 										for (int k = 0; k < dayEntries.Length; k++)
 										{
 											DataRow dayEntry = dayEntries[k];
-											if (!subjects.Contains(dayEntry["shortname"].ToString() + ","))
+											if (!("," + subjects).Contains("," + dayEntry["shortname"].ToString() + ","))
 											{
 												subjects = subjects + dayEntry["shortname"].ToString() + ",";
 											}
-											if (!classes.Contains(dayEntry["cls_id"].ToString() + ","))
+											if (!("," + classes).Contains("," + dayEntry["cls_id"].ToString() + ","))
 											{
 												classes = classes + dayEntry["cls_id"].ToString() + ",";
 											}
@@ -729,11 +729,11 @@ namespace TimeTable
 											for (int k = 0; k < dayEntries.Length; k++)
 											{
 												DataRow dayEntry = dayEntries[k];
-												if (!subjects.Contains(dayEntry["shortname"].ToString() + ","))
+												if (!("," + subjects).Contains("," + dayEntry["shortname"].ToString() + ","))
 												{
 													subjects = subjects + dayEntry["shortname"].ToString() + ",";
 												}
-												if (!classes.Contains(dayEntry["cls_id"].ToString() + ","))
+												if (!("," + classes).Contains("," + dayEntry["cls_id"].ToString() + ","))
 												{
 													classes = classes + dayEntry["cls_id"].ToString() + ",";
 												}
@@ -769,11 +769,11 @@ namespace TimeTable
 												for (int k = 0; k < dayEntries.Length; k++)
 												{
 													DataRow dayEntry = dayEntries[k];
-													if (!subjects.Contains(dayEntry["shortname"].ToString() + ","))
+													if (!("," + subjects).Contains("," + dayEntry["shortname"].ToString() + ","))
 													{
 														subjects = subjects + dayEntry["shortname"].ToString() + ",";
 													}
-													if (!classes.Contains(dayEntry["cls_id"].ToString() + ","))
+													if (!("," + classes).Contains("," + dayEntry["cls_id"].ToString() + ","))
 													{
 														classes = classes + dayEntry["cls_id"].ToString() + ",";
 													}
@@ -809,11 +809,11 @@ namespace TimeTable
 													for (int k = 0; k < dayEntries.Length; k++)
 													{
 														DataRow dayEntry = dayEntries[k];
-														if (!subjects.Contains(dayEntry["shortname"].ToString() + ","))
+														if (!("," + subjects).Contains("," + dayEntry["shortname"].ToString() + ","))
 														{
 															subjects = subjects + dayEntry["shortname"].ToString() + ",";
 														}
-														if (!classes.Contains(dayEntry["cls_id"].ToString() + ","))
+														if (!("," + classes).Contains("," + dayEntry["cls_id"].ToString() + ","))
 														{
 															classes = classes + dayEntry["cls_id"].ToString() + ",";
 														}
