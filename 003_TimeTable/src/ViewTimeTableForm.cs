@@ -259,37 +259,39 @@ namespace TimeTable
 
                 foreach (DataRow drow in drows)
                 {
-                    // Data rows are fixed by day code (Mo=1 through Su=7) rather than by position
-                    // in Workingday. These rows line up with the day headers only when Workingday
-                    // lists the days in that order starting at Mo. Codes outside Mo to Su are
-                    // skipped.
+                    // Data rows follow the day code's position in Workingday, as the day headers
+                    // do. Example: Su,Mo,Tu,We,Th puts Su in row 1 and Mo in row 2. Days not
+                    // listed in Workingday and codes outside Mo to Su are skipped.
+                    if (Array.IndexOf(Days, drow["cDay"].ToString()) < 0)
+                        continue;
+
                     if (drow["cDay"].ToString() == "Mo")
                     {
-                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), 1, i);
+                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), Array.IndexOf(Days, "Mo") + 1, i);
                     }
                     else if (drow["cDay"].ToString() == "Tu")
                     {
-                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), 2, i);
+                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), Array.IndexOf(Days, "Tu") + 1, i);
                     }
                     else if (drow["cDay"].ToString() == "We")
                     {
-                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), 3, i);
+                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), Array.IndexOf(Days, "We") + 1, i);
                     }
                     else if (drow["cDay"].ToString() == "Th")
                     {
-                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), 4, i);
+                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), Array.IndexOf(Days, "Th") + 1, i);
                     }
                     else if (drow["cDay"].ToString() == "Fr")
                     {
-                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), 5, i);
+                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), Array.IndexOf(Days, "Fr") + 1, i);
                     }
                     else if (drow["cDay"].ToString() == "Sa")
                     {
-                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), 6, i);
+                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), Array.IndexOf(Days, "Sa") + 1, i);
                     }
                     else if (drow["cDay"].ToString() == "Su")
                     {
-                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), 7, i);
+                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), Array.IndexOf(Days, "Su") + 1, i);
                     }
                 }
 
@@ -412,9 +414,7 @@ namespace TimeTable
 
             string day = "";
 
-            // As on screen, row i follows the position in Workingday while the cells below use
-            // fixed rows Mo=1 through Su=7. The table has only Days.Length + 1 rows, so the two
-            // agree only for a Workingday that starts at Mo and runs in order.
+            // As on screen, row i follows the position in Workingday, and so do the cells below.
             foreach (string rowitem in Days)
             {
                 if (rowitem == "Mo")
@@ -482,6 +482,10 @@ namespace TimeTable
 
                 foreach (DataRow drow in drows)
                 {
+                    // A day not listed in Workingday has no row in the table.
+                    if (Array.IndexOf(Days, drow["cDay"].ToString()) < 0)
+                        continue;
+
                     if (drow["cDay"].ToString() == "Mo")
                     {
                         if (!slDays.ContainsKey("Mo"))
@@ -514,10 +518,10 @@ namespace TimeTable
                             if (Subject.Length > 1)
                                 Subject = Subject.Substring(0, Subject.Length - 1);
 
-                            wtbl.Rows[1][i].SetTextAlign(WordTextAlign.Center);
+                            wtbl.Rows[Array.IndexOf(Days, "Mo") + 1][i].SetTextAlign(WordTextAlign.Center);
                             // Printed cells put the shortname list on the first line and the
                             // sht_name list on the second, both upper-cased.
-                            wtbl.Rows[1][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
+                            wtbl.Rows[Array.IndexOf(Days, "Mo") + 1][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
                         }
                     }
                     else if (drow["cDay"].ToString() == "Tu")
@@ -545,9 +549,9 @@ namespace TimeTable
                             if (Subject.Length > 1)
                                 Subject = Subject.Substring(0, Subject.Length - 1);
 
-                            wtbl.Rows[2][i].SetTextAlign(WordTextAlign.Center);
+                            wtbl.Rows[Array.IndexOf(Days, "Tu") + 1][i].SetTextAlign(WordTextAlign.Center);
 
-                            wtbl.Rows[2][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
+                            wtbl.Rows[Array.IndexOf(Days, "Tu") + 1][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
                         }
                     }
                     else if (drow["cDay"].ToString() == "We")
@@ -575,9 +579,9 @@ namespace TimeTable
                             if (Subject.Length > 1)
                                 Subject = Subject.Substring(0, Subject.Length - 1);
 
-                            wtbl.Rows[3][i].SetTextAlign(WordTextAlign.Center);
+                            wtbl.Rows[Array.IndexOf(Days, "We") + 1][i].SetTextAlign(WordTextAlign.Center);
 
-                            wtbl.Rows[3][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
+                            wtbl.Rows[Array.IndexOf(Days, "We") + 1][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
                         }
                     }
                     else if (drow["cDay"].ToString() == "Th")
@@ -605,9 +609,9 @@ namespace TimeTable
                             if (Subject.Length > 1)
                                 Subject = Subject.Substring(0, Subject.Length - 1);
 
-                            wtbl.Rows[4][i].SetTextAlign(WordTextAlign.Center);
+                            wtbl.Rows[Array.IndexOf(Days, "Th") + 1][i].SetTextAlign(WordTextAlign.Center);
 
-                            wtbl.Rows[4][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
+                            wtbl.Rows[Array.IndexOf(Days, "Th") + 1][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
                         }
                     }
                     else if (drow["cDay"].ToString() == "Fr")
@@ -635,9 +639,9 @@ namespace TimeTable
                             if (Subject.Length > 1)
                                 Subject = Subject.Substring(0, Subject.Length - 1);
 
-                            wtbl.Rows[5][i].SetTextAlign(WordTextAlign.Center);
+                            wtbl.Rows[Array.IndexOf(Days, "Fr") + 1][i].SetTextAlign(WordTextAlign.Center);
 
-                            wtbl.Rows[5][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
+                            wtbl.Rows[Array.IndexOf(Days, "Fr") + 1][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
                         }
                     }
                     else if (drow["cDay"].ToString() == "Sa")
@@ -665,9 +669,9 @@ namespace TimeTable
                             if (Subject.Length > 1)
                                 Subject = Subject.Substring(0, Subject.Length - 1);
 
-                            wtbl.Rows[6][i].SetTextAlign(WordTextAlign.Center);
+                            wtbl.Rows[Array.IndexOf(Days, "Sa") + 1][i].SetTextAlign(WordTextAlign.Center);
 
-                            wtbl.Rows[6][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
+                            wtbl.Rows[Array.IndexOf(Days, "Sa") + 1][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
                         }
                     }
                     else if (drow["cDay"].ToString() == "Su")
@@ -695,9 +699,9 @@ namespace TimeTable
                             if (Subject.Length > 1)
                                 Subject = Subject.Substring(0, Subject.Length - 1);
 
-                            wtbl.Rows[7][i].SetTextAlign(WordTextAlign.Center);
+                            wtbl.Rows[Array.IndexOf(Days, "Su") + 1][i].SetTextAlign(WordTextAlign.Center);
 
-                            wtbl.Rows[7][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
+                            wtbl.Rows[Array.IndexOf(Days, "Su") + 1][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
                         }
                     }
                 }

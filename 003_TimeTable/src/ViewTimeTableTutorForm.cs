@@ -341,49 +341,52 @@ namespace TimeTable
 				for (int j = 0; j < entries.Length; j++)
 				{
 					DataRow entry = entries[j];
-					// Row is fixed by day code, Mo=1 through Su=7, and not by where the code sits
-					// in Workingday. The day headers line up with these rows only when Workingday
-					// lists days in that order, starting at Mo with no gaps. A code outside the
-					// seven is dropped.
+					// Row follows where the day code sits in Workingday, as the day headers do.
+					// Example: Su,Mo,Tu,We,Th puts Su in row 1 and Mo in row 2. A day not listed
+					// in Workingday or a code outside the seven is dropped.
+					if (Array.IndexOf(workingDays, entry["cDay"].ToString()) < 0)
+					{
+						continue;
+					}
 					if (Operators.CompareString(entry["cDay"].ToString(), "Mo", false) == 0)
 					{
-						this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), 1, index);
+						this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "Mo") + 1, index);
 					}
 					else
 					{
 						if (Operators.CompareString(entry["cDay"].ToString(), "Tu", false) == 0)
 						{
-							this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), 2, index);
+							this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "Tu") + 1, index);
 						}
 						else
 						{
 							if (Operators.CompareString(entry["cDay"].ToString(), "We", false) == 0)
 							{
-								this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), 3, index);
+								this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "We") + 1, index);
 							}
 							else
 							{
 								if (Operators.CompareString(entry["cDay"].ToString(), "Th", false) == 0)
 								{
-									this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), 4, index);
+									this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "Th") + 1, index);
 								}
 								else
 								{
 									if (Operators.CompareString(entry["cDay"].ToString(), "Fr", false) == 0)
 									{
-										this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), 5, index);
+										this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "Fr") + 1, index);
 									}
 									else
 									{
 										if (Operators.CompareString(entry["cDay"].ToString(), "Sa", false) == 0)
 										{
-											this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), 6, index);
+											this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "Sa") + 1, index);
 										}
 										else
 										{
 											if (Operators.CompareString(entry["cDay"].ToString(), "Su", false) == 0)
 											{
-												this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), 7, index);
+												this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "Su") + 1, index);
 											}
 										}
 									}
@@ -555,6 +558,12 @@ namespace TimeTable
 				for (int j = 0; j < entries.Length; j++)
 				{
 					DataRow entry = entries[j];
+					// Rows follow the day code's position in Workingday, as the day headers do. A
+					// day not listed there has no row in the table.
+					if (Array.IndexOf(workingDays, entry["cDay"].ToString()) < 0)
+					{
+						continue;
+					}
 					if (Operators.CompareString(entry["cDay"].ToString(), "Mo", false) == 0)
 					{
 						if (!sortedList.ContainsKey("Mo"))
@@ -586,8 +595,8 @@ namespace TimeTable
 							{
 								classes = classes.Substring(0, classes.Length - 1);
 							}
-							wordTable.Rows[1][index].SetTextAlign(WordTextAlign.MIDDLE);
-							wordTable.Rows[1][index].Write(string.Concat(new object[]
+							wordTable.Rows[Array.IndexOf(workingDays, "Mo") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+							wordTable.Rows[Array.IndexOf(workingDays, "Mo") + 1][index].Write(string.Concat(new object[]
 							{
 								subjects.ToUpper(),
 								'\n',
@@ -626,8 +635,8 @@ namespace TimeTable
 								{
 									classes = classes.Substring(0, classes.Length - 1);
 								}
-								wordTable.Rows[2][index].SetTextAlign(WordTextAlign.MIDDLE);
-								wordTable.Rows[2][index].Write(string.Concat(new object[]
+								wordTable.Rows[Array.IndexOf(workingDays, "Tu") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+								wordTable.Rows[Array.IndexOf(workingDays, "Tu") + 1][index].Write(string.Concat(new object[]
 								{
 									subjects.ToUpper(),
 									'\n',
@@ -666,8 +675,8 @@ namespace TimeTable
 									{
 										classes = classes.Substring(0, classes.Length - 1);
 									}
-									wordTable.Rows[3][index].SetTextAlign(WordTextAlign.MIDDLE);
-									wordTable.Rows[3][index].Write(string.Concat(new object[]
+									wordTable.Rows[Array.IndexOf(workingDays, "We") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+									wordTable.Rows[Array.IndexOf(workingDays, "We") + 1][index].Write(string.Concat(new object[]
 									{
 										subjects.ToUpper(),
 										'\n',
@@ -706,8 +715,8 @@ namespace TimeTable
 										{
 											classes = classes.Substring(0, classes.Length - 1);
 										}
-										wordTable.Rows[4][index].SetTextAlign(WordTextAlign.MIDDLE);
-										wordTable.Rows[4][index].Write(string.Concat(new object[]
+										wordTable.Rows[Array.IndexOf(workingDays, "Th") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+										wordTable.Rows[Array.IndexOf(workingDays, "Th") + 1][index].Write(string.Concat(new object[]
 										{
 											subjects.ToUpper(),
 											'\n',
@@ -746,8 +755,8 @@ namespace TimeTable
 											{
 												classes = classes.Substring(0, classes.Length - 1);
 											}
-											wordTable.Rows[5][index].SetTextAlign(WordTextAlign.MIDDLE);
-											wordTable.Rows[5][index].Write(string.Concat(new object[]
+											wordTable.Rows[Array.IndexOf(workingDays, "Fr") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+											wordTable.Rows[Array.IndexOf(workingDays, "Fr") + 1][index].Write(string.Concat(new object[]
 											{
 												subjects.ToUpper(),
 												'\n',
@@ -786,8 +795,8 @@ namespace TimeTable
 												{
 													classes = classes.Substring(0, classes.Length - 1);
 												}
-												wordTable.Rows[6][index].SetTextAlign(WordTextAlign.MIDDLE);
-												wordTable.Rows[6][index].Write(string.Concat(new object[]
+												wordTable.Rows[Array.IndexOf(workingDays, "Sa") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+												wordTable.Rows[Array.IndexOf(workingDays, "Sa") + 1][index].Write(string.Concat(new object[]
 												{
 													subjects.ToUpper(),
 													'\n',
@@ -826,8 +835,8 @@ namespace TimeTable
 													{
 														classes = classes.Substring(0, classes.Length - 1);
 													}
-													wordTable.Rows[7][index].SetTextAlign(WordTextAlign.MIDDLE);
-													wordTable.Rows[7][index].Write(string.Concat(new object[]
+													wordTable.Rows[Array.IndexOf(workingDays, "Su") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+													wordTable.Rows[Array.IndexOf(workingDays, "Su") + 1][index].Write(string.Concat(new object[]
 													{
 														subjects.ToUpper(),
 														'\n',
