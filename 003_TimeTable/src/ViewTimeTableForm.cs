@@ -82,7 +82,10 @@ namespace TimeTable
             lblTeacher.Margin = new Padding(3, 0, 3, 0);
 
             // Clears the grid and resets the counts before rebuilding, so repeated Show clicks
-            // replace the grid rather than add to it.
+            // replace the grid rather than add to it. The old cells are disposed, which frees
+            // their window handles.
+            while (TimeTableLayoutPanel.Controls.Count > 0)
+                TimeTableLayoutPanel.Controls[0].Dispose();
             TimeTableLayoutPanel.Controls.Clear();
             TimeTableLayoutPanel.RowCount = 0;
             TimeTableLayoutPanel.ColumnCount = 0;
@@ -354,16 +357,15 @@ namespace TimeTable
                 // add order below.
                 Panel pnl = (Panel)c;
 
-                // A later entry for an occupied cell merges only when one line equals the whole
-                // current text of that label. If both lines differ, the entry is not shown.
-                // Example: ("A","x") then ("A","y") gives A over "x,y". After a merge the label
-                // holds the joined text, so later entries are compared against "x,y" and not
-                // against "x".
-                if (pnl.Controls[0].Text == Subject)
+                // A later entry for an occupied cell adds each line to its label's comma list
+                // unless that list already holds it, as the printout does. Example: ("A","x")
+                // then ("A","y") gives A over "x,y", and ("B","z") after that gives "A,B" over
+                // "x,y,z".
+                if (!("," + pnl.Controls[1].Text + ",").Contains("," + Tutor + ","))
                 {
                     pnl.Controls[1].Text = pnl.Controls[1].Text + "," + Tutor;
                 }
-                else if (pnl.Controls[1].Text == Tutor)
+                if (!("," + pnl.Controls[0].Text + ",").Contains("," + Subject + ","))
                 {
                     pnl.Controls[0].Text = pnl.Controls[0].Text + "," + Subject;
                 }

@@ -35,7 +35,7 @@ namespace TimeTable
 		/// <summary>
 		/// Fills one (Row, Col) grid cell. The first entry for a cell creates a panel with a
 		/// subject label and a second label and adds one to WorkLoad. Later entries for the same
-		/// cell only extend a label and never add to the count. Callers pass the class id as Tutor.
+		/// cell only extend its labels and never add to the count. Callers pass the class id as Tutor.
 		/// </summary>
 		private void AddDataControl(string Subject, string Tutor, int Row, int Col)
 		{
@@ -77,17 +77,15 @@ namespace TimeTable
 				// and column 0, and callers only pass Row and Col of 1 or more. FlowLayoutPanel
 				// derives from Panel, so the cast holds.
 				Panel panel = (Panel)controlFromPosition;
-				// When the subject matches, the class is appended to the second label, e.g. "7A"
-				// then "7B" gives "7A,7B". The test is a binary comparison against the whole label
-				// text, so once a label holds a joined list, a single value no longer matches it.
-				// When neither label matches, the entry is not shown.
-				if (Operators.CompareString(panel.Controls[0].Text, Subject, false) == 0)
+				// Each value is appended to its label's comma list unless the list already holds
+				// it, as the printed export does, e.g. "7A" then "7B" gives "7A,7B", and a
+				// different subject and class in the same slot extend both labels.
+				if (!("," + panel.Controls[1].Text + ",").Contains("," + Tutor + ","))
 				{
 					Control tutorControl = panel.Controls[1];
 					tutorControl.Text = tutorControl.Text + "," + Tutor;
-					return;
 				}
-				if (Operators.CompareString(panel.Controls[1].Text, Tutor, false) == 0)
+				if (!("," + panel.Controls[0].Text + ",").Contains("," + Subject + ","))
 				{
 					Control subjectControl = panel.Controls[0];
 					subjectControl.Text = subjectControl.Text + "," + Subject;
@@ -117,7 +115,11 @@ namespace TimeTable
 			panel.Margin = new Padding(1);
 			Label label;
 			// The grid is rebuilt from scratch on every Show, so the previous tutor's cells are
-			// removed first.
+			// removed first and disposed, which frees their window handles.
+			while (this.TimeTableLayoutPanel.Controls.Count > 0)
+			{
+				this.TimeTableLayoutPanel.Controls[0].Dispose();
+			}
 			this.TimeTableLayoutPanel.Controls.Clear();
 			this.TimeTableLayoutPanel.RowCount = 0;
 			this.TimeTableLayoutPanel.ColumnCount = 0;
