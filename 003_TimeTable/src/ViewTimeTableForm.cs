@@ -82,7 +82,10 @@ namespace TimeTable
             lblTeacher.Margin = new Padding(3, 0, 3, 0);
 
             // Clears the grid and resets the counts before rebuilding, so repeated Show clicks
-            // replace the grid rather than add to it.
+            // replace the grid rather than add to it. The old cells are disposed, which frees
+            // their window handles.
+            while (TimeTableLayoutPanel.Controls.Count > 0)
+                TimeTableLayoutPanel.Controls[0].Dispose();
             TimeTableLayoutPanel.Controls.Clear();
             TimeTableLayoutPanel.RowCount = 0;
             TimeTableLayoutPanel.ColumnCount = 0;
@@ -259,37 +262,39 @@ namespace TimeTable
 
                 foreach (DataRow drow in drows)
                 {
-                    // Data rows are fixed by day code (Mo=1 through Su=7) rather than by position
-                    // in Workingday. These rows line up with the day headers only when Workingday
-                    // lists the days in that order starting at Mo. Codes outside Mo to Su are
-                    // skipped.
+                    // Data rows follow the day code's position in Workingday, as the day headers
+                    // do. Example: Su,Mo,Tu,We,Th puts Su in row 1 and Mo in row 2. Days not
+                    // listed in Workingday and codes outside Mo to Su are skipped.
+                    if (Array.IndexOf(Days, drow["cDay"].ToString()) < 0)
+                        continue;
+
                     if (drow["cDay"].ToString() == "Mo")
                     {
-                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), 1, i);
+                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), Array.IndexOf(Days, "Mo") + 1, i);
                     }
                     else if (drow["cDay"].ToString() == "Tu")
                     {
-                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), 2, i);
+                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), Array.IndexOf(Days, "Tu") + 1, i);
                     }
                     else if (drow["cDay"].ToString() == "We")
                     {
-                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), 3, i);
+                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), Array.IndexOf(Days, "We") + 1, i);
                     }
                     else if (drow["cDay"].ToString() == "Th")
                     {
-                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), 4, i);
+                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), Array.IndexOf(Days, "Th") + 1, i);
                     }
                     else if (drow["cDay"].ToString() == "Fr")
                     {
-                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), 5, i);
+                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), Array.IndexOf(Days, "Fr") + 1, i);
                     }
                     else if (drow["cDay"].ToString() == "Sa")
                     {
-                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), 6, i);
+                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), Array.IndexOf(Days, "Sa") + 1, i);
                     }
                     else if (drow["cDay"].ToString() == "Su")
                     {
-                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), 7, i);
+                        AddDataControl(drow["shortname"].ToString(), drow["sht_name"].ToString(), Array.IndexOf(Days, "Su") + 1, i);
                     }
                 }
 
@@ -352,16 +357,15 @@ namespace TimeTable
                 // add order below.
                 Panel pnl = (Panel)c;
 
-                // A later entry for an occupied cell merges only when one line equals the whole
-                // current text of that label. If both lines differ, the entry is not shown.
-                // Example: ("A","x") then ("A","y") gives A over "x,y". After a merge the label
-                // holds the joined text, so later entries are compared against "x,y" and not
-                // against "x".
-                if (pnl.Controls[0].Text == Subject)
+                // A later entry for an occupied cell adds each line to its label's comma list
+                // unless that list already holds it, as the printout does. Example: ("A","x")
+                // then ("A","y") gives A over "x,y", and ("B","z") after that gives "A,B" over
+                // "x,y,z".
+                if (!("," + pnl.Controls[1].Text + ",").Contains("," + Tutor + ","))
                 {
                     pnl.Controls[1].Text = pnl.Controls[1].Text + "," + Tutor;
                 }
-                else if (pnl.Controls[1].Text == Tutor)
+                if (!("," + pnl.Controls[0].Text + ",").Contains("," + Subject + ","))
                 {
                     pnl.Controls[0].Text = pnl.Controls[0].Text + "," + Subject;
                 }
@@ -412,9 +416,7 @@ namespace TimeTable
 
             string day = "";
 
-            // As on screen, row i follows the position in Workingday while the cells below use
-            // fixed rows Mo=1 through Su=7. The table has only Days.Length + 1 rows, so the two
-            // agree only for a Workingday that starts at Mo and runs in order.
+            // As on screen, row i follows the position in Workingday, and so do the cells below.
             foreach (string rowitem in Days)
             {
                 if (rowitem == "Mo")
@@ -482,6 +484,10 @@ namespace TimeTable
 
                 foreach (DataRow drow in drows)
                 {
+                    // A day not listed in Workingday has no row in the table.
+                    if (Array.IndexOf(Days, drow["cDay"].ToString()) < 0)
+                        continue;
+
                     if (drow["cDay"].ToString() == "Mo")
                     {
                         if (!slDays.ContainsKey("Mo"))
@@ -492,18 +498,18 @@ namespace TimeTable
                             string Tutor = "";
 
                             // Gathers every entry for this day and period into one comma list. The
-                            // Contains check on value + "," drops repeats. Example: rows (T1, M)
-                            // and (T2, M) give Tutor "T1,T2" and Subject "M". Because Contains
-                            // matches substrings, a value that is the tail of one already listed
-                            // (such as "A" after "BA") is also dropped.
+                            // Contains check on "," + value + "," drops repeats. Example: rows
+                            // (T1, M) and (T2, M) give Tutor "T1,T2" and Subject "M". The leading
+                            // comma keeps a value that is the tail of one already listed (such as
+                            // "A" after "BA").
                             DataRow[] drowtts = dtTimeTable.Select("cDay='Mo' and period='" + dr["period"].ToString() + "'");
 
                             foreach (DataRow drowtt in drowtts)
                             {
-                                if (!Tutor.Contains(drowtt["shortname"].ToString() + ","))
+                                if (!("," + Tutor).Contains("," + drowtt["shortname"].ToString() + ","))
                                     Tutor = Tutor + drowtt["shortname"].ToString() + ",";
 
-                                if (!Subject.Contains(drowtt["sht_name"].ToString() + ","))
+                                if (!("," + Subject).Contains("," + drowtt["sht_name"].ToString() + ","))
                                     Subject = Subject + drowtt["sht_name"].ToString() + ",";
                             }
 
@@ -514,10 +520,10 @@ namespace TimeTable
                             if (Subject.Length > 1)
                                 Subject = Subject.Substring(0, Subject.Length - 1);
 
-                            wtbl.Rows[1][i].SetTextAlign(WordTextAlign.Center);
+                            wtbl.Rows[Array.IndexOf(Days, "Mo") + 1][i].SetTextAlign(WordTextAlign.Center);
                             // Printed cells put the shortname list on the first line and the
                             // sht_name list on the second, both upper-cased.
-                            wtbl.Rows[1][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
+                            wtbl.Rows[Array.IndexOf(Days, "Mo") + 1][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
                         }
                     }
                     else if (drow["cDay"].ToString() == "Tu")
@@ -533,10 +539,10 @@ namespace TimeTable
 
                             foreach (DataRow drowtt in drowtts)
                             {
-                                if (!Tutor.Contains(drowtt["shortname"].ToString() + ","))
+                                if (!("," + Tutor).Contains("," + drowtt["shortname"].ToString() + ","))
                                     Tutor = Tutor + drowtt["shortname"].ToString() + ",";
 
-                                if (!Subject.Contains(drowtt["sht_name"].ToString() + ","))
+                                if (!("," + Subject).Contains("," + drowtt["sht_name"].ToString() + ","))
                                     Subject = Subject + drowtt["sht_name"].ToString() + ",";
                             }
 
@@ -545,9 +551,9 @@ namespace TimeTable
                             if (Subject.Length > 1)
                                 Subject = Subject.Substring(0, Subject.Length - 1);
 
-                            wtbl.Rows[2][i].SetTextAlign(WordTextAlign.Center);
+                            wtbl.Rows[Array.IndexOf(Days, "Tu") + 1][i].SetTextAlign(WordTextAlign.Center);
 
-                            wtbl.Rows[2][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
+                            wtbl.Rows[Array.IndexOf(Days, "Tu") + 1][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
                         }
                     }
                     else if (drow["cDay"].ToString() == "We")
@@ -563,10 +569,10 @@ namespace TimeTable
 
                             foreach (DataRow drowtt in drowtts)
                             {
-                                if (!Tutor.Contains(drowtt["shortname"].ToString() + ","))
+                                if (!("," + Tutor).Contains("," + drowtt["shortname"].ToString() + ","))
                                     Tutor = Tutor + drowtt["shortname"].ToString() + ",";
 
-                                if (!Subject.Contains(drowtt["sht_name"].ToString() + ","))
+                                if (!("," + Subject).Contains("," + drowtt["sht_name"].ToString() + ","))
                                     Subject = Subject + drowtt["sht_name"].ToString() + ",";
                             }
 
@@ -575,9 +581,9 @@ namespace TimeTable
                             if (Subject.Length > 1)
                                 Subject = Subject.Substring(0, Subject.Length - 1);
 
-                            wtbl.Rows[3][i].SetTextAlign(WordTextAlign.Center);
+                            wtbl.Rows[Array.IndexOf(Days, "We") + 1][i].SetTextAlign(WordTextAlign.Center);
 
-                            wtbl.Rows[3][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
+                            wtbl.Rows[Array.IndexOf(Days, "We") + 1][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
                         }
                     }
                     else if (drow["cDay"].ToString() == "Th")
@@ -593,10 +599,10 @@ namespace TimeTable
 
                             foreach (DataRow drowtt in drowtts)
                             {
-                                if (!Tutor.Contains(drowtt["shortname"].ToString() + ","))
+                                if (!("," + Tutor).Contains("," + drowtt["shortname"].ToString() + ","))
                                     Tutor = Tutor + drowtt["shortname"].ToString() + ",";
 
-                                if (!Subject.Contains(drowtt["sht_name"].ToString() + ","))
+                                if (!("," + Subject).Contains("," + drowtt["sht_name"].ToString() + ","))
                                     Subject = Subject + drowtt["sht_name"].ToString() + ",";
                             }
 
@@ -605,9 +611,9 @@ namespace TimeTable
                             if (Subject.Length > 1)
                                 Subject = Subject.Substring(0, Subject.Length - 1);
 
-                            wtbl.Rows[4][i].SetTextAlign(WordTextAlign.Center);
+                            wtbl.Rows[Array.IndexOf(Days, "Th") + 1][i].SetTextAlign(WordTextAlign.Center);
 
-                            wtbl.Rows[4][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
+                            wtbl.Rows[Array.IndexOf(Days, "Th") + 1][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
                         }
                     }
                     else if (drow["cDay"].ToString() == "Fr")
@@ -623,10 +629,10 @@ namespace TimeTable
 
                             foreach (DataRow drowtt in drowtts)
                             {
-                                if (!Tutor.Contains(drowtt["shortname"].ToString() + ","))
+                                if (!("," + Tutor).Contains("," + drowtt["shortname"].ToString() + ","))
                                     Tutor = Tutor + drowtt["shortname"].ToString() + ",";
 
-                                if (!Subject.Contains(drowtt["sht_name"].ToString() + ","))
+                                if (!("," + Subject).Contains("," + drowtt["sht_name"].ToString() + ","))
                                     Subject = Subject + drowtt["sht_name"].ToString() + ",";
                             }
 
@@ -635,9 +641,9 @@ namespace TimeTable
                             if (Subject.Length > 1)
                                 Subject = Subject.Substring(0, Subject.Length - 1);
 
-                            wtbl.Rows[5][i].SetTextAlign(WordTextAlign.Center);
+                            wtbl.Rows[Array.IndexOf(Days, "Fr") + 1][i].SetTextAlign(WordTextAlign.Center);
 
-                            wtbl.Rows[5][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
+                            wtbl.Rows[Array.IndexOf(Days, "Fr") + 1][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
                         }
                     }
                     else if (drow["cDay"].ToString() == "Sa")
@@ -653,10 +659,10 @@ namespace TimeTable
 
                             foreach (DataRow drowtt in drowtts)
                             {
-                                if (!Tutor.Contains(drowtt["shortname"].ToString() + ","))
+                                if (!("," + Tutor).Contains("," + drowtt["shortname"].ToString() + ","))
                                     Tutor = Tutor + drowtt["shortname"].ToString() + ",";
 
-                                if (!Subject.Contains(drowtt["sht_name"].ToString() + ","))
+                                if (!("," + Subject).Contains("," + drowtt["sht_name"].ToString() + ","))
                                     Subject = Subject + drowtt["sht_name"].ToString() + ",";
                             }
 
@@ -665,9 +671,9 @@ namespace TimeTable
                             if (Subject.Length > 1)
                                 Subject = Subject.Substring(0, Subject.Length - 1);
 
-                            wtbl.Rows[6][i].SetTextAlign(WordTextAlign.Center);
+                            wtbl.Rows[Array.IndexOf(Days, "Sa") + 1][i].SetTextAlign(WordTextAlign.Center);
 
-                            wtbl.Rows[6][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
+                            wtbl.Rows[Array.IndexOf(Days, "Sa") + 1][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
                         }
                     }
                     else if (drow["cDay"].ToString() == "Su")
@@ -683,10 +689,10 @@ namespace TimeTable
 
                             foreach (DataRow drowtt in drowtts)
                             {
-                                if (!Tutor.Contains(drowtt["shortname"].ToString() + ","))
+                                if (!("," + Tutor).Contains("," + drowtt["shortname"].ToString() + ","))
                                     Tutor = Tutor + drowtt["shortname"].ToString() + ",";
 
-                                if (!Subject.Contains(drowtt["sht_name"].ToString() + ","))
+                                if (!("," + Subject).Contains("," + drowtt["sht_name"].ToString() + ","))
                                     Subject = Subject + drowtt["sht_name"].ToString() + ",";
                             }
 
@@ -695,9 +701,9 @@ namespace TimeTable
                             if (Subject.Length > 1)
                                 Subject = Subject.Substring(0, Subject.Length - 1);
 
-                            wtbl.Rows[7][i].SetTextAlign(WordTextAlign.Center);
+                            wtbl.Rows[Array.IndexOf(Days, "Su") + 1][i].SetTextAlign(WordTextAlign.Center);
 
-                            wtbl.Rows[7][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
+                            wtbl.Rows[Array.IndexOf(Days, "Su") + 1][i].Write(Tutor.ToUpper() + '\n' + Subject.ToUpper());
                         }
                     }
                 }

@@ -35,7 +35,7 @@ namespace TimeTable
 		/// <summary>
 		/// Fills one (Row, Col) grid cell. The first entry for a cell creates a panel with a
 		/// subject label and a second label and adds one to WorkLoad. Later entries for the same
-		/// cell only extend a label and never add to the count. Callers pass the class id as Tutor.
+		/// cell only extend its labels and never add to the count. Callers pass the class id as Tutor.
 		/// </summary>
 		private void AddDataControl(string Subject, string Tutor, int Row, int Col)
 		{
@@ -77,17 +77,15 @@ namespace TimeTable
 				// and column 0, and callers only pass Row and Col of 1 or more. FlowLayoutPanel
 				// derives from Panel, so the cast holds.
 				Panel panel = (Panel)controlFromPosition;
-				// When the subject matches, the class is appended to the second label, e.g. "7A"
-				// then "7B" gives "7A,7B". The test is a binary comparison against the whole label
-				// text, so once a label holds a joined list, a single value no longer matches it.
-				// When neither label matches, the entry is not shown.
-				if (Operators.CompareString(panel.Controls[0].Text, Subject, false) == 0)
+				// Each value is appended to its label's comma list unless the list already holds
+				// it, as the printed export does, e.g. "7A" then "7B" gives "7A,7B", and a
+				// different subject and class in the same slot extend both labels.
+				if (!("," + panel.Controls[1].Text + ",").Contains("," + Tutor + ","))
 				{
 					Control tutorControl = panel.Controls[1];
 					tutorControl.Text = tutorControl.Text + "," + Tutor;
-					return;
 				}
-				if (Operators.CompareString(panel.Controls[1].Text, Tutor, false) == 0)
+				if (!("," + panel.Controls[0].Text + ",").Contains("," + Subject + ","))
 				{
 					Control subjectControl = panel.Controls[0];
 					subjectControl.Text = subjectControl.Text + "," + Subject;
@@ -117,7 +115,11 @@ namespace TimeTable
 			panel.Margin = new Padding(1);
 			Label label;
 			// The grid is rebuilt from scratch on every Show, so the previous tutor's cells are
-			// removed first.
+			// removed first and disposed, which frees their window handles.
+			while (this.TimeTableLayoutPanel.Controls.Count > 0)
+			{
+				this.TimeTableLayoutPanel.Controls[0].Dispose();
+			}
 			this.TimeTableLayoutPanel.Controls.Clear();
 			this.TimeTableLayoutPanel.RowCount = 0;
 			this.TimeTableLayoutPanel.ColumnCount = 0;
@@ -341,49 +343,52 @@ namespace TimeTable
 				for (int j = 0; j < entries.Length; j++)
 				{
 					DataRow entry = entries[j];
-					// Row is fixed by day code, Mo=1 through Su=7, and not by where the code sits
-					// in Workingday. The day headers line up with these rows only when Workingday
-					// lists days in that order, starting at Mo with no gaps. A code outside the
-					// seven is dropped.
+					// Row follows where the day code sits in Workingday, as the day headers do.
+					// Example: Su,Mo,Tu,We,Th puts Su in row 1 and Mo in row 2. A day not listed
+					// in Workingday or a code outside the seven is dropped.
+					if (Array.IndexOf(workingDays, entry["cDay"].ToString()) < 0)
+					{
+						continue;
+					}
 					if (Operators.CompareString(entry["cDay"].ToString(), "Mo", false) == 0)
 					{
-						this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), 1, index);
+						this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "Mo") + 1, index);
 					}
 					else
 					{
 						if (Operators.CompareString(entry["cDay"].ToString(), "Tu", false) == 0)
 						{
-							this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), 2, index);
+							this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "Tu") + 1, index);
 						}
 						else
 						{
 							if (Operators.CompareString(entry["cDay"].ToString(), "We", false) == 0)
 							{
-								this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), 3, index);
+								this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "We") + 1, index);
 							}
 							else
 							{
 								if (Operators.CompareString(entry["cDay"].ToString(), "Th", false) == 0)
 								{
-									this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), 4, index);
+									this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "Th") + 1, index);
 								}
 								else
 								{
 									if (Operators.CompareString(entry["cDay"].ToString(), "Fr", false) == 0)
 									{
-										this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), 5, index);
+										this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "Fr") + 1, index);
 									}
 									else
 									{
 										if (Operators.CompareString(entry["cDay"].ToString(), "Sa", false) == 0)
 										{
-											this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), 6, index);
+											this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "Sa") + 1, index);
 										}
 										else
 										{
 											if (Operators.CompareString(entry["cDay"].ToString(), "Su", false) == 0)
 											{
-												this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), 7, index);
+												this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "Su") + 1, index);
 											}
 										}
 									}
@@ -555,6 +560,12 @@ namespace TimeTable
 				for (int j = 0; j < entries.Length; j++)
 				{
 					DataRow entry = entries[j];
+					// Rows follow the day code's position in Workingday, as the day headers do. A
+					// day not listed there has no row in the table.
+					if (Array.IndexOf(workingDays, entry["cDay"].ToString()) < 0)
+					{
+						continue;
+					}
 					if (Operators.CompareString(entry["cDay"].ToString(), "Mo", false) == 0)
 					{
 						if (!sortedList.ContainsKey("Mo"))
@@ -569,11 +580,11 @@ namespace TimeTable
 								// Subjects and classes collect as comma-terminated lists with
 								// repeats skipped. The last comma is then cut, e.g. "MATH,ENG,"
 								// becomes "MATH,ENG". The text is upper-cased for the document.
-								if (!subjects.Contains(dayEntry["shortname"].ToString() + ","))
+								if (!("," + subjects).Contains("," + dayEntry["shortname"].ToString() + ","))
 								{
 									subjects = subjects + dayEntry["shortname"].ToString() + ",";
 								}
-								if (!classes.Contains(dayEntry["cls_id"].ToString() + ","))
+								if (!("," + classes).Contains("," + dayEntry["cls_id"].ToString() + ","))
 								{
 									classes = classes + dayEntry["cls_id"].ToString() + ",";
 								}
@@ -586,8 +597,8 @@ namespace TimeTable
 							{
 								classes = classes.Substring(0, classes.Length - 1);
 							}
-							wordTable.Rows[1][index].SetTextAlign(WordTextAlign.MIDDLE);
-							wordTable.Rows[1][index].Write(string.Concat(new object[]
+							wordTable.Rows[Array.IndexOf(workingDays, "Mo") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+							wordTable.Rows[Array.IndexOf(workingDays, "Mo") + 1][index].Write(string.Concat(new object[]
 							{
 								subjects.ToUpper(),
 								'\n',
@@ -609,11 +620,11 @@ namespace TimeTable
 								for (int k = 0; k < dayEntries.Length; k++)
 								{
 									DataRow dayEntry = dayEntries[k];
-									if (!subjects.Contains(dayEntry["shortname"].ToString() + ","))
+									if (!("," + subjects).Contains("," + dayEntry["shortname"].ToString() + ","))
 									{
 										subjects = subjects + dayEntry["shortname"].ToString() + ",";
 									}
-									if (!classes.Contains(dayEntry["cls_id"].ToString() + ","))
+									if (!("," + classes).Contains("," + dayEntry["cls_id"].ToString() + ","))
 									{
 										classes = classes + dayEntry["cls_id"].ToString() + ",";
 									}
@@ -626,8 +637,8 @@ namespace TimeTable
 								{
 									classes = classes.Substring(0, classes.Length - 1);
 								}
-								wordTable.Rows[2][index].SetTextAlign(WordTextAlign.MIDDLE);
-								wordTable.Rows[2][index].Write(string.Concat(new object[]
+								wordTable.Rows[Array.IndexOf(workingDays, "Tu") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+								wordTable.Rows[Array.IndexOf(workingDays, "Tu") + 1][index].Write(string.Concat(new object[]
 								{
 									subjects.ToUpper(),
 									'\n',
@@ -649,11 +660,11 @@ namespace TimeTable
 									for (int k = 0; k < dayEntries.Length; k++)
 									{
 										DataRow dayEntry = dayEntries[k];
-										if (!subjects.Contains(dayEntry["shortname"].ToString() + ","))
+										if (!("," + subjects).Contains("," + dayEntry["shortname"].ToString() + ","))
 										{
 											subjects = subjects + dayEntry["shortname"].ToString() + ",";
 										}
-										if (!classes.Contains(dayEntry["cls_id"].ToString() + ","))
+										if (!("," + classes).Contains("," + dayEntry["cls_id"].ToString() + ","))
 										{
 											classes = classes + dayEntry["cls_id"].ToString() + ",";
 										}
@@ -666,8 +677,8 @@ namespace TimeTable
 									{
 										classes = classes.Substring(0, classes.Length - 1);
 									}
-									wordTable.Rows[3][index].SetTextAlign(WordTextAlign.MIDDLE);
-									wordTable.Rows[3][index].Write(string.Concat(new object[]
+									wordTable.Rows[Array.IndexOf(workingDays, "We") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+									wordTable.Rows[Array.IndexOf(workingDays, "We") + 1][index].Write(string.Concat(new object[]
 									{
 										subjects.ToUpper(),
 										'\n',
@@ -689,11 +700,11 @@ namespace TimeTable
 										for (int k = 0; k < dayEntries.Length; k++)
 										{
 											DataRow dayEntry = dayEntries[k];
-											if (!subjects.Contains(dayEntry["shortname"].ToString() + ","))
+											if (!("," + subjects).Contains("," + dayEntry["shortname"].ToString() + ","))
 											{
 												subjects = subjects + dayEntry["shortname"].ToString() + ",";
 											}
-											if (!classes.Contains(dayEntry["cls_id"].ToString() + ","))
+											if (!("," + classes).Contains("," + dayEntry["cls_id"].ToString() + ","))
 											{
 												classes = classes + dayEntry["cls_id"].ToString() + ",";
 											}
@@ -706,8 +717,8 @@ namespace TimeTable
 										{
 											classes = classes.Substring(0, classes.Length - 1);
 										}
-										wordTable.Rows[4][index].SetTextAlign(WordTextAlign.MIDDLE);
-										wordTable.Rows[4][index].Write(string.Concat(new object[]
+										wordTable.Rows[Array.IndexOf(workingDays, "Th") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+										wordTable.Rows[Array.IndexOf(workingDays, "Th") + 1][index].Write(string.Concat(new object[]
 										{
 											subjects.ToUpper(),
 											'\n',
@@ -729,11 +740,11 @@ namespace TimeTable
 											for (int k = 0; k < dayEntries.Length; k++)
 											{
 												DataRow dayEntry = dayEntries[k];
-												if (!subjects.Contains(dayEntry["shortname"].ToString() + ","))
+												if (!("," + subjects).Contains("," + dayEntry["shortname"].ToString() + ","))
 												{
 													subjects = subjects + dayEntry["shortname"].ToString() + ",";
 												}
-												if (!classes.Contains(dayEntry["cls_id"].ToString() + ","))
+												if (!("," + classes).Contains("," + dayEntry["cls_id"].ToString() + ","))
 												{
 													classes = classes + dayEntry["cls_id"].ToString() + ",";
 												}
@@ -746,8 +757,8 @@ namespace TimeTable
 											{
 												classes = classes.Substring(0, classes.Length - 1);
 											}
-											wordTable.Rows[5][index].SetTextAlign(WordTextAlign.MIDDLE);
-											wordTable.Rows[5][index].Write(string.Concat(new object[]
+											wordTable.Rows[Array.IndexOf(workingDays, "Fr") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+											wordTable.Rows[Array.IndexOf(workingDays, "Fr") + 1][index].Write(string.Concat(new object[]
 											{
 												subjects.ToUpper(),
 												'\n',
@@ -769,11 +780,11 @@ namespace TimeTable
 												for (int k = 0; k < dayEntries.Length; k++)
 												{
 													DataRow dayEntry = dayEntries[k];
-													if (!subjects.Contains(dayEntry["shortname"].ToString() + ","))
+													if (!("," + subjects).Contains("," + dayEntry["shortname"].ToString() + ","))
 													{
 														subjects = subjects + dayEntry["shortname"].ToString() + ",";
 													}
-													if (!classes.Contains(dayEntry["cls_id"].ToString() + ","))
+													if (!("," + classes).Contains("," + dayEntry["cls_id"].ToString() + ","))
 													{
 														classes = classes + dayEntry["cls_id"].ToString() + ",";
 													}
@@ -786,8 +797,8 @@ namespace TimeTable
 												{
 													classes = classes.Substring(0, classes.Length - 1);
 												}
-												wordTable.Rows[6][index].SetTextAlign(WordTextAlign.MIDDLE);
-												wordTable.Rows[6][index].Write(string.Concat(new object[]
+												wordTable.Rows[Array.IndexOf(workingDays, "Sa") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+												wordTable.Rows[Array.IndexOf(workingDays, "Sa") + 1][index].Write(string.Concat(new object[]
 												{
 													subjects.ToUpper(),
 													'\n',
@@ -809,11 +820,11 @@ namespace TimeTable
 													for (int k = 0; k < dayEntries.Length; k++)
 													{
 														DataRow dayEntry = dayEntries[k];
-														if (!subjects.Contains(dayEntry["shortname"].ToString() + ","))
+														if (!("," + subjects).Contains("," + dayEntry["shortname"].ToString() + ","))
 														{
 															subjects = subjects + dayEntry["shortname"].ToString() + ",";
 														}
-														if (!classes.Contains(dayEntry["cls_id"].ToString() + ","))
+														if (!("," + classes).Contains("," + dayEntry["cls_id"].ToString() + ","))
 														{
 															classes = classes + dayEntry["cls_id"].ToString() + ",";
 														}
@@ -826,8 +837,8 @@ namespace TimeTable
 													{
 														classes = classes.Substring(0, classes.Length - 1);
 													}
-													wordTable.Rows[7][index].SetTextAlign(WordTextAlign.MIDDLE);
-													wordTable.Rows[7][index].Write(string.Concat(new object[]
+													wordTable.Rows[Array.IndexOf(workingDays, "Su") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+													wordTable.Rows[Array.IndexOf(workingDays, "Su") + 1][index].Write(string.Concat(new object[]
 													{
 														subjects.ToUpper(),
 														'\n',
