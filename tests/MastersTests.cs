@@ -259,17 +259,21 @@ namespace TimeTable.Tests
         }
 
         [Fact]
-        public void ViewOnlyHidesTheSaveButtonsAndTheGridMenus()
+        public void ViewOnlyHidesTheSaveButtonsAndTheGridMenusAndSavesNoPeriods()
         {
             Open(entry: false);
-            string[] saves = { null, "SaveButton", "SaveClassButton", "SaveSubjectButton", "SaveTutorButton" };
-            for (int tab = GeneralTab; tab <= TutorsTab; tab++)
+            string[] saves = { "PeriodsSaveButton", "SaveButton", "SaveClassButton", "SaveSubjectButton", "SaveTutorButton" };
+            for (int tab = PeriodsTab; tab <= TutorsTab; tab++)
             {
                 Tab(tab);
                 Assert.False(Field<Button>(saves[tab]).Visible);
             }
             Assert.Empty(Field<ContextMenuStrip>("SubjectsContextMenuStrip").Items);
             Assert.True(Field<DataGridView>("PeriodsDataGridView").ReadOnly);
+            Tab(PeriodsTab);
+            Type("NoofPeriodsTextBox", "3");
+            Click("PeriodsSaveButton");
+            Assert.Equal(2L, Db("select count(*) from periods"));
         }
 
         [Fact]

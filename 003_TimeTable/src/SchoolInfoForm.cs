@@ -1266,10 +1266,10 @@ namespace TimeTable
         private void SchoolInfoForm_Load(object sender, EventArgs e)
         {
             // View-only mode hides every Save button, empties the Edit/Delete context menus and
-            // locks the periods grid. The Periods save button is left visible, but it is still
-            // gated by the serial key check.
+            // locks the periods grid.
             if (m_MastersView && !m_MastersEntry)
             {
+                this.PeriodsSaveButton.Visible = false;
                 this.SaveButton.Visible = false;
                 this.SaveClassButton.Visible = false;
                 this.SaveSubjectButton.Visible = false;
