@@ -128,6 +128,9 @@ namespace TimeTable.Tests
             Assert.Equal(0L, TestDb.Scalar("TimeTable", "select count(*) from TimeTablesList where title='Term 0'"));
             Assert.False(File.Exists(TestDb.PathOf("TimeTable_Term0")));
             Assert.Equal(new[] { "BASIC" }, Links().Select(l => l.Text));
+            ComboBox existing = Field<ComboBox>("ExistingComboBox");
+            Assert.Equal(new[] { "BASIC" }, existing.Items.Cast<object>().Select(existing.GetItemText));
+            Assert.Equal(-1, existing.SelectedIndex);
         }
     }
 }

@@ -178,6 +178,16 @@ namespace TimeTable
                     int rn = tableLayoutPanel1.GetRow(myTaskItem);
                     tableLayoutPanel1.Controls.Remove(myTaskItem);
                     tableLayoutPanel1.Controls.Remove(tableLayoutPanel1.GetControlFromPosition(0, rn));
+                    // The Create Copy list shows this same table, so the deleted file is no
+                    // longer offered as a source. Removing rows moves the list's selection, so
+                    // the earlier choice is put back, or none when it was the deleted timetable.
+                    string mySource = Convert.ToString(ExistingComboBox.SelectedValue);
+                    foreach (DataRow myRow in myTimeTables.Select())
+                        if (myRow["dbName"].ToString() == DBName)
+                            myTimeTables.Rows.Remove(myRow);
+                    ExistingComboBox.SelectedIndex = -1;
+                    if (mySource != "" && mySource != DBName)
+                        ExistingComboBox.SelectedValue = mySource;
                 }
             }
         }
