@@ -64,8 +64,8 @@ namespace TimeTable
                         myTaskItem = new TaskItem();
                         myTaskItem.Text = "Delete";
                         // The title and the file name are packed into one tag.
-                        // TaskItemDelete_Click splits it on '~' and takes the first two parts as
-                        // title and file name.
+                        // TaskItemDelete_Click splits it on '~' and takes the last part as the
+                        // file name and the rest, which may hold '~' itself, as the title.
                         myTaskItem.Tag = myRow["title"].ToString() + "~" + myRow["dbName"].ToString();
                         myTaskItem.Size = new System.Drawing.Size(50, 16);
                         myTaskItem.Click += new EventHandler(TaskItemDelete_Click);
@@ -162,8 +162,8 @@ namespace TimeTable
             TaskItem myTaskItem = (TaskItem)sender;
             string myTag = myTaskItem.Tag.ToString();
             string[] myTags = myTag.Split('~');
-            string Title = myTags[0];
-            string DBName = myTags[1];
+            string Title = string.Join("~", myTags, 0, myTags.Length - 1);
+            string DBName = myTags[myTags.Length - 1];
             if (MessageBox.Show("Are you sure you want to delete", "", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
             {
 
