@@ -100,6 +100,7 @@ namespace TimeTable
             TimeTableCreateForm myTimeTableCreateForm = new TimeTableCreateForm();
             if (myTimeTableCreateForm.ShowDialog() == DialogResult.OK)
                 Title = myTimeTableCreateForm.TimeTableName;
+            myTimeTableCreateForm.Dispose();
 
             if (Title == string.Empty)
             {
