@@ -184,6 +184,7 @@ namespace TimeTable
             // Set the Text and Tag from the dialog before refilling, because FillWorkLoad reads
             // the Tag.
             TutorTextBox.Tag = TForm.TutorQuery;
+            TForm.Dispose();
             FillWorkLoad();
         }
 

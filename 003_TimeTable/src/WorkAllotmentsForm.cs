@@ -355,6 +355,7 @@ namespace TimeTable
             // Both fields are copied back and the grid is reloaded each time the dialog closes.
             ClassTextBox.Text = classForm.ClassSelected;
             ClassTextBox.Tag = classForm.ClassQuery;
+            classForm.Dispose();
             FillWorkLoad();
         }
     }
