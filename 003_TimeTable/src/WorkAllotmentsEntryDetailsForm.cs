@@ -171,6 +171,8 @@ namespace TimeTable
             // The path is fixed beside the program, so every print goes to the same file.
             // Process.Start then opens it with the program associated with .doc files.
             NDoc.SaveToFile(Application.StartupPath + "\\WorkAllotments.doc");
+            TextFont.Dispose();
+            TextFont_B.Dispose();
             System.Diagnostics.Process.Start(Application.StartupPath + "\\WorkAllotments.doc");
 
         }

@@ -341,6 +341,8 @@ namespace TimeTable
             // The report is always written to the same file beside the executable, replacing any
             // earlier export.
             MyDoc.SaveToFile(Application.StartupPath + "\\WorkAllotments.doc");
+            header_1.Dispose();
+            header_2.Dispose();
             // Opens the saved file with whatever program is associated with .doc files.
             Process.Start(Application.StartupPath + "\\WorkAllotments.doc");
 
