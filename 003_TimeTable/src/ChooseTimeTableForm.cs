@@ -64,8 +64,8 @@ namespace TimeTable
                         myTaskItem = new TaskItem();
                         myTaskItem.Text = "Delete";
                         // The title and the file name are packed into one tag.
-                        // TaskItemDelete_Click splits it on '~' and takes the first two parts as
-                        // title and file name.
+                        // TaskItemDelete_Click splits it on '~' and takes the last part as the
+                        // file name and the rest, which may hold '~' itself, as the title.
                         myTaskItem.Tag = myRow["title"].ToString() + "~" + myRow["dbName"].ToString();
                         myTaskItem.Size = new System.Drawing.Size(50, 16);
                         myTaskItem.Click += new EventHandler(TaskItemDelete_Click);
@@ -100,6 +100,7 @@ namespace TimeTable
             TimeTableCreateForm myTimeTableCreateForm = new TimeTableCreateForm();
             if (myTimeTableCreateForm.ShowDialog() == DialogResult.OK)
                 Title = myTimeTableCreateForm.TimeTableName;
+            myTimeTableCreateForm.Dispose();
 
             if (Title == string.Empty)
             {
@@ -162,8 +163,8 @@ namespace TimeTable
             TaskItem myTaskItem = (TaskItem)sender;
             string myTag = myTaskItem.Tag.ToString();
             string[] myTags = myTag.Split('~');
-            string Title = myTags[0];
-            string DBName = myTags[1];
+            string Title = string.Join("~", myTags, 0, myTags.Length - 1);
+            string DBName = myTags[myTags.Length - 1];
             if (MessageBox.Show("Are you sure you want to delete", "", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
             {
 
@@ -178,6 +179,16 @@ namespace TimeTable
                     int rn = tableLayoutPanel1.GetRow(myTaskItem);
                     tableLayoutPanel1.Controls.Remove(myTaskItem);
                     tableLayoutPanel1.Controls.Remove(tableLayoutPanel1.GetControlFromPosition(0, rn));
+                    // The Create Copy list shows this same table, so the deleted file is no
+                    // longer offered as a source. Removing rows moves the list's selection, so
+                    // the earlier choice is put back, or none when it was the deleted timetable.
+                    string mySource = Convert.ToString(ExistingComboBox.SelectedValue);
+                    foreach (DataRow myRow in myTimeTables.Select())
+                        if (myRow["dbName"].ToString() == DBName)
+                            myTimeTables.Rows.Remove(myRow);
+                    ExistingComboBox.SelectedIndex = -1;
+                    if (mySource != "" && mySource != DBName)
+                        ExistingComboBox.SelectedValue = mySource;
                 }
             }
         }
