@@ -44,16 +44,19 @@ namespace TimeTable
             mySchoolInfoForm.m_MastersEntry = m_MastersEntry;
             mySchoolInfoForm.m_MastersView = m_MastersView;
             mySchoolInfoForm.ShowDialog(this);
+            mySchoolInfoForm.Dispose();
         }
 
         private void WorkAllotmentsButton_Click(object sender, EventArgs e)
         {
-            new WorkAllotmentsForm().ShowDialog(this);
+            using (WorkAllotmentsForm myForm = new WorkAllotmentsForm())
+                myForm.ShowDialog(this);
         }
 
         private void WorkAllotmentsEntryButton_Click(object sender, EventArgs e)
         {
-            new WorkAllotmentsEntryDetailsForm().ShowDialog(this);
+            using (WorkAllotmentsEntryDetailsForm myForm = new WorkAllotmentsEntryDetailsForm())
+                myForm.ShowDialog(this);
         }
 
         private void GenerateButton_Click(object sender, EventArgs e)
@@ -66,12 +69,14 @@ namespace TimeTable
 
         private void ClassTimeTableButton_Click(object sender, EventArgs e)
         {
-            new ViewTimeTableForm().ShowDialog(this);
+            using (ViewTimeTableForm myForm = new ViewTimeTableForm())
+                myForm.ShowDialog(this);
         }
 
         private void TutorTimeTableButton_Click(object sender, EventArgs e)
         {
-            new ViewTimeTableTutorForm().ShowDialog(this);
+            using (ViewTimeTableTutorForm myForm = new ViewTimeTableTutorForm())
+                myForm.ShowDialog(this);
         }
 
         private void SchoolTimeTableButton_Click(object sender, EventArgs e)
@@ -79,6 +84,7 @@ namespace TimeTable
             ViewTimeTableSchoolForm myViewTimeTableSchoolForm = new ViewTimeTableSchoolForm();
             myViewTimeTableSchoolForm.m_TimeTableModify = m_TimeTableModify;
             myViewTimeTableSchoolForm.ShowDialog(this);
+            myViewTimeTableSchoolForm.Dispose();
         }
 
         private void MainScreenForm_FormClosed(object sender, FormClosedEventArgs e)
