@@ -50,14 +50,15 @@ INSERT INTO Time_Table(id, cday, cls_id, period, tutorid, subjectid, RecordType)
             return (long)TestDb.Scalar(title, "SELECT count(*) FROM Time_Table WHERE " + where);
         }
 
-        static bool Generate()
+        /// <summary>Runs ProgressControl.GenerateTimeTable, or with copy its copy TimeTableClass.GenerateTimeTable(Form).</summary>
+        static bool Generate(bool copy = false)
         {
             using (Form form = new Form())
             {
                 ProgressControl progress = new ProgressControl();
                 form.Controls.Add(progress);
                 form.Show();
-                return progress.GenerateTimeTable();
+                return copy ? TimeTableClass.GenerateTimeTable(form) : progress.GenerateTimeTable();
             }
         }
 
@@ -123,6 +124,21 @@ INSERT INTO Time_Table(id, cday, cls_id, period, tutorid, subjectid, RecordType)
 
             Assert.Equal(3L, Count("GenClassTT", "cls_id='VI-B'"));
             AssertPlaced("GenClassTT", "VI-A");
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void GenerateWithEmptyHalfDayPeriodsPlacesTheLessons(bool copy)
+        {
+            TestDb.Create("GenNoHalfTT", School + "UPDATE School_Info SET halfday_periods='';");
+
+            bool generated;
+            using (DialogAnswers d = new DialogAnswers { MessageResult = DialogResult.Yes })
+                generated = Generate(copy);
+
+            Assert.True(generated);
+            AssertPlaced("GenNoHalfTT", "VI-A", "VI-B");
         }
     }
 }

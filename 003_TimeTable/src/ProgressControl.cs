@@ -347,7 +347,8 @@ namespace TimeTable
             // Requires at least one School_Info row, and only the first row is read. Workingday
             // holds comma-separated two-letter day codes such as "Mo".
             string[] workingday = SchoolInfo.Rows[0]["Workingday"].ToString().Split(',');
-            string[] HalfDayPeriods = SchoolInfo.Rows[0]["halfday_periods"].ToString().Split(',');
+            // An empty halfday_periods gives no entries, not one empty entry.
+            string[] HalfDayPeriods = SchoolInfo.Rows[0]["halfday_periods"].ToString().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             int WeekHalfPeriods = 0;
             // Counts the half-day periods that appear in no class_periods row for any unlocked
             // class. The formula below subtracts these from the half-day length.

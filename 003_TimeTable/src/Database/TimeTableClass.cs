@@ -119,7 +119,8 @@ namespace TimeTable.Database
             // School_Info must hold at least one row. Working days are compared with the first two
             // characters of halfday, so each day code in Workingday is in that two-letter form.
             string[] WorkingDays = SchoolInfo.Rows[0]["Workingday"].ToString().Split(',');
-            string[] HalfDays = SchoolInfo.Rows[0]["halfday_periods"].ToString().Split(',');
+            // An empty halfday_periods gives no entries, not one empty entry.
+            string[] HalfDays = SchoolInfo.Rows[0]["halfday_periods"].ToString().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             int HalfDayPeriodCount = 0;
             foreach (string HD in HalfDays)
             {
