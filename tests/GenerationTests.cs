@@ -50,6 +50,15 @@ INSERT INTO Time_Table(id, cday, cls_id, period, tutorid, subjectid, RecordType)
             return (long)TestDb.Scalar(title, "SELECT count(*) FROM Time_Table WHERE " + where);
         }
 
+        // Bala may teach two periods in a row and is fixed in VI-A's first three on Monday.
+        const string BalaOverRunLimit = @"
+UPDATE classids SET locked='Y' WHERE cls_id='VI-B';
+UPDATE Tutor SET continuesperiodsday=2 WHERE id=2;
+DELETE FROM ConstraintsTable;
+INSERT INTO ConstraintsTable(cDay, cls_id, Period, Subject, Tutor, Combined) VALUES
+    ('Mo', 'VI-A', 1, 1, '2', '0'), ('Mo', 'VI-A', 2, 1, '2', '0'), ('Mo', 'VI-A', 3, 1, '2', '0');
+";
+
         /// <summary>Runs ProgressControl.GenerateTimeTable, or with copy its copy TimeTableClass.GenerateTimeTable(Form).</summary>
         static bool Generate(bool copy = false)
         {
@@ -139,6 +148,19 @@ INSERT INTO Time_Table(id, cday, cls_id, period, tutorid, subjectid, RecordType)
 
             Assert.True(generated);
             AssertPlaced("GenNoHalfTT", "VI-A", "VI-B");
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void GenerateGivesATutorOverTheRunLimitNoFurtherPeriod(bool copy)
+        {
+            TestDb.Create("GenRunTT", School + BalaOverRunLimit);
+
+            Assert.True(Generate(copy));
+
+            Assert.Equal(3L, Count("GenRunTT", "cday='Mo' AND tutorid=2 AND period<4"));
+            Assert.Equal(0L, Count("GenRunTT", "cday='Mo' AND tutorid=2 AND period=5"));
         }
     }
 }

@@ -1197,7 +1197,7 @@ namespace TimeTable
             return bln;
         }
         /// <summary>
-        /// Returns true when the tutor already teaches a run of exactly ContinuePeriods consecutive
+        /// Returns true when the tutor already teaches a run of ContinuePeriods or more consecutive
         /// teaching periods ending just before CurrentPeriod on this day. True blocks the caller
         /// from placing the tutor at CurrentPeriod. A ContinuePeriods of 0 turns the limit off. For
         /// example, with a limit of 2 and the tutor booked in periods 2 and 3, period 4 is refused.
@@ -1221,7 +1221,7 @@ namespace TimeTable
                     intPrevCount = 0;
             }
 
-            if (intPrevCount == ContinuePeriods)
+            if (intPrevCount >= ContinuePeriods)
                 return true;
             else
                 return false;

@@ -930,10 +930,10 @@ namespace TimeTable.Database
                 else
                     Counter = 0;
             }
-            // Returns true only when the run of busy periods just before CurrentPeriod equals the
-            // limit exactly. Example: limit 2, tutor busy in periods 3 and 4, current period 5
-            // gives 2, so the placement is refused.
-            if (Counter == ContinuePeriods)
+            // Returns true when the run of busy periods just before CurrentPeriod reaches the
+            // limit. Example: limit 2, tutor busy in periods 3 and 4, current period 5 gives 2,
+            // so the placement is refused.
+            if (Counter >= ContinuePeriods)
                 return true; //Yes it is!
             else
                 return false;
