@@ -162,5 +162,25 @@ INSERT INTO ConstraintsTable(cDay, cls_id, Period, Subject, Tutor, Combined) VAL
             Assert.Equal(3L, Count("GenRunTT", "cday='Mo' AND tutorid=2 AND period<4"));
             Assert.Equal(0L, Count("GenRunTT", "cday='Mo' AND tutorid=2 AND period=5"));
         }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void GenerateThatCannotStoreARowReportsItAndKeepsTheOldRows(bool copy)
+        {
+            TestDb.Create("GenRefusedTT", School + @"
+INSERT INTO Time_Table(id, cday, cls_id, period, tutorid, subjectid, RecordType) VALUES(1, 'Mo', 'VI-A', 1, 1, 1, 'Normal');
+CREATE TRIGGER Refuse BEFORE INSERT ON Time_Table WHEN NEW.cday='Fr' BEGIN SELECT RAISE(ABORT, 'Friday refused'); END;");
+
+            bool generated;
+            using (DialogAnswers d = new DialogAnswers())
+            {
+                generated = Generate(copy);
+                Assert.Contains("Friday refused", Assert.Single(d.Messages));
+            }
+
+            Assert.False(generated);
+            Assert.Equal(1L, Count("GenRefusedTT", "1=1"));
+        }
     }
 }

@@ -227,7 +227,7 @@ namespace TimeTable
         /// constraints, class teachers, simultaneous sharing, per-tutor normal placement,
         /// day-by-day filling, then finalise. Each later pass treats rows added by earlier passes
         /// as occupied, so reordering the passes changes the result. Returns false if a check or
-        /// question stops the run, and true after Insert.
+        /// question stops the run or Insert cannot store a row, and true otherwise.
         /// </summary>
         public bool GenerateTimeTable()
         {
@@ -1141,9 +1141,8 @@ namespace TimeTable
                 ClassLabel.Text = "Loading...";
                 // Repaints the loading text before the blocking database write.
                 Application.DoEvents();
-                // The return value of Insert is not checked, and true is returned after it.
-                Insert(TimeTable);
-                return true;
+                // Insert returns 0 when a row could not be stored.
+                return Insert(TimeTable) > 0;
             }
 
             return false;
@@ -1228,9 +1227,10 @@ namespace TimeTable
         }
         /// <summary>
         /// Replaces every Time_Table row of unlocked classes with the rows added to InsertRecords, using
-        /// consecutive ids that start one past the current maximum. The delete runs outside the
+        /// consecutive ids that start one past the current maximum. The delete runs in the
         /// transaction and only when there is something to insert, so an empty result leaves the
-        /// stored rows untouched.
+        /// stored rows untouched. A row that cannot be inserted is reported and returns 0 without
+        /// committing, so the stored rows stay as they were.
         /// </summary>
         static int Insert(DataTable InsertRecords)
         {
@@ -1240,12 +1240,12 @@ namespace TimeTable
                 int intId = MaxId();
                 cn.Open();
                 OleDbCommand cmd;
+                OleDbTransaction tr = cn.BeginTransaction();
                 if (InsertRecords.Rows.Count > 0)
                 {
-                    cmd = new OleDbCommand("Delete from Time_Table Where Cls_Id in (Select Cls_Id from classids Where locked='N')",cn);
+                    cmd = new OleDbCommand("Delete from Time_Table Where Cls_Id in (Select Cls_Id from classids Where locked='N')",cn, tr);
                     cmd.ExecuteNonQuery();
                 }
-                OleDbTransaction tr = cn.BeginTransaction();
                 foreach (DataRow dr in InsertRecords.Rows)
                 {
                     if (dr.RowState != DataRowState.Added)
@@ -1268,12 +1268,13 @@ namespace TimeTable
                         cmd.ExecuteNonQuery();
                         intId ++;
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-                        
+                        MessageBox.Show(ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return 0;
                     }
                 }
-                // Only the inserts are inside this transaction.
+                // The delete and the inserts are committed together.
                 tr.Commit();
                 return 1;
             }

@@ -858,9 +858,8 @@ namespace TimeTable.Database
                     }
                 }
                 // Insert stores the rows added in memory; the locked-class rows loaded at the
-                // start stay as stored. The returned count is not used.
-                Insert(TimeTable);
-                return true;
+                // start stay as stored. It returns 0 when a row could not be stored.
+                return Insert(TimeTable) > 0;
             }
             return false;
         }
@@ -950,16 +949,16 @@ namespace TimeTable.Database
                 int MaxID = MaxId();
                 Con.Open();
                 OleDbCommand cmd;
+                OleDbTransaction myOleDbTransaction = Con.BeginTransaction();
                 // An empty result deletes nothing, so the previous timetable of unlocked classes
                 // stays in place.
                 if (InsertRecords.Rows.Count > 0)
                 {
-                    // The delete runs outside the transaction, so it stays in effect even when the
-                    // inserts that follow fail.
-                    cmd = new OleDbCommand("Delete from Time_Table Where Cls_Id in (Select Cls_Id from classids Where locked='N')", Con);
+                    // The delete runs in the transaction, so it is undone when an insert that
+                    // follows fails.
+                    cmd = new OleDbCommand("Delete from Time_Table Where Cls_Id in (Select Cls_Id from classids Where locked='N')", Con, myOleDbTransaction);
                     cmd.ExecuteNonQuery();
                 }
-                OleDbTransaction myOleDbTransaction = Con.BeginTransaction();
                 foreach (DataRow Row in InsertRecords.Rows)
                 {
                     if (Row.RowState != DataRowState.Added)
@@ -982,12 +981,15 @@ namespace TimeTable.Database
                         cmd.Parameters.AddWithValue("@subjectid", Row["Subject"].ToString());
                         cmd.Parameters.AddWithValue("@RecordType", Row["RecordType"].ToString());
                         cmd.ExecuteNonQuery();
-                        // The id only advances after a successful insert. A row that throws is
-                        // skipped, and the next row reuses its id.
                         MaxID = MaxID + 1;
                     }
-                    catch (Exception)
-                    { }
+                    catch (Exception ex)
+                    {
+                        // A row that throws is reported, and closing the connection without a
+                        // commit undoes the delete and the rows already inserted.
+                        MessageBox.Show(ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return 0;
+                    }
                 }
                 myOleDbTransaction.Commit();
                 return 1;
