@@ -944,7 +944,7 @@ namespace TimeTable
                                                                                     // Both tutors must be free at the slot they would
                                                                                     // move into. The subject that moves must also not
                                                                                     // end up next to itself.
-                                                                                    bool blnTutorSpare = TimeTable.Select("Day='" + strDay + "' and Period=" + dr4["period"] + " and Tutor=" + TutorRows[0]["tutor"] + "").Length == 0;
+                                                                                    bool blnTutorSpare = TimeTable.Select("Day='" + strDay + "' and Period=" + dr2["period"] + " and Tutor=" + TutorRows[0]["tutor"] + "").Length == 0;
                                                                                     bool blnTutorSpare1 = TimeTable.Select("Day='" + strDay + "' and Period=" + OldSubject[0]["period"] + " and Tutor=" + OldSubjectFix[0]["tutor"] + "").Length == 0;
                                                                                     if (blnTutorSpare && blnTutorSpare1)
                                                                                     {
@@ -952,7 +952,7 @@ namespace TimeTable
                                                                                         {
 
                                                                                             bool blnCheckOldSubject = CheckSameSubject(TimeTable, OldSubject[0]["period"].ToString(), OldSubject[0]["Day"].ToString(), OldSubject[0]["Cls_Id"].ToString(), dr3["subject"].ToString());
-                                                                                            bool blnCheckSameSubject = CheckSameSubject(TimeTable, dr4["period"].ToString(), strDay, dr1["cls_id"].ToString(), intOldSubject.ToString());
+                                                                                            bool blnCheckSameSubject = CheckSameSubject(TimeTable, dr2["period"].ToString(), strDay, dr1["cls_id"].ToString(), intOldSubject.ToString());
 
                                                                                             if (!blnCheckOldSubject & !blnCheckSameSubject)
                                                                                             {
@@ -960,10 +960,10 @@ namespace TimeTable
                                                                                                 dr = TimeTable.NewRow();
                                                                                                 dr["Day"] = strDay;
                                                                                                 dr["Cls_Id"] = dr1["cls_id"].ToString();
-                                                                                                dr["Period"] = dr4["period"].ToString();
+                                                                                                dr["Period"] = dr2["period"].ToString();
                                                                                                 dr["Subject"] = intOldSubject;
-                                                                                                // Adds a row with the old subject at period dr4 and
-                                                                                                // changes the existing row there to dr3's subject.
+                                                                                                // Adds a row with the old subject at the empty period
+                                                                                                // dr2 and changes the row at dr4 to dr3's subject.
                                                                                                 // The two RecordType values mark the two sides of
                                                                                                 // this change.
                                                                                                 dr["RecordType"] = "Filling Side-1";

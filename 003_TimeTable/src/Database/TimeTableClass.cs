@@ -683,7 +683,7 @@ namespace TimeTable.Database
                                                                                         bool dx4;
                                                                                         // Both tutors must be free in the periods they would
                                                                                         // take.
-                                                                                        dx4 = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Tutor=" + dx2[0]["tutor"] + "").Length == 0;
+                                                                                        dx4 = TimeTable.Select("Day='" + Day + "' and Period=" + P["period"] + " and Tutor=" + dx2[0]["tutor"] + "").Length == 0;
                                                                                         bool dx5;
                                                                                         dx5 = TimeTable.Select("Day='" + Day + "' and Period=" + dx1[0]["period"] + " and Tutor=" + dx3[0]["tutor"] + "").Length == 0;
                                                                                         if (dx4 & dx5)
@@ -691,17 +691,18 @@ namespace TimeTable.Database
                                                                                             if (PrevSubject.ToString() != C["subject"].ToString())
                                                                                             {
                                                                                                 bool CheckCRow = CheckSameSubject(TimeTable, dx1[0]["period"].ToString(), dx1[0]["Day"].ToString(), dx1[0]["Cls_Id"].ToString(), C["subject"].ToString());
-                                                                                                bool CheckCRow1 = CheckSameSubject(TimeTable, P1["period"].ToString(), Day, Cls["cls_id"].ToString(), PrevSubject.ToString());
+                                                                                                bool CheckCRow1 = CheckSameSubject(TimeTable, P["period"].ToString(), Day, Cls["cls_id"].ToString(), PrevSubject.ToString());
                                                                                                 // Neither subject may end up next to another lesson
                                                                                                 // of itself on that day.
                                                                                                 if (!CheckCRow1 & !CheckCRow)
                                                                                                 {
-                                                                                                    // The Filling Side-1 row and the Filling Side-2 row
-                                                                                                    // are written together as a pair.
+                                                                                                    // The Filling Side-1 row, PrevSubject in the empty
+                                                                                                    // period P, and the Filling Side-2 row, subject C in
+                                                                                                    // P1, are written together as a pair.
                                                                                                     TutorClassRow = TimeTable.NewRow();
                                                                                                     TutorClassRow["Day"] = Day;
                                                                                                     TutorClassRow["Cls_Id"] = Cls["cls_id"].ToString();
-                                                                                                    TutorClassRow["Period"] = P1["period"].ToString();
+                                                                                                    TutorClassRow["Period"] = P["period"].ToString();
                                                                                                     TutorClassRow["Subject"] = PrevSubject;
                                                                                                     TutorClassRow["RecordType"] = "Filling Side-1";
                                                                                                     TutorClassRow["Tutor"] = Convert.ToInt32(dx2[0]["tutor"]);
