@@ -730,7 +730,7 @@ namespace TimeTable.Database
                                                         {
                                                             break;
                                                         }
-                                                        if (P1["period"] == P["period"]) Is_Break = true;
+                                                        if (P1["period"].Equals(P["period"])) Is_Break = true;
                                                     }
                                                     if (IsRowCopied_LOOP | IsRowCopy)
                                                     {
