@@ -50,14 +50,24 @@ INSERT INTO Time_Table(id, cday, cls_id, period, tutorid, subjectid, RecordType)
             return (long)TestDb.Scalar(title, "SELECT count(*) FROM Time_Table WHERE " + where);
         }
 
-        static bool Generate()
+        // Bala may teach two periods in a row and is fixed in VI-A's first three on Monday.
+        const string BalaOverRunLimit = @"
+UPDATE classids SET locked='Y' WHERE cls_id='VI-B';
+UPDATE Tutor SET continuesperiodsday=2 WHERE id=2;
+DELETE FROM ConstraintsTable;
+INSERT INTO ConstraintsTable(cDay, cls_id, Period, Subject, Tutor, Combined) VALUES
+    ('Mo', 'VI-A', 1, 1, '2', '0'), ('Mo', 'VI-A', 2, 1, '2', '0'), ('Mo', 'VI-A', 3, 1, '2', '0');
+";
+
+        /// <summary>Runs ProgressControl.GenerateTimeTable, or with copy its copy TimeTableClass.GenerateTimeTable(Form).</summary>
+        static bool Generate(bool copy = false)
         {
             using (Form form = new Form())
             {
                 ProgressControl progress = new ProgressControl();
                 form.Controls.Add(progress);
                 form.Show();
-                return progress.GenerateTimeTable();
+                return copy ? TimeTableClass.GenerateTimeTable(form) : progress.GenerateTimeTable();
             }
         }
 
@@ -123,6 +133,54 @@ INSERT INTO Time_Table(id, cday, cls_id, period, tutorid, subjectid, RecordType)
 
             Assert.Equal(3L, Count("GenClassTT", "cls_id='VI-B'"));
             AssertPlaced("GenClassTT", "VI-A");
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void GenerateWithEmptyHalfDayPeriodsPlacesTheLessons(bool copy)
+        {
+            TestDb.Create("GenNoHalfTT", School + "UPDATE School_Info SET halfday_periods='';");
+
+            bool generated;
+            using (DialogAnswers d = new DialogAnswers { MessageResult = DialogResult.Yes })
+                generated = Generate(copy);
+
+            Assert.True(generated);
+            AssertPlaced("GenNoHalfTT", "VI-A", "VI-B");
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void GenerateGivesATutorOverTheRunLimitNoFurtherPeriod(bool copy)
+        {
+            TestDb.Create("GenRunTT", School + BalaOverRunLimit);
+
+            Assert.True(Generate(copy));
+
+            Assert.Equal(3L, Count("GenRunTT", "cday='Mo' AND tutorid=2 AND period<4"));
+            Assert.Equal(0L, Count("GenRunTT", "cday='Mo' AND tutorid=2 AND period=5"));
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void GenerateThatCannotStoreARowReportsItAndKeepsTheOldRows(bool copy)
+        {
+            TestDb.Create("GenRefusedTT", School + @"
+INSERT INTO Time_Table(id, cday, cls_id, period, tutorid, subjectid, RecordType) VALUES(1, 'Mo', 'VI-A', 1, 1, 1, 'Normal');
+CREATE TRIGGER Refuse BEFORE INSERT ON Time_Table WHEN NEW.cday='Fr' BEGIN SELECT RAISE(ABORT, 'Friday refused'); END;");
+
+            bool generated;
+            using (DialogAnswers d = new DialogAnswers())
+            {
+                generated = Generate(copy);
+                Assert.Contains("Friday refused", Assert.Single(d.Messages));
+            }
+
+            Assert.False(generated);
+            Assert.Equal(1L, Count("GenRefusedTT", "1=1"));
         }
     }
 }

@@ -227,7 +227,7 @@ namespace TimeTable
         /// constraints, class teachers, simultaneous sharing, per-tutor normal placement,
         /// day-by-day filling, then finalise. Each later pass treats rows added by earlier passes
         /// as occupied, so reordering the passes changes the result. Returns false if a check or
-        /// question stops the run, and true after Insert.
+        /// question stops the run or Insert cannot store a row, and true otherwise.
         /// </summary>
         public bool GenerateTimeTable()
         {
@@ -347,7 +347,8 @@ namespace TimeTable
             // Requires at least one School_Info row, and only the first row is read. Workingday
             // holds comma-separated two-letter day codes such as "Mo".
             string[] workingday = SchoolInfo.Rows[0]["Workingday"].ToString().Split(',');
-            string[] HalfDayPeriods = SchoolInfo.Rows[0]["halfday_periods"].ToString().Split(',');
+            // An empty halfday_periods gives no entries, not one empty entry.
+            string[] HalfDayPeriods = SchoolInfo.Rows[0]["halfday_periods"].ToString().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             int WeekHalfPeriods = 0;
             // Counts the half-day periods that appear in no class_periods row for any unlocked
             // class. The formula below subtracts these from the half-day length.
@@ -943,7 +944,7 @@ namespace TimeTable
                                                                                     // Both tutors must be free at the slot they would
                                                                                     // move into. The subject that moves must also not
                                                                                     // end up next to itself.
-                                                                                    bool blnTutorSpare = TimeTable.Select("Day='" + strDay + "' and Period=" + dr4["period"] + " and Tutor=" + TutorRows[0]["tutor"] + "").Length == 0;
+                                                                                    bool blnTutorSpare = TimeTable.Select("Day='" + strDay + "' and Period=" + dr2["period"] + " and Tutor=" + TutorRows[0]["tutor"] + "").Length == 0;
                                                                                     bool blnTutorSpare1 = TimeTable.Select("Day='" + strDay + "' and Period=" + OldSubject[0]["period"] + " and Tutor=" + OldSubjectFix[0]["tutor"] + "").Length == 0;
                                                                                     if (blnTutorSpare && blnTutorSpare1)
                                                                                     {
@@ -951,7 +952,7 @@ namespace TimeTable
                                                                                         {
 
                                                                                             bool blnCheckOldSubject = CheckSameSubject(TimeTable, OldSubject[0]["period"].ToString(), OldSubject[0]["Day"].ToString(), OldSubject[0]["Cls_Id"].ToString(), dr3["subject"].ToString());
-                                                                                            bool blnCheckSameSubject = CheckSameSubject(TimeTable, dr4["period"].ToString(), strDay, dr1["cls_id"].ToString(), intOldSubject.ToString());
+                                                                                            bool blnCheckSameSubject = CheckSameSubject(TimeTable, dr2["period"].ToString(), strDay, dr1["cls_id"].ToString(), intOldSubject.ToString());
 
                                                                                             if (!blnCheckOldSubject & !blnCheckSameSubject)
                                                                                             {
@@ -959,10 +960,10 @@ namespace TimeTable
                                                                                                 dr = TimeTable.NewRow();
                                                                                                 dr["Day"] = strDay;
                                                                                                 dr["Cls_Id"] = dr1["cls_id"].ToString();
-                                                                                                dr["Period"] = dr4["period"].ToString();
+                                                                                                dr["Period"] = dr2["period"].ToString();
                                                                                                 dr["Subject"] = intOldSubject;
-                                                                                                // Adds a row with the old subject at period dr4 and
-                                                                                                // changes the existing row there to dr3's subject.
+                                                                                                // Adds a row with the old subject at the empty period
+                                                                                                // dr2 and changes the row at dr4 to dr3's subject.
                                                                                                 // The two RecordType values mark the two sides of
                                                                                                 // this change.
                                                                                                 dr["RecordType"] = "Filling Side-1";
@@ -1140,9 +1141,8 @@ namespace TimeTable
                 ClassLabel.Text = "Loading...";
                 // Repaints the loading text before the blocking database write.
                 Application.DoEvents();
-                // The return value of Insert is not checked, and true is returned after it.
-                Insert(TimeTable);
-                return true;
+                // Insert returns 0 when a row could not be stored.
+                return Insert(TimeTable) > 0;
             }
 
             return false;
@@ -1196,7 +1196,7 @@ namespace TimeTable
             return bln;
         }
         /// <summary>
-        /// Returns true when the tutor already teaches a run of exactly ContinuePeriods consecutive
+        /// Returns true when the tutor already teaches a run of ContinuePeriods or more consecutive
         /// teaching periods ending just before CurrentPeriod on this day. True blocks the caller
         /// from placing the tutor at CurrentPeriod. A ContinuePeriods of 0 turns the limit off. For
         /// example, with a limit of 2 and the tutor booked in periods 2 and 3, period 4 is refused.
@@ -1220,16 +1220,17 @@ namespace TimeTable
                     intPrevCount = 0;
             }
 
-            if (intPrevCount == ContinuePeriods)
+            if (intPrevCount >= ContinuePeriods)
                 return true;
             else
                 return false;
         }
         /// <summary>
         /// Replaces every Time_Table row of unlocked classes with the rows added to InsertRecords, using
-        /// consecutive ids that start one past the current maximum. The delete runs outside the
+        /// consecutive ids that start one past the current maximum. The delete runs in the
         /// transaction and only when there is something to insert, so an empty result leaves the
-        /// stored rows untouched.
+        /// stored rows untouched. A row that cannot be inserted is reported and returns 0 without
+        /// committing, so the stored rows stay as they were.
         /// </summary>
         static int Insert(DataTable InsertRecords)
         {
@@ -1239,12 +1240,12 @@ namespace TimeTable
                 int intId = MaxId();
                 cn.Open();
                 OleDbCommand cmd;
+                OleDbTransaction tr = cn.BeginTransaction();
                 if (InsertRecords.Rows.Count > 0)
                 {
-                    cmd = new OleDbCommand("Delete from Time_Table Where Cls_Id in (Select Cls_Id from classids Where locked='N')",cn);
+                    cmd = new OleDbCommand("Delete from Time_Table Where Cls_Id in (Select Cls_Id from classids Where locked='N')",cn, tr);
                     cmd.ExecuteNonQuery();
                 }
-                OleDbTransaction tr = cn.BeginTransaction();
                 foreach (DataRow dr in InsertRecords.Rows)
                 {
                     if (dr.RowState != DataRowState.Added)
@@ -1267,12 +1268,13 @@ namespace TimeTable
                         cmd.ExecuteNonQuery();
                         intId ++;
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-                        
+                        MessageBox.Show(ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return 0;
                     }
                 }
-                // Only the inserts are inside this transaction.
+                // The delete and the inserts are committed together.
                 tr.Commit();
                 return 1;
             }

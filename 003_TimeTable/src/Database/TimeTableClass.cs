@@ -119,7 +119,8 @@ namespace TimeTable.Database
             // School_Info must hold at least one row. Working days are compared with the first two
             // characters of halfday, so each day code in Workingday is in that two-letter form.
             string[] WorkingDays = SchoolInfo.Rows[0]["Workingday"].ToString().Split(',');
-            string[] HalfDays = SchoolInfo.Rows[0]["halfday_periods"].ToString().Split(',');
+            // An empty halfday_periods gives no entries, not one empty entry.
+            string[] HalfDays = SchoolInfo.Rows[0]["halfday_periods"].ToString().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             int HalfDayPeriodCount = 0;
             foreach (string HD in HalfDays)
             {
@@ -682,7 +683,7 @@ namespace TimeTable.Database
                                                                                         bool dx4;
                                                                                         // Both tutors must be free in the periods they would
                                                                                         // take.
-                                                                                        dx4 = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Tutor=" + dx2[0]["tutor"] + "").Length == 0;
+                                                                                        dx4 = TimeTable.Select("Day='" + Day + "' and Period=" + P["period"] + " and Tutor=" + dx2[0]["tutor"] + "").Length == 0;
                                                                                         bool dx5;
                                                                                         dx5 = TimeTable.Select("Day='" + Day + "' and Period=" + dx1[0]["period"] + " and Tutor=" + dx3[0]["tutor"] + "").Length == 0;
                                                                                         if (dx4 & dx5)
@@ -690,17 +691,18 @@ namespace TimeTable.Database
                                                                                             if (PrevSubject.ToString() != C["subject"].ToString())
                                                                                             {
                                                                                                 bool CheckCRow = CheckSameSubject(TimeTable, dx1[0]["period"].ToString(), dx1[0]["Day"].ToString(), dx1[0]["Cls_Id"].ToString(), C["subject"].ToString());
-                                                                                                bool CheckCRow1 = CheckSameSubject(TimeTable, P1["period"].ToString(), Day, Cls["cls_id"].ToString(), PrevSubject.ToString());
+                                                                                                bool CheckCRow1 = CheckSameSubject(TimeTable, P["period"].ToString(), Day, Cls["cls_id"].ToString(), PrevSubject.ToString());
                                                                                                 // Neither subject may end up next to another lesson
                                                                                                 // of itself on that day.
                                                                                                 if (!CheckCRow1 & !CheckCRow)
                                                                                                 {
-                                                                                                    // The Filling Side-1 row and the Filling Side-2 row
-                                                                                                    // are written together as a pair.
+                                                                                                    // The Filling Side-1 row, PrevSubject in the empty
+                                                                                                    // period P, and the Filling Side-2 row, subject C in
+                                                                                                    // P1, are written together as a pair.
                                                                                                     TutorClassRow = TimeTable.NewRow();
                                                                                                     TutorClassRow["Day"] = Day;
                                                                                                     TutorClassRow["Cls_Id"] = Cls["cls_id"].ToString();
-                                                                                                    TutorClassRow["Period"] = P1["period"].ToString();
+                                                                                                    TutorClassRow["Period"] = P["period"].ToString();
                                                                                                     TutorClassRow["Subject"] = PrevSubject;
                                                                                                     TutorClassRow["RecordType"] = "Filling Side-1";
                                                                                                     TutorClassRow["Tutor"] = Convert.ToInt32(dx2[0]["tutor"]);
@@ -728,7 +730,7 @@ namespace TimeTable.Database
                                                         {
                                                             break;
                                                         }
-                                                        if (P1["period"] == P["period"]) Is_Break = true;
+                                                        if (P1["period"].Equals(P["period"])) Is_Break = true;
                                                     }
                                                     if (IsRowCopied_LOOP | IsRowCopy)
                                                     {
@@ -857,9 +859,8 @@ namespace TimeTable.Database
                     }
                 }
                 // Insert stores the rows added in memory; the locked-class rows loaded at the
-                // start stay as stored. The returned count is not used.
-                Insert(TimeTable);
-                return true;
+                // start stay as stored. It returns 0 when a row could not be stored.
+                return Insert(TimeTable) > 0;
             }
             return false;
         }
@@ -929,10 +930,10 @@ namespace TimeTable.Database
                 else
                     Counter = 0;
             }
-            // Returns true only when the run of busy periods just before CurrentPeriod equals the
-            // limit exactly. Example: limit 2, tutor busy in periods 3 and 4, current period 5
-            // gives 2, so the placement is refused.
-            if (Counter == ContinuePeriods)
+            // Returns true when the run of busy periods just before CurrentPeriod reaches the
+            // limit. Example: limit 2, tutor busy in periods 3 and 4, current period 5 gives 2,
+            // so the placement is refused.
+            if (Counter >= ContinuePeriods)
                 return true; //Yes it is!
             else
                 return false;
@@ -949,16 +950,16 @@ namespace TimeTable.Database
                 int MaxID = MaxId();
                 Con.Open();
                 OleDbCommand cmd;
+                OleDbTransaction myOleDbTransaction = Con.BeginTransaction();
                 // An empty result deletes nothing, so the previous timetable of unlocked classes
                 // stays in place.
                 if (InsertRecords.Rows.Count > 0)
                 {
-                    // The delete runs outside the transaction, so it stays in effect even when the
-                    // inserts that follow fail.
-                    cmd = new OleDbCommand("Delete from Time_Table Where Cls_Id in (Select Cls_Id from classids Where locked='N')", Con);
+                    // The delete runs in the transaction, so it is undone when an insert that
+                    // follows fails.
+                    cmd = new OleDbCommand("Delete from Time_Table Where Cls_Id in (Select Cls_Id from classids Where locked='N')", Con, myOleDbTransaction);
                     cmd.ExecuteNonQuery();
                 }
-                OleDbTransaction myOleDbTransaction = Con.BeginTransaction();
                 foreach (DataRow Row in InsertRecords.Rows)
                 {
                     if (Row.RowState != DataRowState.Added)
@@ -981,12 +982,15 @@ namespace TimeTable.Database
                         cmd.Parameters.AddWithValue("@subjectid", Row["Subject"].ToString());
                         cmd.Parameters.AddWithValue("@RecordType", Row["RecordType"].ToString());
                         cmd.ExecuteNonQuery();
-                        // The id only advances after a successful insert. A row that throws is
-                        // skipped, and the next row reuses its id.
                         MaxID = MaxID + 1;
                     }
-                    catch (Exception)
-                    { }
+                    catch (Exception ex)
+                    {
+                        // A row that throws is reported, and closing the connection without a
+                        // commit undoes the delete and the rows already inserted.
+                        MessageBox.Show(ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return 0;
+                    }
                 }
                 myOleDbTransaction.Commit();
                 return 1;
