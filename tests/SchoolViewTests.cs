@@ -154,11 +154,25 @@ INSERT INTO Time_Table(id, cday, cls_id, period, tutorid, subjectid, RecordType)
                 Click(Cell(f, 3, 2));
                 Assert.True(tile.Visible);
 
+                // A lesson lifted, then a click on empty tray space: the lesson shows again.
+                Click(Cell(f, 3, 2));
+                Click(Get<FlowLayoutPanel>(f, "FreeTutorsPanel"));
+                Assert.True(Cell(f, 3, 2).Visible);
+
                 // 6-B Mo 2 to Tu 1, where its tutor now teaches 6-A.
                 Click(Cell(f, 3, 2));
                 Click(Cell(f, 3, 4));
                 Assert.Equal("Tutor not available", Get<Label>(f, "MessageLabel").Text);
                 Assert.Equal("6-B Mo 2", Slot(3));
+
+                // A second 6-A lesson of that tutor, placed at Mo 1, to 6-B Tu 1, where the tutor
+                // teaches 6-A's other lesson.
+                Click(Tile(f, "6-A", 1));
+                Click(Cell(f, 2, 1));
+                Click(Cell(f, 2, 1));
+                Click(Cell(f, 3, 4));
+                Assert.Equal("Tutor not available", Get<Label>(f, "MessageLabel").Text);
+                Assert.Equal("/", Text(Cell(f, 3, 4)));
             }
         }
 

@@ -1368,9 +1368,9 @@ namespace TimeTable
                                     if (myTimeTable.Select("cDay='" + DestinationDay + "' and pid=" + Convert.ToInt32(DestinationPeriodId) + " and cls_id='" + DestinationId + "'").Length == 0)
                                     {
                                         // Rows for this tutor at the destination slot are ignored
-                                        // only when they belong to the source class, so the
-                                        // carried lesson's own class doesn't block its tutor.
-                                        if (myTimeTable.Select("cDay='" + DestinationDay + "' and pid=" + DestinationPeriodId + " and tutorid=" + dttimetable[0]["tutorid"] + " and cls_id <> '" + SourceId + "'").Length == 0)
+                                        // only when they are the source slot's own rows, so the
+                                        // carried lesson doesn't block its tutor.
+                                        if (myTimeTable.Select("cDay='" + DestinationDay + "' and pid=" + DestinationPeriodId + " and tutorid=" + dttimetable[0]["tutorid"] + " and not (cls_id='" + SourceId + "' and cDay='" + SourceDay + "' and pid=" + SourcePeriodId + ")").Length == 0)
                                         {
                                             //Destination Class, Subject, Tutor
                                             if (myTutorClasses.Select("cls_id='" + DestinationId + "' and sid=" + dttimetable[0]["subjectid"] + " and tutor=" + dttimetable[0]["tutorid"] + "").Length == 0)
@@ -1429,7 +1429,7 @@ namespace TimeTable
                                                     foreach (DataRow shar in Sharing)
                                                     {
                                                         DataRow dr = shar;
-                                                        if (myTimeTable.Select("cDay='" + DestinationDay + "' and pid=" + DestinationPeriodId + " and tutorid=" + dr["tutor"] + " and cls_id <> '" + SourceId + "'").Length > 0)
+                                                        if (myTimeTable.Select("cDay='" + DestinationDay + "' and pid=" + DestinationPeriodId + " and tutorid=" + dr["tutor"] + " and not (cls_id='" + SourceId + "' and cDay='" + SourceDay + "' and pid=" + SourcePeriodId + ")").Length > 0)
                                                             TutorAvailable = false;
                                                     }
                                                     if (TutorAvailable)
@@ -1943,7 +1943,8 @@ namespace TimeTable
         }
 
         /// <summary>
-        /// Clicking empty tray space clears the tray filter and cancels any pick.
+        /// Clicking empty tray space clears the tray filter and cancels any pick; a lesson lifted
+        /// from the grid shows again.
         /// </summary>
         private void FreeTutorsPanel_MouseClick(object sender, MouseEventArgs e)
         {
@@ -1951,6 +1952,7 @@ namespace TimeTable
             {
                 p.Visible = true;
             }
+            if (Row > -1) TimeTableLayoutPanel.GetControlFromPosition(Col, Row).Visible = true;
             FreePanel = null;
             StartPanel = null;
             Row = -1;
