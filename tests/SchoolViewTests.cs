@@ -131,6 +131,22 @@ INSERT INTO Time_Table(id, cday, cls_id, period, tutorid, subjectid, RecordType)
         }
 
         [Fact]
+        public void AnActivationWhileTheGridLoadsDoesNotBuildItAgain()
+        {
+            TestDb.Create(Db, Week);
+            using (ViewTimeTableSchoolForm f = new ViewTimeTableSchoolForm())
+            {
+                f.Show();
+                // The form is activated again while the load pumps messages.
+                int steps = 0;
+                Get<Label>(f, "ProgressLabel").TextChanged += (s, e) => { if (steps++ == 0) Raise(f, "OnActivated", EventArgs.Empty); };
+                Raise(f, "OnActivated", EventArgs.Empty);
+                Assert.Equal(5, Tray(f).Length);
+                Assert.Equal("MAT/AB", Text(Cell(f, 2, 1)));
+            }
+        }
+
+        [Fact]
         public void MovingALessonWritesItsNewSlotAndARefusedMoveWritesNothing()
         {
             using (ViewTimeTableSchoolForm f = Open())

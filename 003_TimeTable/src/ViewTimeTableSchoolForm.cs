@@ -2707,11 +2707,12 @@ namespace TimeTable
         /// </summary>
         private void ViewTimeTableSchoolForm_Activated(object sender, EventArgs e)
         {
+            // Set before the build, as SetProgress pumps messages and may activate the form again.
             if (!_Activated)
             {
+                _Activated = true;
                 ShowPeriodButton_Click(null, null);
             }
-            _Activated = true;
         }
 
         private void StatisticsButton_Click(object sender, EventArgs e)
