@@ -262,6 +262,11 @@ INSERT INTO Time_Table(id, cday, cls_id, period, tutorid, subjectid, RecordType)
                     Assert.Equal("6-B: English 2/1, Maths 2/1", shown);
                     ((Button)f.Controls.Find("StatisticsButton", true)[0]).PerformClick();
                     Assert.Equal("6-A: English 2/1, Maths 3/1", shown);
+
+                    // Maths of 6-A now also placed with another tutor: both lessons count.
+                    TestDb.Execute(Db, "INSERT INTO Time_Table(id, cday, cls_id, period, tutorid, subjectid, RecordType) VALUES(5, 'Tu', '6-A', 4, 2, 1, 'Ins')");
+                    ((Button)f.Controls.Find("StatisticsButton", true)[0]).PerformClick();
+                    Assert.Equal("6-A: English 2/1, Maths 3/2", shown);
                 }
             }
         }

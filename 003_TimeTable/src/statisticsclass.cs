@@ -12,7 +12,8 @@ namespace TimeTable
         {
         /// <summary>
         /// Returns one row per subject linked to the class. Alloted is class_subject.nopweek and
-        /// Assigned is the count of matching time_table rows.
+        /// Assigned is the count of day and period slots in matching time_table rows, whichever
+        /// tutors teach them (a team lesson's rows, one per tutor, count once).
         /// </summary>
         public static DataTable Getresult(string clsid) 
         {
@@ -34,14 +35,14 @@ namespace TimeTable
             da = new OleDbDataAdapter("Select subject.id,subject.subject,class_subject.nopweek,subject.shortname as subShortName" +
                     " from subject inner join class_subject on subject.id=class_subject.subject" +
                 " where class_subject.cls_id=@cls_id"
-                , Database.ConnectionClass.GetConnection());
+                , theCon);
             da.SelectCommand.Parameters.AddWithValue("@cls_id", clsid ?? string.Empty);
 
             da.Fill(dtsubject);
             foreach (DataRow item in dtsubject.Rows)
             {
 
-                OleDbCommand cmdObj = new OleDbCommand("select count(*) from time_table Where subjectid=@subjectid and cls_id=@cls_id group by tutorid", theCon);
+                OleDbCommand cmdObj = new OleDbCommand("select count(*) from (select distinct cday, period from time_table Where subjectid=@subjectid and cls_id=@cls_id)", theCon);
                 // OleDb binds parameters by position, not by name, so keep them in the same order
                 // as their placeholders in the SQL.
                 cmdObj.Parameters.AddWithValue("@subjectid", item[0]);
@@ -49,8 +50,8 @@ namespace TimeTable
  
                 object msg;
                 msg = cmdObj.ExecuteScalar();
-                // When nothing is placed, the query returns no row and ExecuteScalar gives null,
-                // which leaves the count at 0.
+                // The count comes back as one row, 0 when nothing is placed; a null would also
+                // leave the count at 0.
                 int assignedCount = 0;
                 if (msg != null)
                    assignedCount = Convert.ToInt32(msg);
