@@ -2080,14 +2080,18 @@ namespace TimeTable
             gr.Clear(Color.FromArgb(0, 0, 0, 0));
 
             // Drawing the icon on the bitmap with a solid background
-            gr.FillRectangle(new SolidBrush(CursorColor), new Rectangle(0, 0, 30, 30));
+            using (SolidBrush brush = new SolidBrush(CursorColor)) gr.FillRectangle(brush, new Rectangle(0, 0, 30, 30));
 
             Font font2 = new Font("Lucida Console", 8.25f, FontStyle.Regular);
             gr.DrawString(Subject, font2, Brushes.Black, new PointF(2, 2));
             gr.DrawString(Tutor, font2, Brushes.Black, new PointF(2, 16));
+            font2.Dispose();
 
-            // Now creating the cursor based on the bitmap
+            // Now creating the cursor based on the bitmap. The cursor it replaces is disposed,
+            // which frees its icon handle, unless it is the shared default one.
+            Cursor OldCursor = this.Cursor;
             this.Cursor = new Cursor(bm.GetHicon());
+            if (OldCursor != Cursors.Default) OldCursor.Dispose();
             gr.Dispose();
             bm.Dispose();
         }
@@ -2109,15 +2113,19 @@ namespace TimeTable
             gr.Clear(Color.FromArgb(0, 0, 0, 0));
 
             // Drawing the icon on the bitmap with a solid background
-            gr.FillRectangle(new SolidBrush(this._CursorColor), new Rectangle(0, 0, 30, 30));
+            using (SolidBrush brush = new SolidBrush(this._CursorColor)) gr.FillRectangle(brush, new Rectangle(0, 0, 30, 30));
             if(Focus)gr.DrawRectangle(Pens.Yellow, new Rectangle(0, 0, 29, 29));
 
             Font font2 = new Font("Lucida Console", 8.25f, FontStyle.Regular);
             gr.DrawString(_Subject, font2, Brushes.Black, new PointF(2, 2));
             gr.DrawString(_Tutor, font2, Brushes.Black, new PointF(2, 16));
+            font2.Dispose();
 
-            // Now creating the cursor based on the bitmap
+            // Now creating the cursor based on the bitmap. The cursor it replaces is disposed,
+            // which frees its icon handle, unless it is the shared default one.
+            Cursor OldCursor = this.Cursor;
             this.Cursor = new Cursor(bm.GetHicon());
+            if (OldCursor != Cursors.Default) OldCursor.Dispose();
             gr.Dispose();
             bm.Dispose();
         }
@@ -2127,7 +2135,9 @@ namespace TimeTable
         /// </summary>
         private void SetCursor()
         {
+            Cursor OldCursor = this.Cursor;
             this.Cursor = Cursors.Default;
+            if (OldCursor != Cursors.Default) OldCursor.Dispose();
         }
 
         /// <summary>
