@@ -131,6 +131,22 @@ INSERT INTO Time_Table(id, cday, cls_id, period, tutorid, subjectid, RecordType)
         }
 
         [Fact]
+        public void AnActivationWhileTheGridLoadsDoesNotBuildItAgain()
+        {
+            TestDb.Create(Db, Week);
+            using (ViewTimeTableSchoolForm f = new ViewTimeTableSchoolForm())
+            {
+                f.Show();
+                // The form is activated again while the load pumps messages.
+                int steps = 0;
+                Get<Label>(f, "ProgressLabel").TextChanged += (s, e) => { if (steps++ == 0) Raise(f, "OnActivated", EventArgs.Empty); };
+                Raise(f, "OnActivated", EventArgs.Empty);
+                Assert.Equal(5, Tray(f).Length);
+                Assert.Equal("MAT/AB", Text(Cell(f, 2, 1)));
+            }
+        }
+
+        [Fact]
         public void MovingALessonWritesItsNewSlotAndARefusedMoveWritesNothing()
         {
             using (ViewTimeTableSchoolForm f = Open())
@@ -154,11 +170,25 @@ INSERT INTO Time_Table(id, cday, cls_id, period, tutorid, subjectid, RecordType)
                 Click(Cell(f, 3, 2));
                 Assert.True(tile.Visible);
 
+                // A lesson lifted, then a click on empty tray space: the lesson shows again.
+                Click(Cell(f, 3, 2));
+                Click(Get<FlowLayoutPanel>(f, "FreeTutorsPanel"));
+                Assert.True(Cell(f, 3, 2).Visible);
+
                 // 6-B Mo 2 to Tu 1, where its tutor now teaches 6-A.
                 Click(Cell(f, 3, 2));
                 Click(Cell(f, 3, 4));
                 Assert.Equal("Tutor not available", Get<Label>(f, "MessageLabel").Text);
                 Assert.Equal("6-B Mo 2", Slot(3));
+
+                // A second 6-A lesson of that tutor, placed at Mo 1, to 6-B Tu 1, where the tutor
+                // teaches 6-A's other lesson.
+                Click(Tile(f, "6-A", 1));
+                Click(Cell(f, 2, 1));
+                Click(Cell(f, 2, 1));
+                Click(Cell(f, 3, 4));
+                Assert.Equal("Tutor not available", Get<Label>(f, "MessageLabel").Text);
+                Assert.Equal("/", Text(Cell(f, 3, 4)));
             }
         }
 
@@ -232,6 +262,11 @@ INSERT INTO Time_Table(id, cday, cls_id, period, tutorid, subjectid, RecordType)
                     Assert.Equal("6-B: English 2/1, Maths 2/1", shown);
                     ((Button)f.Controls.Find("StatisticsButton", true)[0]).PerformClick();
                     Assert.Equal("6-A: English 2/1, Maths 3/1", shown);
+
+                    // Maths of 6-A now also placed with another tutor: both lessons count.
+                    TestDb.Execute(Db, "INSERT INTO Time_Table(id, cday, cls_id, period, tutorid, subjectid, RecordType) VALUES(5, 'Tu', '6-A', 4, 2, 1, 'Ins')");
+                    ((Button)f.Controls.Find("StatisticsButton", true)[0]).PerformClick();
+                    Assert.Equal("6-A: English 2/1, Maths 3/2", shown);
                 }
             }
         }

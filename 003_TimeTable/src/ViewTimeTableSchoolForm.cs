@@ -1368,9 +1368,9 @@ namespace TimeTable
                                     if (myTimeTable.Select("cDay='" + DestinationDay + "' and pid=" + Convert.ToInt32(DestinationPeriodId) + " and cls_id='" + DestinationId + "'").Length == 0)
                                     {
                                         // Rows for this tutor at the destination slot are ignored
-                                        // only when they belong to the source class, so the
-                                        // carried lesson's own class doesn't block its tutor.
-                                        if (myTimeTable.Select("cDay='" + DestinationDay + "' and pid=" + DestinationPeriodId + " and tutorid=" + dttimetable[0]["tutorid"] + " and cls_id <> '" + SourceId + "'").Length == 0)
+                                        // only when they are the source slot's own rows, so the
+                                        // carried lesson doesn't block its tutor.
+                                        if (myTimeTable.Select("cDay='" + DestinationDay + "' and pid=" + DestinationPeriodId + " and tutorid=" + dttimetable[0]["tutorid"] + " and not (cls_id='" + SourceId + "' and cDay='" + SourceDay + "' and pid=" + SourcePeriodId + ")").Length == 0)
                                         {
                                             //Destination Class, Subject, Tutor
                                             if (myTutorClasses.Select("cls_id='" + DestinationId + "' and sid=" + dttimetable[0]["subjectid"] + " and tutor=" + dttimetable[0]["tutorid"] + "").Length == 0)
@@ -1429,7 +1429,7 @@ namespace TimeTable
                                                     foreach (DataRow shar in Sharing)
                                                     {
                                                         DataRow dr = shar;
-                                                        if (myTimeTable.Select("cDay='" + DestinationDay + "' and pid=" + DestinationPeriodId + " and tutorid=" + dr["tutor"] + " and cls_id <> '" + SourceId + "'").Length > 0)
+                                                        if (myTimeTable.Select("cDay='" + DestinationDay + "' and pid=" + DestinationPeriodId + " and tutorid=" + dr["tutor"] + " and not (cls_id='" + SourceId + "' and cDay='" + SourceDay + "' and pid=" + SourcePeriodId + ")").Length > 0)
                                                             TutorAvailable = false;
                                                     }
                                                     if (TutorAvailable)
@@ -1943,7 +1943,8 @@ namespace TimeTable
         }
 
         /// <summary>
-        /// Clicking empty tray space clears the tray filter and cancels any pick.
+        /// Clicking empty tray space clears the tray filter and cancels any pick; a lesson lifted
+        /// from the grid shows again.
         /// </summary>
         private void FreeTutorsPanel_MouseClick(object sender, MouseEventArgs e)
         {
@@ -1951,6 +1952,7 @@ namespace TimeTable
             {
                 p.Visible = true;
             }
+            if (Row > -1) TimeTableLayoutPanel.GetControlFromPosition(Col, Row).Visible = true;
             FreePanel = null;
             StartPanel = null;
             Row = -1;
@@ -2078,14 +2080,18 @@ namespace TimeTable
             gr.Clear(Color.FromArgb(0, 0, 0, 0));
 
             // Drawing the icon on the bitmap with a solid background
-            gr.FillRectangle(new SolidBrush(CursorColor), new Rectangle(0, 0, 30, 30));
+            using (SolidBrush brush = new SolidBrush(CursorColor)) gr.FillRectangle(brush, new Rectangle(0, 0, 30, 30));
 
             Font font2 = new Font("Lucida Console", 8.25f, FontStyle.Regular);
             gr.DrawString(Subject, font2, Brushes.Black, new PointF(2, 2));
             gr.DrawString(Tutor, font2, Brushes.Black, new PointF(2, 16));
+            font2.Dispose();
 
-            // Now creating the cursor based on the bitmap
+            // Now creating the cursor based on the bitmap. The cursor it replaces is disposed,
+            // which frees its icon handle, unless it is the shared default one.
+            Cursor OldCursor = this.Cursor;
             this.Cursor = new Cursor(bm.GetHicon());
+            if (OldCursor != Cursors.Default) OldCursor.Dispose();
             gr.Dispose();
             bm.Dispose();
         }
@@ -2107,15 +2113,19 @@ namespace TimeTable
             gr.Clear(Color.FromArgb(0, 0, 0, 0));
 
             // Drawing the icon on the bitmap with a solid background
-            gr.FillRectangle(new SolidBrush(this._CursorColor), new Rectangle(0, 0, 30, 30));
+            using (SolidBrush brush = new SolidBrush(this._CursorColor)) gr.FillRectangle(brush, new Rectangle(0, 0, 30, 30));
             if(Focus)gr.DrawRectangle(Pens.Yellow, new Rectangle(0, 0, 29, 29));
 
             Font font2 = new Font("Lucida Console", 8.25f, FontStyle.Regular);
             gr.DrawString(_Subject, font2, Brushes.Black, new PointF(2, 2));
             gr.DrawString(_Tutor, font2, Brushes.Black, new PointF(2, 16));
+            font2.Dispose();
 
-            // Now creating the cursor based on the bitmap
+            // Now creating the cursor based on the bitmap. The cursor it replaces is disposed,
+            // which frees its icon handle, unless it is the shared default one.
+            Cursor OldCursor = this.Cursor;
             this.Cursor = new Cursor(bm.GetHicon());
+            if (OldCursor != Cursors.Default) OldCursor.Dispose();
             gr.Dispose();
             bm.Dispose();
         }
@@ -2125,7 +2135,9 @@ namespace TimeTable
         /// </summary>
         private void SetCursor()
         {
+            Cursor OldCursor = this.Cursor;
             this.Cursor = Cursors.Default;
+            if (OldCursor != Cursors.Default) OldCursor.Dispose();
         }
 
         /// <summary>
@@ -2705,11 +2717,12 @@ namespace TimeTable
         /// </summary>
         private void ViewTimeTableSchoolForm_Activated(object sender, EventArgs e)
         {
+            // Set before the build, as SetProgress pumps messages and may activate the form again.
             if (!_Activated)
             {
+                _Activated = true;
                 ShowPeriodButton_Click(null, null);
             }
-            _Activated = true;
         }
 
         private void StatisticsButton_Click(object sender, EventArgs e)
