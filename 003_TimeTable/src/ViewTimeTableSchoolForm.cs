@@ -1814,17 +1814,17 @@ namespace TimeTable
                     int clslen = 0, sublen = 0, tutlen = 0;
                     foreach (DataRow drr in dr)
                     {
-                        if (!subject.Contains(drr["subject"].ToString() + ", "))
+                        if (!(", " + subject).Contains(", " + drr["subject"].ToString() + ", "))
                         {
                             subject = subject + drr["subject"].ToString() + ", ";
                             sublen = sublen + 15;
                         }
-                        if (!tutor.Contains(drr["tutor_name"].ToString() + ", "))
+                        if (!(", " + tutor).Contains(", " + drr["tutor_name"].ToString() + ", "))
                         {
                             tutor = tutor + drr["tutor_name"].ToString() + ", ";
                             tutlen = tutlen + 15;
                         }
-                        if (!clsid.Contains(drr["cls_id"].ToString() + ", "))
+                        if (!(", " + clsid).Contains(", " + drr["cls_id"].ToString() + ", "))
                         {
                             clsid = clsid + drr["cls_id"].ToString() + ", ";
                             clslen = clslen + 15;
@@ -2353,9 +2353,9 @@ namespace TimeTable
                             foreach (DataRow p1 in drsubs)
                             {
                                 DataRow dr1 = p1;
-                                if (!sht.Contains(dr1["shortname"].ToString() + ","))
+                                if (!("," + sht).Contains("," + dr1["shortname"].ToString() + ","))
                                     sht = sht + dr1["shortname"].ToString() + ",";
-                                if (!sub.Contains(dr1["sht_name"].ToString() + ","))
+                                if (!("," + sub).Contains("," + dr1["sht_name"].ToString() + ","))
                                     sub = sub + dr1["sht_name"].ToString() + ",";
                             }
                             // Drops the trailing comma.
@@ -2370,9 +2370,9 @@ namespace TimeTable
                             foreach (DataRow p1 in dr)
                             {
                                 DataRow dr1 = p1;
-                                if (!sht.Contains(dr1["shortname"].ToString() + ","))
+                                if (!("," + sht).Contains("," + dr1["shortname"].ToString() + ","))
                                     sht = sht + dr1["shortname"].ToString() + ",";
-                                if (!sub.Contains(dr1["sht_name"].ToString() + ","))
+                                if (!("," + sub).Contains("," + dr1["sht_name"].ToString() + ","))
                                     sub = sub + dr1["sht_name"].ToString() + ",";
                             }
                             if (sht.Length > 1) sht = sht.Substring(0, sht.Length - 1);
@@ -2505,8 +2505,8 @@ namespace TimeTable
                             }
                             else
                             {
-                                if (!dtt[0]["Days"].ToString().Contains(drt["cDay"].ToString())) dtt[0]["Days"] = dtt[0]["Days"] + "," + drt["cDay"].ToString();
-                                if (!dtt[0]["Tutors"].ToString().Contains(drt["sht_name"].ToString())) dtt[0]["Tutors"] = dtt[0]["Tutors"] + "," + drt["sht_name"].ToString();
+                                if (!("," + dtt[0]["Days"].ToString() + ",").Contains("," + drt["cDay"].ToString() + ",")) dtt[0]["Days"] = dtt[0]["Days"] + "," + drt["cDay"].ToString();
+                                if (!("," + dtt[0]["Tutors"].ToString() + ",").Contains("," + drt["sht_name"].ToString() + ",")) dtt[0]["Tutors"] = dtt[0]["Tutors"] + "," + drt["sht_name"].ToString();
                             }
                         }
                         

@@ -39,6 +39,7 @@ namespace TimeTable
             da.SelectCommand.Parameters.AddWithValue("@cls_id", clsid ?? string.Empty);
 
             da.Fill(dtsubject);
+            da.Dispose();
             foreach (DataRow item in dtsubject.Rows)
             {
 
@@ -50,6 +51,7 @@ namespace TimeTable
  
                 object msg;
                 msg = cmdObj.ExecuteScalar();
+                cmdObj.Dispose();
                 // The count comes back as one row, 0 when nothing is placed; a null would also
                 // leave the count at 0.
                 int assignedCount = 0;

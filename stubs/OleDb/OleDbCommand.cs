@@ -6,7 +6,7 @@ using Mono.Data.Sqlite;
 
 namespace System.Data.OleDb
 {
-    public class OleDbCommand
+    public class OleDbCommand : IDisposable
     {
         internal OleDbConnection Connection;
         OleDbTransaction transaction;
@@ -54,6 +54,11 @@ namespace System.Data.OleDb
         public OleDbDataReader ExecuteReader()
         {
             return new OleDbDataReader(ToSqlite());
+        }
+
+        /// <summary>Nothing is held between runs: each run's SQLite command is disposed at once.</summary>
+        public void Dispose()
+        {
         }
 
         /// <summary>

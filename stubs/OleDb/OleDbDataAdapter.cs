@@ -5,7 +5,7 @@ using Mono.Data.Sqlite;
 
 namespace System.Data.OleDb
 {
-    public class OleDbDataAdapter
+    public class OleDbDataAdapter : IDisposable
     {
         internal OleDbCommandBuilder CommandBuilder;
 
@@ -20,6 +20,11 @@ namespace System.Data.OleDb
         }
 
         public OleDbCommand SelectCommand { get; private set; }
+
+        /// <summary>Nothing is held between fills: each fill's SQLite command is disposed at once.</summary>
+        public void Dispose()
+        {
+        }
 
         public int Fill(DataSet dataSet, string srcTable)
         {
