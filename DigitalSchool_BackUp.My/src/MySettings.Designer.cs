@@ -27,17 +27,11 @@ namespace DigitalSchool_BackUp.My {
         public static MySettings Default {
             get {
                 if ((addedHandler == false)) {
-                    object objectValue = global::System.Runtime.CompilerServices.RuntimeHelpers.GetObjectValue(addedHandlerLockObject);
-                    global::Microsoft.VisualBasic.CompilerServices.ObjectFlowControl.CheckForSyncLockOnValueType(objectValue);
-                    global::System.Threading.Monitor.Enter(objectValue);
-                    try {
+                    lock (addedHandlerLockObject) {
                         if ((addedHandler == false)) {
                             My.MyProject.Application.Shutdown += new global::Microsoft.VisualBasic.ApplicationServices.ShutdownEventHandler(MySettings.AutoSaveSettings);
                             addedHandler = true;
                         }
-                    }
-                    finally {
-                        global::System.Threading.Monitor.Exit(objectValue);
                     }
                 }
                 return defaultInstance;
