@@ -126,8 +126,8 @@ namespace Boot.UI
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		[Browsable(false)]
 		internal SimpleTabPageCollection ParentCollection{
-			get{return (SimpleTabPageCollection)_ParentCollection;}
-			set{_ParentCollection=(SimpleTabPageCollection)value;}
+			get{return _ParentCollection;}
+			set{_ParentCollection=value;}
 		}
 
 		[Category("Apperance")]

@@ -85,7 +85,7 @@ namespace Boot.UI
 
 		public void CopyTo(SimpleTabPage[] array, int index) 
 		{
-			base.List.CopyTo((Array)array,index);
+			base.List.CopyTo(array,index);
 		}
 		public SimpleTabPage this[int index] 
 		{
