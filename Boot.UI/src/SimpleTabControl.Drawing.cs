@@ -15,10 +15,10 @@ namespace Boot.UI
 		/// </summary>
 		const int ArrowWidth=18;
 		/// <summary>
-		/// Horizontal run of a tab's slanted left edge. It equals the 15 px by which
+		/// Horizontal run of a tab's slanted left edge. It is also the width by which
 		/// SimpleTabPageCollection.Calculate overlaps neighbouring tabs.
 		/// </summary>
-		const int TabSlant=15;
+		internal const int TabSlant=15;
 
 		/// <summary>
 		/// Lays out the tab strip, the arrow boxes and the page area from the control's size,

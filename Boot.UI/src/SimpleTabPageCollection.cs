@@ -135,10 +135,10 @@ namespace Boot.UI
 					// Measured width is ceil(text width) + 30, plus 20 with an icon. For text 52.3
 					// px wide with an icon, the width is 53 + 50 = 103.
 					SizeF size=g.MeasureString(this[n].Text,Parent.selectedFont);
-					int size1=Convert.ToInt32(Math.Ceiling(size.Width));
+					int textWidth=Convert.ToInt32(Math.Ceiling(size.Width));
 					int add=20+10;
 					if(this[n].ImageIndex!=-1)add+=20;
-					width=size1+add;
+					width=textWidth+add;
 				}
 				else
 				{
@@ -155,8 +155,8 @@ namespace Boot.UI
 					LastCalculated=n;
 					this[n].TabRectangle=new Rectangle(start,top,width,Parent.TabHeight);
 				}
-				// Each tab starts 15 px before the previous one ends, so neighbours overlap.
-				start=start+width-15;
+				// Each tab starts TabSlant (15 px) before the previous one ends, so neighbours overlap.
+				start=start+width-SimpleTabControl.TabSlant;
 			}
 			Calculated=false;
 		}
