@@ -72,13 +72,13 @@ namespace Boot.UI
 			System.IO.Stream s=this.GetType().Assembly.GetManifestResourceStream("Boot.UI.Resources.TabIcons.bmp");
 			if(s!=null)
 			{
-				Image  m=Image.FromStream(s);
-				((Bitmap)m).MakeTransparent(Color.White);
-				leftRightImages.Images.AddStrip(m);
+				Image  strip=Image.FromStream(s);
+				((Bitmap)strip).MakeTransparent(Color.White);
+				leftRightImages.Images.AddStrip(strip);
 				// The list copies the strip only when its handle is made, so the handle is made
 				// before the bitmap is disposed.
 				IntPtr handle=leftRightImages.Handle;
-				m.Dispose();
+				strip.Dispose();
 				s.Close();
 				s=null;
 			}
