@@ -16,7 +16,7 @@ namespace Boot.UI
 		/// <summary>
 		/// Whether a page of this control was selected at the previous selection change.
 		/// </summary>
-		private bool isOld=false;
+		private bool pageWasSelected=false;
 		public SimpleTabControlDesigner()
 		{
 			verbs=new DesignerVerbCollection();
@@ -55,21 +55,21 @@ namespace Boot.UI
 			try
 			{
 				ISelectionService selService=(ISelectionService)GetService(typeof(ISelectionService));
-				bool isNow=false;
+				bool pageSelected=false;
 				if(selService==null)return;
 				foreach(SimpleTabPage p in tabControl.Tabs)
 				{
 					if(selService.GetComponentSelected(p))
 					{
-						isNow=true;
+						pageSelected=true;
 						break;
 					}
 				}
 				// Repaints when selection moves onto or off the pages, and on every change while a
 				// page stays selected.
-				if(isNow!=isOld || isNow)
+				if(pageSelected!=pageWasSelected || pageSelected)
 				{
-					isOld=isNow;
+					pageWasSelected=pageSelected;
 					tabControl.Invalidate();
 				}
 			}
@@ -90,10 +90,10 @@ namespace Boot.UI
 				DesignerTransaction transaction=designerHost.CreateTransaction("Add Item");
 				ccService.OnComponentChanging(tabControl,null);
 				SimpleTabPage newPage=(SimpleTabPage)designerHost.CreateComponent(typeof(SimpleTabPage));
-				string test="New Tab Item ";
+				string baseText="New Tab Item ";
 				int n=1;
-				while(ContainsTab(test+n.ToString()))n++;
-				newPage.Text=test+n.ToString();
+				while(ContainsTab(baseText+n.ToString()))n++;
+				newPage.Text=baseText+n.ToString();
 				tabControl.Tabs.Add(newPage);
 				ccService.OnComponentChanged(this.tabControl,null,null,null);
 				transaction.Commit();
