@@ -1,4 +1,3 @@
-using System;
 using System.Data.OleDb;
 using System.Windows.Forms;
 
