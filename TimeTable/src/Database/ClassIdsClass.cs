@@ -17,8 +17,7 @@ namespace TimeTable.Database
 				OleDbCommand cmd = new OleDbCommand("Update classids set locked=@locked where cls_id=@cls_id", cn);
 				cmd.Parameters.AddWithValue("@locked", ModifyRecord.locked);
 				cmd.Parameters.AddWithValue("@cls_id", ModifyRecord.cls_id);
-				int ret = cmd.ExecuteNonQuery();
-				return ret;
+				return cmd.ExecuteNonQuery();
 			}
 		}
 	}

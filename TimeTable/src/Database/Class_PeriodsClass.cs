@@ -60,8 +60,7 @@ namespace TimeTable.Database
 				}
 				cmd = new OleDbCommand("Delete from class_periods Where cls_id=@cls_id", cn);
 				cmd.Parameters.AddWithValue("@cls_id", ClsId);
-				int ret = cmd.ExecuteNonQuery();
-				return ret;
+				return cmd.ExecuteNonQuery();
 			}
 		}
 		/// <summary>

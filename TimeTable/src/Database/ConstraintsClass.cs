@@ -32,8 +32,7 @@ namespace TimeTable.Database
 			OleDbCommandBuilder cb = new OleDbCommandBuilder(Adapter);
 			// Only rows with pending changes in the "ConstraintsTable" table are written. The
 			// return value is the number of rows changed.
-			int ret = Adapter.Update(Constraints.Tables["ConstraintsTable"]);
-			return ret;
+			return Adapter.Update(Constraints.Tables["ConstraintsTable"]);
 		}
 		/// <summary>
 		/// delete a given combined constraints
@@ -48,8 +47,7 @@ namespace TimeTable.Database
 				// lesson go together.
 				OleDbCommand cmd = new OleDbCommand("delete from ConstraintsTable where Combined=@Combined", cn);
 				cmd.Parameters.AddWithValue("@Combined", CombinedId);
-				int ret = cmd.ExecuteNonQuery();
-				return ret;
+				return cmd.ExecuteNonQuery();
 			}
 		}
 		/// <summary>
@@ -63,8 +61,7 @@ namespace TimeTable.Database
 				cn.Open();
 				OleDbCommand cmd = new OleDbCommand("delete from ConstraintsTable where id=@id", cn);
 				cmd.Parameters.AddWithValue("@id", Id);
-				int ret = cmd.ExecuteNonQuery();
-				return ret;
+				return cmd.ExecuteNonQuery();
 			}
 		}
 		/// <summary>
@@ -93,8 +90,7 @@ namespace TimeTable.Database
 					cmd.Parameters.AddWithValue("@Tutor", InsertRecord.Tutor);
 					cmd.Parameters.AddWithValue("@Combined", InsertRecord.Combined);
 					cmd.Parameters.AddWithValue("@id", InsertRecord.id);
-					int ret = cmd.ExecuteNonQuery();
-					return ret;
+					return cmd.ExecuteNonQuery();
 				}
 				else
 				{
@@ -107,8 +103,7 @@ namespace TimeTable.Database
 					cmd.Parameters.AddWithValue("@Subject", InsertRecord.Subject);
 					cmd.Parameters.AddWithValue("@Tutor", InsertRecord.Tutor);
 					cmd.Parameters.AddWithValue("@Combined", InsertRecord.Combined);
-					int ret = cmd.ExecuteNonQuery();
-					return ret;
+					return cmd.ExecuteNonQuery();
 				}
 			}
 		}

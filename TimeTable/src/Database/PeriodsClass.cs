@@ -17,8 +17,7 @@ namespace TimeTable.Database
         {
             OleDbDataAdapter da = new OleDbDataAdapter("Select * from periods", ConnectionClass.GetConnection());
             OleDbCommandBuilder cb = new OleDbCommandBuilder(da);
-            int a = da.Update(Periods.Tables["Periods"]);
-            return a;
+            return da.Update(Periods.Tables["Periods"]);
         }
     }
 }

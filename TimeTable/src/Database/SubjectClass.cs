@@ -42,8 +42,7 @@ namespace TimeTable.Database
                 cmd.Parameters.AddWithValue("@subject", ModifyRecord.subject);
                 cmd.Parameters.AddWithValue("@shortname", ModifyRecord.shortname);
                 cmd.Parameters.AddWithValue("@id", ModifyRecord.id);
-                int i = cmd.ExecuteNonQuery();
-                return i;
+                return cmd.ExecuteNonQuery();
             }
         }
 
@@ -72,8 +71,7 @@ namespace TimeTable.Database
 
                 cmd = new OleDbCommand("delete from Subject where id=@id", conn);
                 cmd.Parameters.AddWithValue("@id", Id);
-                int i = cmd.ExecuteNonQuery();
-                return i;
+                return cmd.ExecuteNonQuery();
             }
         }
 

@@ -53,8 +53,7 @@ namespace TimeTable.Database
                 myConnection.Open();
                 OleDbCommand myCommand = new OleDbCommand("Delete from TimeTablesList where title=@title", myConnection);
                 myCommand.Parameters.AddWithValue("@title", Title);
-                int ID = myCommand.ExecuteNonQuery();
-                return ID;
+                return myCommand.ExecuteNonQuery();
             }
         }
 

@@ -40,8 +40,7 @@ namespace TimeTable.Database
                 cm.Parameters.AddWithValue("@classteacher_for", ModifyRecord.classteacher_for);
                 cm.Parameters.AddWithValue("@continuesperiodsday", ModifyRecord.continuesperiodsday);
                 cm.Parameters.AddWithValue("@id", ModifyRecord.id);
-                int a = cm.ExecuteNonQuery();
-                return a;
+                return cm.ExecuteNonQuery();
             }
         }
 
@@ -53,8 +52,7 @@ namespace TimeTable.Database
                 OleDbCommand cm = new OleDbCommand("Update Tutor set periodsperweek=@periodsperweek where id=@id", cn);
                 cm.Parameters.AddWithValue("@periodsperweek", ModifyRecord.periodsperweek);
                 cm.Parameters.AddWithValue("@id", ModifyRecord.id);
-                int a = cm.ExecuteNonQuery();
-                return a;
+                return cm.ExecuteNonQuery();
             }
         }
 
@@ -69,8 +67,7 @@ namespace TimeTable.Database
                     return -1;
                 cm = new OleDbCommand("delete from Tutor where id=@id", cn);
                 cm.Parameters.AddWithValue("@id", Id);
-                int a = cm.ExecuteNonQuery();
-                return a;
+                return cm.ExecuteNonQuery();
             }
         }
 

@@ -70,9 +70,7 @@ namespace TimeTable.Database
                 cmd.Parameters.AddWithValue("@cls_id", ClassId);
                 cmd.Parameters.AddWithValue("@subject", SubjectId);
 
-                int RetVal = cmd.ExecuteNonQuery();
-
-                return RetVal;
+                return cmd.ExecuteNonQuery();
             }
         }
 
@@ -87,9 +85,7 @@ namespace TimeTable.Database
                 OleDbCommand cmd = new OleDbCommand("Delete from tutor_class Where tutor=@tutor", con);
                 cmd.Parameters.AddWithValue("@tutor", Tutor);
 
-                int ret = cmd.ExecuteNonQuery();
-
-                return ret;
+                return cmd.ExecuteNonQuery();
             }
         }
 
@@ -101,9 +97,7 @@ namespace TimeTable.Database
                 OleDbCommand cmd = new OleDbCommand("Delete from tutor_class Where id=@id", con);
                 cmd.Parameters.AddWithValue("@id", Id);
 
-                int ret = cmd.ExecuteNonQuery();
-
-                return ret;
+                return cmd.ExecuteNonQuery();
             }
         }
 
