@@ -71,8 +71,8 @@ namespace TimeTable.Database
 			DataTable dt = new DataTable();
 			// Groups by the text before the first '-', so "7-A" and "7-B" give one row "7".
 			// periodName is always 'Show'.
-			OleDbDataAdapter cmd = new OleDbDataAdapter("SELECT mid(cls_id,1,instr(cls_id,'-')-1) as Cls_Id, 'Show' as periodName from class_periods group by mid(cls_id,1,instr(cls_id,'-')-1)", ConnectionClass.GetConnection());
-			cmd.Fill(dt);
+			OleDbDataAdapter da = new OleDbDataAdapter("SELECT mid(cls_id,1,instr(cls_id,'-')-1) as Cls_Id, 'Show' as periodName from class_periods group by mid(cls_id,1,instr(cls_id,'-')-1)", ConnectionClass.GetConnection());
+			da.Fill(dt);
 			return dt;
 		}
 		/// <summary>
@@ -82,8 +82,8 @@ namespace TimeTable.Database
 		{
 			DataTable dt = new DataTable();
 			// The inner join drops class_periods rows whose period has no match in periods.
-			OleDbDataAdapter cmd = new OleDbDataAdapter("Select c.id, c.cls_id, c.period, p.period as periodName from class_periods c INNER JOIN periods p ON c.period=p.id", ConnectionClass.GetConnection());
-			cmd.Fill(dt);
+			OleDbDataAdapter da = new OleDbDataAdapter("Select c.id, c.cls_id, c.period, p.period as periodName from class_periods c INNER JOIN periods p ON c.period=p.id", ConnectionClass.GetConnection());
+			da.Fill(dt);
 			return dt;
 		}
 		/// <summary>
@@ -93,9 +93,9 @@ namespace TimeTable.Database
 		{
 			DataTable dt = new DataTable();
 			// An exact cls_id match, unlike the LIKE used in Delete.
-			OleDbDataAdapter cmd = new OleDbDataAdapter("Select c.id, c.cls_id, c.period as pid, p.period from class_periods c INNER JOIN periods p ON c.period=p.id where c.cls_id=@cls_id", ConnectionClass.GetConnection());
-			cmd.SelectCommand.Parameters.AddWithValue("@cls_id", ClassId);
-			cmd.Fill(dt);
+			OleDbDataAdapter da = new OleDbDataAdapter("Select c.id, c.cls_id, c.period as pid, p.period from class_periods c INNER JOIN periods p ON c.period=p.id where c.cls_id=@cls_id", ConnectionClass.GetConnection());
+			da.SelectCommand.Parameters.AddWithValue("@cls_id", ClassId);
+			da.Fill(dt);
 			return dt;
 		}
 	}

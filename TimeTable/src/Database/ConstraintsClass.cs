@@ -15,8 +15,8 @@ namespace TimeTable.Database
 			DataSet ds = new DataSet();
 			// Every row gets the literal text 'Select' in DayName and ClassName; these columns are
 			// not read from the table.
-			OleDbDataAdapter cmd = new OleDbDataAdapter("Select id, cDay, cls_id, Period, Subject, Tutor, 'Select' as DayName, 'Select' as ClassName from ConstraintsTable", ConnectionClass.GetConnection());
-			cmd.Fill(ds, "ConstraintsTable");
+			OleDbDataAdapter da = new OleDbDataAdapter("Select id, cDay, cls_id, Period, Subject, Tutor, 'Select' as DayName, 'Select' as ClassName from ConstraintsTable", ConnectionClass.GetConnection());
+			da.Fill(ds, "ConstraintsTable");
 			return ds;
 		}
 		/// <summary>
@@ -185,15 +185,15 @@ namespace TimeTable.Database
 			DataTable dt = new DataTable();
 			// Only rows with Combined '0' are read. The inner joins drop constraints whose Period
 			// or Subject has no matching row.
-			OleDbDataAdapter cmd = new OleDbDataAdapter("Select c.id, c.cDay, c.cls_id, p.period, s.subject, c.Tutor from ((ConstraintsTable c INNER JOIN periods p ON c.Period=p.id) INNER JOIN Subject s ON c.Subject=s.id) Where Combined='0'", ConnectionClass.GetConnection());
-			cmd.Fill(dt);
+			OleDbDataAdapter da = new OleDbDataAdapter("Select c.id, c.cDay, c.cls_id, p.period, s.subject, c.Tutor from ((ConstraintsTable c INNER JOIN periods p ON c.Period=p.id) INNER JOIN Subject s ON c.Subject=s.id) Where Combined='0'", ConnectionClass.GetConnection());
+			da.Fill(dt);
 			dt.Columns.Add("TutorName", typeof(System.String));
-			DataTable dt1 = TutorClass.GetTutors();
+			DataTable Tutors = TutorClass.GetTutors();
 			foreach (DataRow dr in dt.Rows)
 			{
 				string TutorNames = "";
 				// Tutor must be a comma-separated list of numeric ids for this IN filter to parse.
-				foreach (DataRow tdr in dt1.Select("id in (" + dr["Tutor"].ToString() + ")"))
+				foreach (DataRow tdr in Tutors.Select("id in (" + dr["Tutor"].ToString() + ")"))
 				{
 					TutorNames = TutorNames + tdr["tutor_name"].ToString() + ", ";
 				}
@@ -213,9 +213,9 @@ namespace TimeTable.Database
 			// group.
 			SortedList sl = new SortedList();
 			DataTable dt = new DataTable();
-			DataTable dt1 = new DataTable();
-			OleDbDataAdapter cmd = new OleDbDataAdapter("Select c.id, c.cDay, c.cls_id, p.period, s.subject, c.Tutor, c.Combined from ((ConstraintsTable c INNER JOIN periods p ON c.Period=p.id) INNER JOIN Subject s ON c.Subject=s.id) Where Combined<>'0'", ConnectionClass.GetConnection());
-			cmd.Fill(dt);
+			DataTable dtCombined = new DataTable();
+			OleDbDataAdapter da = new OleDbDataAdapter("Select c.id, c.cDay, c.cls_id, p.period, s.subject, c.Tutor, c.Combined from ((ConstraintsTable c INNER JOIN periods p ON c.Period=p.id) INNER JOIN Subject s ON c.Subject=s.id) Where Combined<>'0'", ConnectionClass.GetConnection());
+			da.Fill(dt);
 			DataRow myDataRow;
 			DataTable Tutors = TutorClass.GetTutors();
 			foreach (DataRow dr in dt.Rows)
@@ -223,13 +223,13 @@ namespace TimeTable.Database
 				if (!sl.ContainsKey(dr["Combined"].ToString()))
 					sl.Add(dr["Combined"].ToString(), dr["Combined"].ToString());
 			}
-			dt1.Columns.Add("id", typeof(System.Int32));
-			dt1.Columns.Add("cDay", typeof(System.String));
-			dt1.Columns.Add("cls_id", typeof(System.String));
-			dt1.Columns.Add("period", typeof(System.String));
-			dt1.Columns.Add("subject", typeof(System.String));
-			dt1.Columns.Add("TutorName", typeof(System.String));
-			dt1.Columns.Add("Combined", typeof(System.String));
+			dtCombined.Columns.Add("id", typeof(System.Int32));
+			dtCombined.Columns.Add("cDay", typeof(System.String));
+			dtCombined.Columns.Add("cls_id", typeof(System.String));
+			dtCombined.Columns.Add("period", typeof(System.String));
+			dtCombined.Columns.Add("subject", typeof(System.String));
+			dtCombined.Columns.Add("TutorName", typeof(System.String));
+			dtCombined.Columns.Add("Combined", typeof(System.String));
 			foreach (DictionaryEntry de in sl)
 			{
 				//create virtual row
@@ -272,16 +272,16 @@ namespace TimeTable.Database
 				if (TutorNames.Length > 0)
 					TutorNames = TutorNames.Substring(0, TutorNames.Length - 2);
 				// id is never set here, so it stays null in every output row.
-				myDataRow = dt1.NewRow();
+				myDataRow = dtCombined.NewRow();
 				myDataRow["cDay"] = strcDay;
 				myDataRow["cls_id"] = strClsId;
 				myDataRow["period"] = strPeriod;
 				myDataRow["subject"] = strSubject;
 				myDataRow["TutorName"] = TutorNames;
 				myDataRow["Combined"] = strCombined;
-				dt1.Rows.Add(myDataRow);
+				dtCombined.Rows.Add(myDataRow);
 			}
-			return dt1;
+			return dtCombined;
 		}
 		/// <summary>
 		/// Get constraint to edit
@@ -291,15 +291,15 @@ namespace TimeTable.Database
 			DataTable dt = new DataTable();
 			// The parameter is matched against Combined, not id. PeriodId and SubjectId keep the
 			// raw ids next to the display names.
-			OleDbDataAdapter cmd = new OleDbDataAdapter("Select c.id, c.cDay, c.cls_id, c.Period as PeriodId, p.period, s.subject, c.Tutor, c.Subject as SubjectId from ((ConstraintsTable c INNER JOIN periods p ON c.Period=p.id) INNER JOIN Subject s ON c.Subject=s.id) Where c.Combined=@Combined", ConnectionClass.GetConnection());
-			cmd.SelectCommand.Parameters.AddWithValue("@Combined", Id);
-			cmd.Fill(dt);
+			OleDbDataAdapter da = new OleDbDataAdapter("Select c.id, c.cDay, c.cls_id, c.Period as PeriodId, p.period, s.subject, c.Tutor, c.Subject as SubjectId from ((ConstraintsTable c INNER JOIN periods p ON c.Period=p.id) INNER JOIN Subject s ON c.Subject=s.id) Where c.Combined=@Combined", ConnectionClass.GetConnection());
+			da.SelectCommand.Parameters.AddWithValue("@Combined", Id);
+			da.Fill(dt);
 			dt.Columns.Add("TutorName", typeof(System.String));
-			DataTable dt1 = TutorClass.GetTutors();
+			DataTable Tutors = TutorClass.GetTutors();
 			foreach (DataRow dr in dt.Rows)
 			{
 				string TutorNames = "";
-				foreach (DataRow tdr in dt1.Select("id in (" + dr["Tutor"].ToString() + ")"))
+				foreach (DataRow tdr in Tutors.Select("id in (" + dr["Tutor"].ToString() + ")"))
 				{
 					TutorNames = TutorNames + tdr["tutor_name"].ToString() + ", ";
 				}
