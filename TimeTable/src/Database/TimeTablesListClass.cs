@@ -79,7 +79,7 @@ namespace TimeTable.Database
             if (File.Exists(Application.StartupPath + "\\" + cTitle + ".mdb") == true)
             {
                 //Create Title in TimeTables Database
-                int ID = 0;
+                int Inserted = 0;
                 using (OleDbConnection myConnection = ConnectionClass.GetConnection())
                 {
                     myConnection.Open();
@@ -87,11 +87,11 @@ namespace TimeTable.Database
                     myCommand.Parameters.AddWithValue("@title", Title);
                     myCommand.Parameters.AddWithValue("@dbName", cTitle);
                     myCommand.Parameters.AddWithValue("@tDate", DateTime.Now.Date);
-                    ID = myCommand.ExecuteNonQuery();
+                    Inserted = myCommand.ExecuteNonQuery();
                 }
-                // ID is the number of rows inserted. When it is zero, the copy is deleted below,
-                // so no unlisted file is left behind.
-                if (ID > 0)
+                // When no row was inserted, the copy is deleted below, so no unlisted file is left
+                // behind.
+                if (Inserted > 0)
                 {
                     // The deletes below run on whatever database ConnectionClass points to after
                     // this call.
@@ -170,7 +170,7 @@ namespace TimeTable.Database
             if (File.Exists(Application.StartupPath + "\\" + cTitle + ".mdb") == true)
             {
                 //Create Title in TimeTables Database
-                int ID = 0;
+                int Inserted = 0;
                 using (OleDbConnection myConnection = ConnectionClass.GetConnection())
                 {
                     myConnection.Open();
@@ -178,9 +178,9 @@ namespace TimeTable.Database
                     myCommand.Parameters.AddWithValue("@title", Title);
                     myCommand.Parameters.AddWithValue("@dbName", cTitle);
                     myCommand.Parameters.AddWithValue("@tDate", DateTime.Now.Date);
-                    ID = myCommand.ExecuteNonQuery();
+                    Inserted = myCommand.ExecuteNonQuery();
                 }
-                if (ID > 0)
+                if (Inserted > 0)
                 {
                     ConnectionClass.SetDBTitle(cTitle);
                     //Clear copied time table
@@ -226,7 +226,7 @@ namespace TimeTable.Database
                 if (File.Exists(Application.StartupPath + "\\" + cTitle + ".mdb") == true)
                 {
                     //Create Title in TimeTables Database
-                    int ID = 0;
+                    int Inserted = 0;
                     using (OleDbConnection myConnection = ConnectionClass.GetConnection())
                     {
                         myConnection.Open();
@@ -234,9 +234,9 @@ namespace TimeTable.Database
                         myCommand.Parameters.AddWithValue("@title", Title);
                         myCommand.Parameters.AddWithValue("@dbName", cTitle);
                         myCommand.Parameters.AddWithValue("@tDate", DateTime.Now.Date);
-                        ID = myCommand.ExecuteNonQuery();
+                        Inserted = myCommand.ExecuteNonQuery();
                     }
-                    if (ID > 0)
+                    if (Inserted > 0)
                     {
                         ConnectionClass.SetDBTitle(cTitle);
                         DBTitle = cTitle;
