@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Data;
 using System.Data.OleDb;
 using System.IO;
@@ -54,8 +53,7 @@ namespace TimeTable.Database
                 myConnection.Open();
                 OleDbCommand myCommand = new OleDbCommand("Delete from TimeTablesList where title=@title", myConnection);
                 myCommand.Parameters.AddWithValue("@title", Title);
-                int ID = myCommand.ExecuteNonQuery();
-                return ID;
+                return myCommand.ExecuteNonQuery();
             }
         }
 
@@ -81,7 +79,7 @@ namespace TimeTable.Database
             if (File.Exists(Application.StartupPath + "\\" + cTitle + ".mdb") == true)
             {
                 //Create Title in TimeTables Database
-                int ID = 0;
+                int Inserted = 0;
                 using (OleDbConnection myConnection = ConnectionClass.GetConnection())
                 {
                     myConnection.Open();
@@ -89,11 +87,11 @@ namespace TimeTable.Database
                     myCommand.Parameters.AddWithValue("@title", Title);
                     myCommand.Parameters.AddWithValue("@dbName", cTitle);
                     myCommand.Parameters.AddWithValue("@tDate", DateTime.Now.Date);
-                    ID = myCommand.ExecuteNonQuery();
+                    Inserted = myCommand.ExecuteNonQuery();
                 }
-                // ID is the number of rows inserted. When it is zero, the copy is deleted below,
-                // so no unlisted file is left behind.
-                if (ID > 0)
+                // When no row was inserted, the copy is deleted below, so no unlisted file is left
+                // behind.
+                if (Inserted > 0)
                 {
                     // The deletes below run on whatever database ConnectionClass points to after
                     // this call.
@@ -172,7 +170,7 @@ namespace TimeTable.Database
             if (File.Exists(Application.StartupPath + "\\" + cTitle + ".mdb") == true)
             {
                 //Create Title in TimeTables Database
-                int ID = 0;
+                int Inserted = 0;
                 using (OleDbConnection myConnection = ConnectionClass.GetConnection())
                 {
                     myConnection.Open();
@@ -180,9 +178,9 @@ namespace TimeTable.Database
                     myCommand.Parameters.AddWithValue("@title", Title);
                     myCommand.Parameters.AddWithValue("@dbName", cTitle);
                     myCommand.Parameters.AddWithValue("@tDate", DateTime.Now.Date);
-                    ID = myCommand.ExecuteNonQuery();
+                    Inserted = myCommand.ExecuteNonQuery();
                 }
-                if (ID > 0)
+                if (Inserted > 0)
                 {
                     ConnectionClass.SetDBTitle(cTitle);
                     //Clear copied time table
@@ -228,7 +226,7 @@ namespace TimeTable.Database
                 if (File.Exists(Application.StartupPath + "\\" + cTitle + ".mdb") == true)
                 {
                     //Create Title in TimeTables Database
-                    int ID = 0;
+                    int Inserted = 0;
                     using (OleDbConnection myConnection = ConnectionClass.GetConnection())
                     {
                         myConnection.Open();
@@ -236,9 +234,9 @@ namespace TimeTable.Database
                         myCommand.Parameters.AddWithValue("@title", Title);
                         myCommand.Parameters.AddWithValue("@dbName", cTitle);
                         myCommand.Parameters.AddWithValue("@tDate", DateTime.Now.Date);
-                        ID = myCommand.ExecuteNonQuery();
+                        Inserted = myCommand.ExecuteNonQuery();
                     }
-                    if (ID > 0)
+                    if (Inserted > 0)
                     {
                         ConnectionClass.SetDBTitle(cTitle);
                         DBTitle = cTitle;
