@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
@@ -82,13 +81,11 @@ namespace TimeTable
 				// different subject and class in the same slot extend both labels.
 				if (!("," + panel.Controls[1].Text + ",").Contains("," + Tutor + ","))
 				{
-					Control tutorControl = panel.Controls[1];
-					tutorControl.Text = tutorControl.Text + "," + Tutor;
+					panel.Controls[1].Text = panel.Controls[1].Text + "," + Tutor;
 				}
 				if (!("," + panel.Controls[0].Text + ",").Contains("," + Subject + ","))
 				{
-					Control subjectControl = panel.Controls[0];
-					subjectControl.Text = subjectControl.Text + "," + Subject;
+					panel.Controls[0].Text = panel.Controls[0].Text + "," + Subject;
 				}
 				return;
 			}
@@ -261,13 +258,7 @@ namespace TimeTable
 					label.ForeColor = Color.White;
 					label.TextAlign = ContentAlignment.MiddleCenter;
 					label.Name = "L" + periodRow["period"];
-					string[] parts = new string[5];
-					parts[0] = periodRow["period"].ToString();
-					parts[1] = "\r\n";
-					parts[2] = periodRow["st_time"].ToString();
-					parts[3] = " - ";
-					parts[4] = periodRow["end_time"].ToString();
-					label.Text = string.Concat(parts);
+					label.Text = periodRow["period"].ToString() + "\r\n" + periodRow["st_time"].ToString() + " - " + periodRow["end_time"].ToString();
 					panel.Controls.Add(label);
 				}
 				else
@@ -285,13 +276,7 @@ namespace TimeTable
 						label.ForeColor = Color.White;
 						label.TextAlign = ContentAlignment.MiddleCenter;
 						label.Name = "L" + periodRow["period"];
-						string[] parts = new string[5];
-						parts[0] = periodRow["period"].ToString();
-						parts[1] = "\r\n";
-						parts[2] = periodRow["st_time"].ToString();
-						parts[3] = " - ";
-						parts[4] = periodRow["end_time"].ToString();
-						label.Text = string.Concat(parts);
+						label.Text = periodRow["period"].ToString() + "\r\n" + periodRow["st_time"].ToString() + " - " + periodRow["end_time"].ToString();
 						panel.Controls.Add(label);
 					}
 					else
@@ -309,13 +294,7 @@ namespace TimeTable
 							label.ForeColor = Color.White;
 							label.TextAlign = ContentAlignment.MiddleCenter;
 							label.Name = "L" + periodRow["period"];
-							string[] parts = new string[5];
-							parts[0] = periodRow["period"].ToString();
-							parts[1] = "\r\n";
-							parts[2] = periodRow["st_time"].ToString();
-							parts[3] = " - ";
-							parts[4] = periodRow["end_time"].ToString();
-							label.Text = string.Concat(parts);
+							label.Text = periodRow["period"].ToString() + "\r\n" + periodRow["st_time"].ToString() + " - " + periodRow["end_time"].ToString();
 							panel.Controls.Add(label);
 						}
 					}
@@ -428,12 +407,10 @@ namespace TimeTable
 			// Recounted here with the same rule as the grid: one per day and period that has at
 			// least one entry.
 			this.WorkLoad = 0;
-			string value = schoolInfo.Workingday;
-			char[] separator = new char[]
+			string[] workingDays = schoolInfo.Workingday.Split(new char[]
 			{
 				','
-			};
-			string[] workingDays = value.Split(separator);
+			});
 			DataTable periods = PeriodsClass.GetPeriods().Tables[0];
 			// Table size matches the grid: working days plus a header row, and 'Period' rows plus
 			// a header column.
@@ -503,14 +480,7 @@ namespace TimeTable
 				{
 					wordTable.Rows[0][index].SetFont(new Font("Arial", 10f, FontStyle.Bold));
 					wordTable.Rows[0][index].SetTextAlign(WordTextAlign.MIDDLE);
-					wordTable.Rows[0][index].Write(string.Concat(new object[]
-					{
-						periodRow["period"].ToString(),
-						'\n',
-						periodRow["st_time"].ToString(),
-						" - ",
-						periodRow["end_time"].ToString()
-					}));
+					wordTable.Rows[0][index].Write(periodRow["period"].ToString() + '\n' + periodRow["st_time"].ToString() + " - " + periodRow["end_time"].ToString());
 					wordTable.Rows[0][index].SetCellPadding(5);
 				}
 				else
@@ -518,28 +488,14 @@ namespace TimeTable
 					if (Operators.CompareString(periodRow["Period_Type"].ToString(), "Break", false) == 0)
 					{
 						wordTable.Rows[0][index].SetTextAlign(WordTextAlign.MIDDLE);
-						wordTable.Rows[0][index].Write(string.Concat(new object[]
-						{
-							periodRow["period"].ToString(),
-							'\n',
-							periodRow["st_time"].ToString(),
-							" - ",
-							periodRow["end_time"].ToString()
-						}));
+						wordTable.Rows[0][index].Write(periodRow["period"].ToString() + '\n' + periodRow["st_time"].ToString() + " - " + periodRow["end_time"].ToString());
 					}
 					else
 					{
 						if (Operators.CompareString(periodRow["Period_Type"].ToString(), "Lunch", false) == 0)
 						{
 							wordTable.Rows[0][index].SetTextAlign(WordTextAlign.MIDDLE);
-							wordTable.Rows[0][index].Write(string.Concat(new object[]
-							{
-								periodRow["period"].ToString(),
-								'\n',
-								periodRow["st_time"].ToString(),
-								" - ",
-								periodRow["end_time"].ToString()
-							}));
+							wordTable.Rows[0][index].Write(periodRow["period"].ToString() + '\n' + periodRow["st_time"].ToString() + " - " + periodRow["end_time"].ToString());
 						}
 					}
 				}
@@ -598,12 +554,7 @@ namespace TimeTable
 								classes = classes.Substring(0, classes.Length - 1);
 							}
 							wordTable.Rows[Array.IndexOf(workingDays, "Mo") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
-							wordTable.Rows[Array.IndexOf(workingDays, "Mo") + 1][index].Write(string.Concat(new object[]
-							{
-								subjects.ToUpper(),
-								'\n',
-								classes.ToUpper()
-							}));
+							wordTable.Rows[Array.IndexOf(workingDays, "Mo") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 							this.WorkLoad++;
 						}
 					}
@@ -638,12 +589,7 @@ namespace TimeTable
 									classes = classes.Substring(0, classes.Length - 1);
 								}
 								wordTable.Rows[Array.IndexOf(workingDays, "Tu") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
-								wordTable.Rows[Array.IndexOf(workingDays, "Tu") + 1][index].Write(string.Concat(new object[]
-								{
-									subjects.ToUpper(),
-									'\n',
-									classes.ToUpper()
-								}));
+								wordTable.Rows[Array.IndexOf(workingDays, "Tu") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 								this.WorkLoad++;
 							}
 						}
@@ -678,12 +624,7 @@ namespace TimeTable
 										classes = classes.Substring(0, classes.Length - 1);
 									}
 									wordTable.Rows[Array.IndexOf(workingDays, "We") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
-									wordTable.Rows[Array.IndexOf(workingDays, "We") + 1][index].Write(string.Concat(new object[]
-									{
-										subjects.ToUpper(),
-										'\n',
-										classes.ToUpper()
-									}));
+									wordTable.Rows[Array.IndexOf(workingDays, "We") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 									this.WorkLoad++;
 								}
 							}
@@ -718,12 +659,7 @@ namespace TimeTable
 											classes = classes.Substring(0, classes.Length - 1);
 										}
 										wordTable.Rows[Array.IndexOf(workingDays, "Th") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
-										wordTable.Rows[Array.IndexOf(workingDays, "Th") + 1][index].Write(string.Concat(new object[]
-										{
-											subjects.ToUpper(),
-											'\n',
-											classes.ToUpper()
-										}));
+										wordTable.Rows[Array.IndexOf(workingDays, "Th") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 										this.WorkLoad++;
 									}
 								}
@@ -758,12 +694,7 @@ namespace TimeTable
 												classes = classes.Substring(0, classes.Length - 1);
 											}
 											wordTable.Rows[Array.IndexOf(workingDays, "Fr") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
-											wordTable.Rows[Array.IndexOf(workingDays, "Fr") + 1][index].Write(string.Concat(new object[]
-											{
-												subjects.ToUpper(),
-												'\n',
-												classes.ToUpper()
-											}));
+											wordTable.Rows[Array.IndexOf(workingDays, "Fr") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 											this.WorkLoad++;
 										}
 									}
@@ -798,12 +729,7 @@ namespace TimeTable
 													classes = classes.Substring(0, classes.Length - 1);
 												}
 												wordTable.Rows[Array.IndexOf(workingDays, "Sa") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
-												wordTable.Rows[Array.IndexOf(workingDays, "Sa") + 1][index].Write(string.Concat(new object[]
-												{
-													subjects.ToUpper(),
-													'\n',
-													classes.ToUpper()
-												}));
+												wordTable.Rows[Array.IndexOf(workingDays, "Sa") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 												this.WorkLoad++;
 											}
 										}
@@ -838,12 +764,7 @@ namespace TimeTable
 														classes = classes.Substring(0, classes.Length - 1);
 													}
 													wordTable.Rows[Array.IndexOf(workingDays, "Su") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
-													wordTable.Rows[Array.IndexOf(workingDays, "Su") + 1][index].Write(string.Concat(new object[]
-													{
-														subjects.ToUpper(),
-														'\n',
-														classes.ToUpper()
-													}));
+													wordTable.Rows[Array.IndexOf(workingDays, "Su") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 													this.WorkLoad++;
 												}
 											}
