@@ -71,10 +71,10 @@ namespace TimeTable
             ColorBlend cb = new ColorBlend();
 
             // Alpha 220 of 255 leaves the base fill slightly see-through.
-            int num = 220;
-            cb.Colors = new Color[4] {Color.FromArgb(num, colors.FillColor1)
-                    , Color.FromArgb(num, colors.FillColor2), Color.FromArgb(num, colors.FillColor3)
-                    , Color.FromArgb(num, colors.FillColor4)};
+            int alpha = 220;
+            cb.Colors = new Color[4] {Color.FromArgb(alpha, colors.FillColor1)
+                    , Color.FromArgb(alpha, colors.FillColor2), Color.FromArgb(alpha, colors.FillColor3)
+                    , Color.FromArgb(alpha, colors.FillColor4)};
             // The repeated 0.5 makes a hard step at mid-height: FillColor1 to 2 above it and 3 to
             // 4 below, with no blend between 2 and 3.
             cb.Positions = new float[4] {0f, 0.5f, 0.5f, 1f};
