@@ -92,10 +92,10 @@ namespace TimeTable
 		}
 		public ViewTimeTableTutorForm()
 		{
-			this.Load += new EventHandler(this.ViewTimeTableForm_Load);
+			this.Load += new EventHandler(this.ViewTimeTableTutorForm_Load);
 			this.InitializeComponent();
 		}
-		private void ViewTimeTableForm_Load(object sender, EventArgs e)
+		private void ViewTimeTableTutorForm_Load(object sender, EventArgs e)
 		{
 			DataTable tutors = TutorClass.GetTutors();
 			this.TutorComboBox.DataSource = tutors;

@@ -21,7 +21,7 @@ namespace TimeTable
         private DataGridViewTextBoxColumn ClassId;
         private DataGridViewTextBoxColumn Subject;
         private DataGridViewTextBoxColumn Periods;
-        private DataGridViewTextBoxColumn Alloted;
+        private DataGridViewTextBoxColumn CombinedClass;
         private DataGridViewTextBoxColumn CombinedTutor;
         private System.ComponentModel.IContainer components = null;
         public WorkAllotmentsEntryDetailsForm()
@@ -29,7 +29,7 @@ namespace TimeTable
             InitializeComponent();
         }
 
-        private void WorkAllotmentsForm_Load(object sender, EventArgs e)
+        private void WorkAllotmentsEntryDetailsForm_Load(object sender, EventArgs e)
         {
             FillWorkLoad();
         }
@@ -45,8 +45,7 @@ namespace TimeTable
             // while the Tag holds the query.
             WorkAllotments = TimeTableClass.WorkAllotmentEntryDetails(TutorTextBox.Tag.ToString());
             // Without this the grid would add a column for every table field. Only the designer
-            // columns are shown, each bound by DataPropertyName. For example, "Alloted" shows
-            // CombinedClass.
+            // columns are shown, each bound by DataPropertyName.
             WorkAllotmentsDataGridView.AutoGenerateColumns = false;
             WorkAllotmentsDataGridView.DataSource = WorkAllotments;
 
@@ -212,7 +211,7 @@ namespace TimeTable
             this.ClassId = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Subject = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Periods = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.Alloted = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.CombinedClass = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.CombinedTutor = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.ChooseButton = new TimeTable.VistaButton();
             this.PrintButton = new TimeTable.VistaButton();
@@ -228,7 +227,7 @@ namespace TimeTable
             this.ClassId,
             this.Subject,
             this.Periods,
-            this.Alloted,
+            this.CombinedClass,
             this.CombinedTutor});
             this.WorkAllotmentsDataGridView.Location = new System.Drawing.Point(12, 34);
             this.WorkAllotmentsDataGridView.Name = "WorkAllotmentsDataGridView";
@@ -280,13 +279,13 @@ namespace TimeTable
             this.Periods.ReadOnly = true;
             this.Periods.Width = 70;
             // 
-            // Alloted
+            // CombinedClass
             // 
-            this.Alloted.DataPropertyName = "CombinedClass";
-            this.Alloted.HeaderText = "Combined Class";
-            this.Alloted.Name = "Alloted";
-            this.Alloted.ReadOnly = true;
-            this.Alloted.Width = 150;
+            this.CombinedClass.DataPropertyName = "CombinedClass";
+            this.CombinedClass.HeaderText = "Combined Class";
+            this.CombinedClass.Name = "CombinedClass";
+            this.CombinedClass.ReadOnly = true;
+            this.CombinedClass.Width = 150;
             // 
             // CombinedTutor
             // 
@@ -335,7 +334,7 @@ namespace TimeTable
             this.Name = "WorkAllotmentsEntryDetailsForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Work Allotments";
-            this.Load += new System.EventHandler(this.WorkAllotmentsForm_Load);
+            this.Load += new System.EventHandler(this.WorkAllotmentsEntryDetailsForm_Load);
             ((System.ComponentModel.ISupportInitialize)(this.WorkAllotmentsDataGridView)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
