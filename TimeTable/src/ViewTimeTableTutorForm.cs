@@ -388,7 +388,7 @@ namespace TimeTable
 		{
 			WordDocument wordDocument = new WordDocument(WordDocumentFormat.Letter_8_5x11_Horizontal);
 			School_InfoClass_Properties schoolInfo = School_InfoClass.GetSchoolInfo();
-			wordDocument.SetTextAlign(WordTextAlign.MIDDLE);
+			wordDocument.SetTextAlign(WordTextAlign.Center);
 			wordDocument.SetFontBackgroundColor();
 			wordDocument.SetForegroundColor(Color.Black);
 			wordDocument.SetFont(new Font("Arial", 18f));
@@ -398,7 +398,7 @@ namespace TimeTable
 			wordDocument.WriteLine();
 			wordDocument.SetFont(new Font("Arial", 16f));
 			wordDocument.WriteLine("TUTOR TIME TABLE");
-			wordDocument.SetTextAlign(WordTextAlign.LEFT);
+			wordDocument.SetTextAlign(WordTextAlign.Left);
 			wordDocument.SetFont(new Font("Arial", 12f, FontStyle.Bold));
 			wordDocument.WriteLine();
 			wordDocument.WriteLine();
@@ -467,7 +467,7 @@ namespace TimeTable
 					}
 				}
 				wordTable.Rows[index][0].SetFont(new Font("Arial", 12f, FontStyle.Bold));
-				wordTable.Rows[index][0].SetTextAlign(WordTextAlign.MIDDLE);
+				wordTable.Rows[index][0].SetTextAlign(WordTextAlign.Center);
 				wordTable.Rows[index][0].Write(dayName);
 				index++;
 			}
@@ -479,7 +479,7 @@ namespace TimeTable
 				if (Operators.CompareString(periodRow["Period_Type"].ToString(), "Period", false) == 0)
 				{
 					wordTable.Rows[0][index].SetFont(new Font("Arial", 10f, FontStyle.Bold));
-					wordTable.Rows[0][index].SetTextAlign(WordTextAlign.MIDDLE);
+					wordTable.Rows[0][index].SetTextAlign(WordTextAlign.Center);
 					wordTable.Rows[0][index].Write(periodRow["period"].ToString() + '\n' + periodRow["st_time"].ToString() + " - " + periodRow["end_time"].ToString());
 					wordTable.Rows[0][index].SetCellPadding(5);
 				}
@@ -487,14 +487,14 @@ namespace TimeTable
 				{
 					if (Operators.CompareString(periodRow["Period_Type"].ToString(), "Break", false) == 0)
 					{
-						wordTable.Rows[0][index].SetTextAlign(WordTextAlign.MIDDLE);
+						wordTable.Rows[0][index].SetTextAlign(WordTextAlign.Center);
 						wordTable.Rows[0][index].Write(periodRow["period"].ToString() + '\n' + periodRow["st_time"].ToString() + " - " + periodRow["end_time"].ToString());
 					}
 					else
 					{
 						if (Operators.CompareString(periodRow["Period_Type"].ToString(), "Lunch", false) == 0)
 						{
-							wordTable.Rows[0][index].SetTextAlign(WordTextAlign.MIDDLE);
+							wordTable.Rows[0][index].SetTextAlign(WordTextAlign.Center);
 							wordTable.Rows[0][index].Write(periodRow["period"].ToString() + '\n' + periodRow["st_time"].ToString() + " - " + periodRow["end_time"].ToString());
 						}
 					}
@@ -553,7 +553,7 @@ namespace TimeTable
 							{
 								classes = classes.Substring(0, classes.Length - 1);
 							}
-							wordTable.Rows[Array.IndexOf(workingDays, "Mo") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+							wordTable.Rows[Array.IndexOf(workingDays, "Mo") + 1][index].SetTextAlign(WordTextAlign.Center);
 							wordTable.Rows[Array.IndexOf(workingDays, "Mo") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 							this.WorkLoad++;
 						}
@@ -588,7 +588,7 @@ namespace TimeTable
 								{
 									classes = classes.Substring(0, classes.Length - 1);
 								}
-								wordTable.Rows[Array.IndexOf(workingDays, "Tu") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+								wordTable.Rows[Array.IndexOf(workingDays, "Tu") + 1][index].SetTextAlign(WordTextAlign.Center);
 								wordTable.Rows[Array.IndexOf(workingDays, "Tu") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 								this.WorkLoad++;
 							}
@@ -623,7 +623,7 @@ namespace TimeTable
 									{
 										classes = classes.Substring(0, classes.Length - 1);
 									}
-									wordTable.Rows[Array.IndexOf(workingDays, "We") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+									wordTable.Rows[Array.IndexOf(workingDays, "We") + 1][index].SetTextAlign(WordTextAlign.Center);
 									wordTable.Rows[Array.IndexOf(workingDays, "We") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 									this.WorkLoad++;
 								}
@@ -658,7 +658,7 @@ namespace TimeTable
 										{
 											classes = classes.Substring(0, classes.Length - 1);
 										}
-										wordTable.Rows[Array.IndexOf(workingDays, "Th") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+										wordTable.Rows[Array.IndexOf(workingDays, "Th") + 1][index].SetTextAlign(WordTextAlign.Center);
 										wordTable.Rows[Array.IndexOf(workingDays, "Th") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 										this.WorkLoad++;
 									}
@@ -693,7 +693,7 @@ namespace TimeTable
 											{
 												classes = classes.Substring(0, classes.Length - 1);
 											}
-											wordTable.Rows[Array.IndexOf(workingDays, "Fr") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+											wordTable.Rows[Array.IndexOf(workingDays, "Fr") + 1][index].SetTextAlign(WordTextAlign.Center);
 											wordTable.Rows[Array.IndexOf(workingDays, "Fr") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 											this.WorkLoad++;
 										}
@@ -728,7 +728,7 @@ namespace TimeTable
 												{
 													classes = classes.Substring(0, classes.Length - 1);
 												}
-												wordTable.Rows[Array.IndexOf(workingDays, "Sa") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+												wordTable.Rows[Array.IndexOf(workingDays, "Sa") + 1][index].SetTextAlign(WordTextAlign.Center);
 												wordTable.Rows[Array.IndexOf(workingDays, "Sa") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 												this.WorkLoad++;
 											}
@@ -763,7 +763,7 @@ namespace TimeTable
 													{
 														classes = classes.Substring(0, classes.Length - 1);
 													}
-													wordTable.Rows[Array.IndexOf(workingDays, "Su") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
+													wordTable.Rows[Array.IndexOf(workingDays, "Su") + 1][index].SetTextAlign(WordTextAlign.Center);
 													wordTable.Rows[Array.IndexOf(workingDays, "Su") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 													this.WorkLoad++;
 												}
@@ -791,7 +791,7 @@ namespace TimeTable
 			wordTable.SetBorders(Color.Red, 2, true, true, true, true);
 			// Width scales with the column count: seven periods give 8 × 1300 = 10400.
 			wordTable.SaveToDocument((periods.Select("Period_Type='Period'").Length + 1) * 1300, 0);
-			wordDocument.SetTextAlign(WordTextAlign.LEFT);
+			wordDocument.SetTextAlign(WordTextAlign.Left);
 			wordDocument.SetFont(new Font("Arial", 12f, FontStyle.Bold));
 			wordDocument.WriteLine("Work Load: " + this.WorkLoad.ToString());
 			// The file name is fixed, so each export replaces the previous one in the application

@@ -64,7 +64,7 @@ namespace TimeTable
             Font TextFont = new Font("Arial", 12, System.Drawing.FontStyle.Regular);
             Font TextFont_B = new Font("Arial", 12, System.Drawing.FontStyle.Bold);
 
-            NDoc.SetTextAlign(WordTextAlign.Centered);
+            NDoc.SetTextAlign(WordTextAlign.Center);
             NDoc.SetFontBackgroundColor();
             NDoc.SetForegroundColor(Color.Black);
             NDoc.SetFont(new Font("Arial", 18));
