@@ -352,7 +352,7 @@ namespace TimeTable
             {
                 // FlowLayoutPanel derives from Panel, so the cast holds. Controls[0] is the
                 // first-argument label and Controls[1] the second-argument label, because of the
-                // add order below.
+                // add order above.
                 Panel pnl = (Panel)c;
 
                 // A later entry for an occupied cell adds each line to its label's comma list
