@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
@@ -82,23 +81,21 @@ namespace TimeTable
 				// different subject and class in the same slot extend both labels.
 				if (!("," + panel.Controls[1].Text + ",").Contains("," + Tutor + ","))
 				{
-					Control tutorControl = panel.Controls[1];
-					tutorControl.Text = tutorControl.Text + "," + Tutor;
+					panel.Controls[1].Text = panel.Controls[1].Text + "," + Tutor;
 				}
 				if (!("," + panel.Controls[0].Text + ",").Contains("," + Subject + ","))
 				{
-					Control subjectControl = panel.Controls[0];
-					subjectControl.Text = subjectControl.Text + "," + Subject;
+					panel.Controls[0].Text = panel.Controls[0].Text + "," + Subject;
 				}
 				return;
 			}
 		}
 		public ViewTimeTableTutorForm()
 		{
-			this.Load += new EventHandler(this.ViewTimeTableForm_Load);
+			this.Load += new EventHandler(this.ViewTimeTableTutorForm_Load);
 			this.InitializeComponent();
 		}
-		private void ViewTimeTableForm_Load(object sender, EventArgs e)
+		private void ViewTimeTableTutorForm_Load(object sender, EventArgs e)
 		{
 			DataTable tutors = TutorClass.GetTutors();
 			this.TutorComboBox.DataSource = tutors;
@@ -261,13 +258,7 @@ namespace TimeTable
 					label.ForeColor = Color.White;
 					label.TextAlign = ContentAlignment.MiddleCenter;
 					label.Name = "L" + periodRow["period"];
-					string[] parts = new string[5];
-					parts[0] = periodRow["period"].ToString();
-					parts[1] = "\r\n";
-					parts[2] = periodRow["st_time"].ToString();
-					parts[3] = " - ";
-					parts[4] = periodRow["end_time"].ToString();
-					label.Text = string.Concat(parts);
+					label.Text = periodRow["period"].ToString() + "\r\n" + periodRow["st_time"].ToString() + " - " + periodRow["end_time"].ToString();
 					panel.Controls.Add(label);
 				}
 				else
@@ -285,13 +276,7 @@ namespace TimeTable
 						label.ForeColor = Color.White;
 						label.TextAlign = ContentAlignment.MiddleCenter;
 						label.Name = "L" + periodRow["period"];
-						string[] parts = new string[5];
-						parts[0] = periodRow["period"].ToString();
-						parts[1] = "\r\n";
-						parts[2] = periodRow["st_time"].ToString();
-						parts[3] = " - ";
-						parts[4] = periodRow["end_time"].ToString();
-						label.Text = string.Concat(parts);
+						label.Text = periodRow["period"].ToString() + "\r\n" + periodRow["st_time"].ToString() + " - " + periodRow["end_time"].ToString();
 						panel.Controls.Add(label);
 					}
 					else
@@ -309,13 +294,7 @@ namespace TimeTable
 							label.ForeColor = Color.White;
 							label.TextAlign = ContentAlignment.MiddleCenter;
 							label.Name = "L" + periodRow["period"];
-							string[] parts = new string[5];
-							parts[0] = periodRow["period"].ToString();
-							parts[1] = "\r\n";
-							parts[2] = periodRow["st_time"].ToString();
-							parts[3] = " - ";
-							parts[4] = periodRow["end_time"].ToString();
-							label.Text = string.Concat(parts);
+							label.Text = periodRow["period"].ToString() + "\r\n" + periodRow["st_time"].ToString() + " - " + periodRow["end_time"].ToString();
 							panel.Controls.Add(label);
 						}
 					}
@@ -409,7 +388,7 @@ namespace TimeTable
 		{
 			WordDocument wordDocument = new WordDocument(WordDocumentFormat.Letter_8_5x11_Horizontal);
 			School_InfoClass_Properties schoolInfo = School_InfoClass.GetSchoolInfo();
-			wordDocument.SetTextAlign(WordTextAlign.MIDDLE);
+			wordDocument.SetTextAlign(WordTextAlign.Center);
 			wordDocument.SetFontBackgroundColor();
 			wordDocument.SetForegroundColor(Color.Black);
 			wordDocument.SetFont(new Font("Arial", 18f));
@@ -419,7 +398,7 @@ namespace TimeTable
 			wordDocument.WriteLine();
 			wordDocument.SetFont(new Font("Arial", 16f));
 			wordDocument.WriteLine("TUTOR TIME TABLE");
-			wordDocument.SetTextAlign(WordTextAlign.LEFT);
+			wordDocument.SetTextAlign(WordTextAlign.Left);
 			wordDocument.SetFont(new Font("Arial", 12f, FontStyle.Bold));
 			wordDocument.WriteLine();
 			wordDocument.WriteLine();
@@ -428,12 +407,10 @@ namespace TimeTable
 			// Recounted here with the same rule as the grid: one per day and period that has at
 			// least one entry.
 			this.WorkLoad = 0;
-			string value = schoolInfo.Workingday;
-			char[] separator = new char[]
+			string[] workingDays = schoolInfo.Workingday.Split(new char[]
 			{
 				','
-			};
-			string[] workingDays = value.Split(separator);
+			});
 			DataTable periods = PeriodsClass.GetPeriods().Tables[0];
 			// Table size matches the grid: working days plus a header row, and 'Period' rows plus
 			// a header column.
@@ -490,7 +467,7 @@ namespace TimeTable
 					}
 				}
 				wordTable.Rows[index][0].SetFont(new Font("Arial", 12f, FontStyle.Bold));
-				wordTable.Rows[index][0].SetTextAlign(WordTextAlign.MIDDLE);
+				wordTable.Rows[index][0].SetTextAlign(WordTextAlign.Center);
 				wordTable.Rows[index][0].Write(dayName);
 				index++;
 			}
@@ -502,44 +479,23 @@ namespace TimeTable
 				if (Operators.CompareString(periodRow["Period_Type"].ToString(), "Period", false) == 0)
 				{
 					wordTable.Rows[0][index].SetFont(new Font("Arial", 10f, FontStyle.Bold));
-					wordTable.Rows[0][index].SetTextAlign(WordTextAlign.MIDDLE);
-					wordTable.Rows[0][index].Write(string.Concat(new object[]
-					{
-						periodRow["period"].ToString(),
-						'\n',
-						periodRow["st_time"].ToString(),
-						" - ",
-						periodRow["end_time"].ToString()
-					}));
+					wordTable.Rows[0][index].SetTextAlign(WordTextAlign.Center);
+					wordTable.Rows[0][index].Write(periodRow["period"].ToString() + '\n' + periodRow["st_time"].ToString() + " - " + periodRow["end_time"].ToString());
 					wordTable.Rows[0][index].SetCellPadding(5);
 				}
 				else
 				{
 					if (Operators.CompareString(periodRow["Period_Type"].ToString(), "Break", false) == 0)
 					{
-						wordTable.Rows[0][index].SetTextAlign(WordTextAlign.MIDDLE);
-						wordTable.Rows[0][index].Write(string.Concat(new object[]
-						{
-							periodRow["period"].ToString(),
-							'\n',
-							periodRow["st_time"].ToString(),
-							" - ",
-							periodRow["end_time"].ToString()
-						}));
+						wordTable.Rows[0][index].SetTextAlign(WordTextAlign.Center);
+						wordTable.Rows[0][index].Write(periodRow["period"].ToString() + '\n' + periodRow["st_time"].ToString() + " - " + periodRow["end_time"].ToString());
 					}
 					else
 					{
 						if (Operators.CompareString(periodRow["Period_Type"].ToString(), "Lunch", false) == 0)
 						{
-							wordTable.Rows[0][index].SetTextAlign(WordTextAlign.MIDDLE);
-							wordTable.Rows[0][index].Write(string.Concat(new object[]
-							{
-								periodRow["period"].ToString(),
-								'\n',
-								periodRow["st_time"].ToString(),
-								" - ",
-								periodRow["end_time"].ToString()
-							}));
+							wordTable.Rows[0][index].SetTextAlign(WordTextAlign.Center);
+							wordTable.Rows[0][index].Write(periodRow["period"].ToString() + '\n' + periodRow["st_time"].ToString() + " - " + periodRow["end_time"].ToString());
 						}
 					}
 				}
@@ -597,13 +553,8 @@ namespace TimeTable
 							{
 								classes = classes.Substring(0, classes.Length - 1);
 							}
-							wordTable.Rows[Array.IndexOf(workingDays, "Mo") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
-							wordTable.Rows[Array.IndexOf(workingDays, "Mo") + 1][index].Write(string.Concat(new object[]
-							{
-								subjects.ToUpper(),
-								'\n',
-								classes.ToUpper()
-							}));
+							wordTable.Rows[Array.IndexOf(workingDays, "Mo") + 1][index].SetTextAlign(WordTextAlign.Center);
+							wordTable.Rows[Array.IndexOf(workingDays, "Mo") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 							this.WorkLoad++;
 						}
 					}
@@ -637,13 +588,8 @@ namespace TimeTable
 								{
 									classes = classes.Substring(0, classes.Length - 1);
 								}
-								wordTable.Rows[Array.IndexOf(workingDays, "Tu") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
-								wordTable.Rows[Array.IndexOf(workingDays, "Tu") + 1][index].Write(string.Concat(new object[]
-								{
-									subjects.ToUpper(),
-									'\n',
-									classes.ToUpper()
-								}));
+								wordTable.Rows[Array.IndexOf(workingDays, "Tu") + 1][index].SetTextAlign(WordTextAlign.Center);
+								wordTable.Rows[Array.IndexOf(workingDays, "Tu") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 								this.WorkLoad++;
 							}
 						}
@@ -677,13 +623,8 @@ namespace TimeTable
 									{
 										classes = classes.Substring(0, classes.Length - 1);
 									}
-									wordTable.Rows[Array.IndexOf(workingDays, "We") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
-									wordTable.Rows[Array.IndexOf(workingDays, "We") + 1][index].Write(string.Concat(new object[]
-									{
-										subjects.ToUpper(),
-										'\n',
-										classes.ToUpper()
-									}));
+									wordTable.Rows[Array.IndexOf(workingDays, "We") + 1][index].SetTextAlign(WordTextAlign.Center);
+									wordTable.Rows[Array.IndexOf(workingDays, "We") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 									this.WorkLoad++;
 								}
 							}
@@ -717,13 +658,8 @@ namespace TimeTable
 										{
 											classes = classes.Substring(0, classes.Length - 1);
 										}
-										wordTable.Rows[Array.IndexOf(workingDays, "Th") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
-										wordTable.Rows[Array.IndexOf(workingDays, "Th") + 1][index].Write(string.Concat(new object[]
-										{
-											subjects.ToUpper(),
-											'\n',
-											classes.ToUpper()
-										}));
+										wordTable.Rows[Array.IndexOf(workingDays, "Th") + 1][index].SetTextAlign(WordTextAlign.Center);
+										wordTable.Rows[Array.IndexOf(workingDays, "Th") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 										this.WorkLoad++;
 									}
 								}
@@ -757,13 +693,8 @@ namespace TimeTable
 											{
 												classes = classes.Substring(0, classes.Length - 1);
 											}
-											wordTable.Rows[Array.IndexOf(workingDays, "Fr") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
-											wordTable.Rows[Array.IndexOf(workingDays, "Fr") + 1][index].Write(string.Concat(new object[]
-											{
-												subjects.ToUpper(),
-												'\n',
-												classes.ToUpper()
-											}));
+											wordTable.Rows[Array.IndexOf(workingDays, "Fr") + 1][index].SetTextAlign(WordTextAlign.Center);
+											wordTable.Rows[Array.IndexOf(workingDays, "Fr") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 											this.WorkLoad++;
 										}
 									}
@@ -797,13 +728,8 @@ namespace TimeTable
 												{
 													classes = classes.Substring(0, classes.Length - 1);
 												}
-												wordTable.Rows[Array.IndexOf(workingDays, "Sa") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
-												wordTable.Rows[Array.IndexOf(workingDays, "Sa") + 1][index].Write(string.Concat(new object[]
-												{
-													subjects.ToUpper(),
-													'\n',
-													classes.ToUpper()
-												}));
+												wordTable.Rows[Array.IndexOf(workingDays, "Sa") + 1][index].SetTextAlign(WordTextAlign.Center);
+												wordTable.Rows[Array.IndexOf(workingDays, "Sa") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 												this.WorkLoad++;
 											}
 										}
@@ -837,13 +763,8 @@ namespace TimeTable
 													{
 														classes = classes.Substring(0, classes.Length - 1);
 													}
-													wordTable.Rows[Array.IndexOf(workingDays, "Su") + 1][index].SetTextAlign(WordTextAlign.MIDDLE);
-													wordTable.Rows[Array.IndexOf(workingDays, "Su") + 1][index].Write(string.Concat(new object[]
-													{
-														subjects.ToUpper(),
-														'\n',
-														classes.ToUpper()
-													}));
+													wordTable.Rows[Array.IndexOf(workingDays, "Su") + 1][index].SetTextAlign(WordTextAlign.Center);
+													wordTable.Rows[Array.IndexOf(workingDays, "Su") + 1][index].Write(subjects.ToUpper() + '\n' + classes.ToUpper());
 													this.WorkLoad++;
 												}
 											}
@@ -870,7 +791,7 @@ namespace TimeTable
 			wordTable.SetBorders(Color.Red, 2, true, true, true, true);
 			// Width scales with the column count: seven periods give 8 × 1300 = 10400.
 			wordTable.SaveToDocument((periods.Select("Period_Type='Period'").Length + 1) * 1300, 0);
-			wordDocument.SetTextAlign(WordTextAlign.LEFT);
+			wordDocument.SetTextAlign(WordTextAlign.Left);
 			wordDocument.SetFont(new Font("Arial", 12f, FontStyle.Bold));
 			wordDocument.WriteLine("Work Load: " + this.WorkLoad.ToString());
 			// The file name is fixed, so each export replaces the previous one in the application
