@@ -17,10 +17,7 @@ namespace Word.Net
     public enum WordTextAlign
     {
         Left,
-        LEFT = Left,
-        Center,
-        Centered = Center,
-        MIDDLE = Center
+        Center
     }
 
     /// <summary>
