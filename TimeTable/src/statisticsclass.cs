@@ -1,7 +1,6 @@
 #region Using Directives
 
 using System;
-using System.Windows.Forms;
 using System.Data;
 using System.Data.OleDb;
 #endregion
@@ -49,14 +48,14 @@ namespace TimeTable
                 cmdObj.Parameters.AddWithValue("@subjectid", item[0]);
                 cmdObj.Parameters.AddWithValue("@cls_id", clsid);
  
-                object msg;
-                msg = cmdObj.ExecuteScalar();
+                object result;
+                result = cmdObj.ExecuteScalar();
                 cmdObj.Dispose();
                 // The count comes back as one row, 0 when nothing is placed; a null would also
                 // leave the count at 0.
                 int assignedCount = 0;
-                if (msg != null)
-                   assignedCount = Convert.ToInt32(msg);
+                if (result != null)
+                   assignedCount = Convert.ToInt32(result);
                
                 dr = dt.NewRow();
                 // Indexes follow the select list: 0 id, 1 subject, 2 nopweek, 3 shortname.
