@@ -29,7 +29,7 @@ namespace TimeTable
         /// <summary>
         /// Set while an item is carried, cleared on drop or cancel.
         /// </summary>
-        private bool StartControlPosition = false;
+        private bool ItemCarried = false;
         /// <summary>
         /// Encodes what is being carried: -1 for nothing, a timetable id (read from a grid panel's
         /// name) for a lesson lifted from the grid, or -100 for a tile picked from the tray.
@@ -38,7 +38,7 @@ namespace TimeTable
         /// <summary>
         /// Counter that keeps label names distinct; only ever incremented.
         /// </summary>
-        private int z = 1;
+        private int LabelNumber = 1;
         /// <summary>
         /// Guards against rebuilding the grid on every activation.
         /// </summary>
@@ -827,7 +827,7 @@ namespace TimeTable
                                 TimeTableLayoutPanel.Controls.Add(p1);
                                 TimeTableLayoutPanel.SetRow(p1, Row1);
                                 TimeTableLayoutPanel.SetColumn(p1, Col1);
-                                z++;
+                                LabelNumber++;
 
 
                                 SetProgress("Loading " + drClass["cls_id"].ToString() + ", " + Database.DaysClass.GetDayName(WeekName) + " Periods...");
@@ -860,7 +860,7 @@ namespace TimeTable
                                     TimeTableLayoutPanel.Controls.Add(p1);
                                     TimeTableLayoutPanel.SetRow(p1, Row1);
                                     TimeTableLayoutPanel.SetColumn(p1, Col1);
-                                    z++;
+                                    LabelNumber++;
                                     SetProgress("Loading " + drClass["cls_id"].ToString() + ", " + Database.DaysClass.GetDayName(WeekName) + " Periods...");
                                 }
                                 else AddDataControl("", "", Row1, Col1, "#CECED3", 0, drClass["cls_id"].ToString(), WeekName, Convert.ToInt32(drPeriod["id"]), DayEnd, "", "", "", locked);
@@ -919,7 +919,7 @@ namespace TimeTable
                                         }
                                     }
 
-                                    for (int drc = 1; drc <= Peroids; drc++)
+                                    for (int i = 1; i <= Peroids; i++)
                                     {
                                         FreePeriodAddControl(dr1["SubjectShortName"].ToString(), drt[0]["sht_name"].ToString(), GetColor(ind), dr["cls_id"].ToString(), "", 0, dr1["Subject"].ToString(), drt[0]["tutor_name"].ToString(), Convert.ToInt32(dr1["SubjectId"]), Convert.ToInt32(drtut[0]["tutor"]));
 
@@ -1023,7 +1023,7 @@ namespace TimeTable
                 l.ForeColor = Color.Black;
                 l.Size = new Size(p.Width, 11);
                 l.TextAlign = ContentAlignment.MiddleCenter;
-                l.Name = "y" + z;
+                l.Name = "y" + LabelNumber;
                 l.Text = Subject.ToUpper();
                 l.MouseClick += new MouseEventHandler(Subject_MouseClick);
                 l.MouseEnter += new EventHandler(ViewInfo_MouseEnter);
@@ -1035,7 +1035,7 @@ namespace TimeTable
                 l1.ForeColor = Color.Black;
                 l1.Size = new Size(p.Width, 11);
                 l1.TextAlign = ContentAlignment.MiddleCenter;
-                l1.Name = "z" + z;
+                l1.Name = "z" + LabelNumber;
                 l1.Text = Tutor.ToUpper();
                 l1.MouseClick += new MouseEventHandler(Subject_MouseClick);
                 l1.MouseEnter += new EventHandler(ViewInfo_MouseEnter);
@@ -1045,8 +1045,8 @@ namespace TimeTable
                 TimeTableLayoutPanel.Controls.Add(p);
                 TimeTableLayoutPanel.SetRow(p, Row);
                 TimeTableLayoutPanel.SetColumn(p, Col);
-                // z only keeps label names distinct.
-                z++;
+                // LabelNumber only keeps label names distinct.
+                LabelNumber++;
                 SetProgress("Loading " + ClsId + ", " + Database.DaysClass.GetDayName(Day) + " Periods...");
 
             }
@@ -1088,7 +1088,7 @@ namespace TimeTable
             l.ForeColor = Color.Black;
             l.Size = new Size(p.Width, 11);
             l.TextAlign = ContentAlignment.MiddleCenter;
-            l.Name = "y" + z;
+            l.Name = "y" + LabelNumber;
             l.Text = Subject.ToUpper();
             l.MouseClick += new MouseEventHandler(FreePeriod_MouseClick);
             l.MouseEnter += new EventHandler(FreeViewInfo_MouseEnter);
@@ -1100,7 +1100,7 @@ namespace TimeTable
             l1.ForeColor = Color.Black;
             l1.Size = new Size(p.Width, 11);
             l1.TextAlign = ContentAlignment.MiddleCenter;
-            l1.Name = "z" + z;
+            l1.Name = "z" + LabelNumber;
             l1.Text = Tutor.ToUpper();
             l1.MouseClick += new MouseEventHandler(FreePeriod_MouseClick);
             l1.MouseEnter += new EventHandler(FreeViewInfo_MouseEnter);
@@ -1108,7 +1108,7 @@ namespace TimeTable
             l1.Tag = TutorFull;
 
             FreeTutorsPanel.Controls.Add(p);
-            z++;
+            LabelNumber++;
         }
 
         /// <summary>
@@ -1146,7 +1146,7 @@ namespace TimeTable
                     PreviousId = -Convert.ToInt32(StartPanel.Name.Substring(1));
                     // Hiding the tile while the cursor shows its copy makes it look carried.
                     StartPanel.Visible = false;
-                    StartControlPosition = true;
+                    ItemCarried = true;
                     SetCursor(StartPanel.BackColor, StartPanel.Controls[0].Text, StartPanel.Controls[1].Text);
                 }
                 else
@@ -1309,13 +1309,13 @@ namespace TimeTable
                         if (StartPanel.Controls[0].Text != String.Empty)
                         {
                             bool started = false;
-                            string[] TimeTableId = StartPanel.Tag.ToString().Split('_');
+                            string[] StartPanelTag = StartPanel.Tag.ToString().Split('_');
                             // Grid cell tags always have three parts, so every lesson lifted from
                             // the grid is checked here. Constraint periods can't be lifted.
-                            if (TimeTableId.Length == 3)
+                            if (StartPanelTag.Length == 3)
                             {
                                 //constraint
-                                if (myTimeTable.Select("cday='" + TimeTableId[1] + "' and cls_id='" + TimeTableId[0] + "' and pid=" + TimeTableId[2] + " and RecordType='Constraints'").Length > 0)
+                                if (myTimeTable.Select("cday='" + StartPanelTag[1] + "' and cls_id='" + StartPanelTag[0] + "' and pid=" + StartPanelTag[2] + " and RecordType='Constraints'").Length > 0)
                                     MessageBox.Show("Constraint Period. You can't move", "", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                                 else
                                 started = true;
@@ -1339,7 +1339,7 @@ namespace TimeTable
                             Col = ColumnRow.Column;
                             PreviousId = Convert.ToInt32(StartPanel.Name.Substring(1));
                             StartPanel.Visible = false;
-                            StartControlPosition = true;
+                            ItemCarried = true;
                             SetCursor(StartPanel.BackColor, StartPanel.Controls[0].Text, StartPanel.Controls[1].Text);
                             Result = true;
                             }
@@ -1416,7 +1416,7 @@ namespace TimeTable
 
                                                         Row = -1;
                                                         Col = -1;
-                                                        StartControlPosition = false;
+                                                        ItemCarried = false;
                                                         PreviousId = -1;
                                                         SetCursor();
                                                         Result = true;
@@ -1462,7 +1462,7 @@ namespace TimeTable
 
                                                             Row = -1;
                                                             Col = -1;
-                                                            StartControlPosition = false;
+                                                            ItemCarried = false;
                                                             PreviousId = -1;
                                                             SetCursor();
                                                             Result = true;
@@ -1505,19 +1505,19 @@ namespace TimeTable
                                         {
                                             DataRow[] ClassSubjects1 = myClassSubjects.Select("cls_id='" + DestinationId + "' and subject=" + SubjectId + "");
                                             int Periods = Convert.ToInt32(ClassSubjects1[0]["nopweek"]);
-                                            int wekperiods = myTutorClasses.Select("cls_id='" + DestinationId + "' and sid=" + SubjectId + "").Length;
+                                            int TutorCount = myTutorClasses.Select("cls_id='" + DestinationId + "' and sid=" + SubjectId + "").Length;
                                             // Keeps the division below defined when no tutor is
                                             // linked.
-                                            if (wekperiods == 0) wekperiods = 1;
+                                            if (TutorCount == 0) TutorCount = 1;
                                             // Quota check with integer division. A team lesson
                                             // stores one row per tutor, so dividing the row count
                                             // by the number of linked tutors gives the lessons
                                             // placed. For example, nopweek 4 with 2 tutors and 6
                                             // rows gives 6 / 2 = 3, so one more may be placed; 8
                                             // rows give 4 and the subject is full.
-                                            if (Periods > myTimeTable.Select("cls_id='" + DestinationId + "' and subjectid=" + SubjectId + "").Length / wekperiods)
+                                            if (Periods > myTimeTable.Select("cls_id='" + DestinationId + "' and subjectid=" + SubjectId + "").Length / TutorCount)
                                             {
-                                            if (wekperiods == 1)
+                                            if (TutorCount == 1)
                                             {
                                                 int timetableId = TimeTable.Database.TimeTableClass.Insert(DestinationId, DestinationDay, Convert.ToInt32(DestinationPeriodId), TutorId, SubjectId);
                                                 if (timetableId > 0)
@@ -1555,7 +1555,7 @@ namespace TimeTable
 
                                                     Row = -1;
                                                     Col = -1;
-                                                    StartControlPosition = false;
+                                                    ItemCarried = false;
                                                     PreviousId = -1;
                                                     SetCursor();
                                                     Result = true;
@@ -1620,7 +1620,7 @@ namespace TimeTable
 
                                                         Row = -1;
                                                         Col = -1;
-                                                        StartControlPosition = false;
+                                                        ItemCarried = false;
                                                         PreviousId = -1;
                                                         SetCursor();
                                                         Result = true;
@@ -1646,13 +1646,13 @@ namespace TimeTable
                     // 200 ms (about 1.6 s), and the UI thread is blocked meanwhile.
                     if (!Result)
                     {
-                        bool Index = true;
+                        bool Focus = true;
                         for (int i = 1; i < 9; i++)
                         {
-                            SetCursorError(Index);
+                            SetCursorError(Focus);
                             System.Threading.Thread.Sleep(200);
-                            if (Index) Index = false;
-                            else Index = true;
+                            if (Focus) Focus = false;
+                            else Focus = true;
                         }
 
                     }
@@ -1894,7 +1894,7 @@ namespace TimeTable
                 Row = -1;
                 Col = -1;
                 PreviousId = -1;
-                StartControlPosition = false;
+                ItemCarried = false;
                 SetCursor();
             }
         }
@@ -1957,7 +1957,7 @@ namespace TimeTable
             StartPanel = null;
             Row = -1;
             Col = -1;
-            StartControlPosition = false;
+            ItemCarried = false;
             PreviousId = -1;
             SetCursor();
         }
@@ -1971,24 +1971,24 @@ namespace TimeTable
             {
                 int Result = 0;
                 Panel p = (Panel)contextMenuStrip1.SourceControl;
-                string[] TimeTableId = p.Tag.ToString().Split('_');
+                string[] Tag = p.Tag.ToString().Split('_');
                 // Grid cell tags always have three parts.
-                if (TimeTableId.Length == 3)
+                if (Tag.Length == 3)
                 {
                     //Constraint
-                    if (myTimeTable.Select("cday='" + TimeTableId[1] + "' and cls_id='" + TimeTableId[0] + "' and pid=" + TimeTableId[2] + " and RecordType='Constraints'").Length > 0)
+                    if (myTimeTable.Select("cday='" + Tag[1] + "' and cls_id='" + Tag[0] + "' and pid=" + Tag[2] + " and RecordType='Constraints'").Length > 0)
                         MessageBox.Show("Constraint Period. You can't remove", "", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     else
                     {
                         //Sharing Remove
-                        if (myTimeTable.Select("cday='" + TimeTableId[1] + "' and cls_id='" + TimeTableId[0] + "' and pid=" + TimeTableId[2] + " and RecordType='Sharing'").Length > 0)
+                        if (myTimeTable.Select("cday='" + Tag[1] + "' and cls_id='" + Tag[0] + "' and pid=" + Tag[2] + " and RecordType='Sharing'").Length > 0)
                         {
                             // A team lesson is deleted by slot, which removes every tutor's row at
                             // once.
-                            Result = Database.TimeTableClass.Delete_Sharing(TimeTableId[0], TimeTableId[1], Convert.ToInt32(TimeTableId[2]));
+                            Result = Database.TimeTableClass.Delete_Sharing(Tag[0], Tag[1], Convert.ToInt32(Tag[2]));
                             if (Result > 0)
                             {
-                                DataRow[] dr = myTimeTable.Select("cday='" + TimeTableId[1] + "' and cls_id='" + TimeTableId[0] + "' and pid=" + TimeTableId[2] + " and RecordType='Sharing'");
+                                DataRow[] dr = myTimeTable.Select("cday='" + Tag[1] + "' and cls_id='" + Tag[0] + "' and pid=" + Tag[2] + " and RecordType='Sharing'");
                                 if (dr.Length > 0)
                                 {
                                     int index = 0;
@@ -2258,12 +2258,12 @@ namespace TimeTable
             DataTable dtClasses = TimeTable.Database.Class_InfoClass.GetAvailableClassIds();
 
             // For example, 8 periods and 6 days give 49 columns, and 20 classes give 22 rows.
-            int TheColumnguesses = 1 + dtPeriods.Select("Period_Type='Period'").Length * weekdays.Length, TheRowguesses = dtClasses.Rows.Count + 2;
-            Word.Net.WordTable Table = document.NewTable(BodyFont, System.Drawing.Color.Black, TheRowguesses, TheColumnguesses, 0);
+            int TableColumns = 1 + dtPeriods.Select("Period_Type='Period'").Length * weekdays.Length, TableRows = dtClasses.Rows.Count + 2;
+            Word.Net.WordTable Table = document.NewTable(BodyFont, System.Drawing.Color.Black, TableRows, TableColumns, 0);
 
-            int[] columnwidth = new int[TheColumnguesses];
+            int[] columnwidth = new int[TableColumns];
 
-            for (int i = 0; i < TheColumnguesses; i++)
+            for (int i = 0; i < TableColumns; i++)
             {
                 columnwidth[i] = 34;
             }
@@ -2342,9 +2342,7 @@ namespace TimeTable
                         DataRow[] dr = myTimeTable.Select("cls_id='" + drClass["cls_id"].ToString() + "' and period='" + p["period"].ToString() + "' and cday='" + WeekName + "'");
                         if (dr.Length > 0)
                         {
-                            // Despite the names, sht collects distinct subject short names and sub
-                            // distinct tutor short names.
-                            string sub = "", sht = "";
+                            string tutors = "", subjects = "";
                             // A substitute entry for the slot is exported in place of the regular
                             // lesson.
                             DataRow[] drsubs = tsubstitute.Select("cls_id='" + drClass["cls_id"].ToString() + "' and period='" + p["period"].ToString() + "' and cday='" + WeekName + "'");
@@ -2353,32 +2351,32 @@ namespace TimeTable
                             foreach (DataRow p1 in drsubs)
                             {
                                 DataRow dr1 = p1;
-                                if (!("," + sht).Contains("," + dr1["shortname"].ToString() + ","))
-                                    sht = sht + dr1["shortname"].ToString() + ",";
-                                if (!("," + sub).Contains("," + dr1["sht_name"].ToString() + ","))
-                                    sub = sub + dr1["sht_name"].ToString() + ",";
+                                if (!("," + subjects).Contains("," + dr1["shortname"].ToString() + ","))
+                                    subjects = subjects + dr1["shortname"].ToString() + ",";
+                                if (!("," + tutors).Contains("," + dr1["sht_name"].ToString() + ","))
+                                    tutors = tutors + dr1["sht_name"].ToString() + ",";
                             }
                             // Drops the trailing comma.
-                            if (sht.Length > 1) sht = sht.Substring(0, sht.Length - 1);
-                            if (sub.Length > 1) sub = sub.Substring(0, sub.Length - 1);
+                            if (subjects.Length > 1) subjects = subjects.Substring(0, subjects.Length - 1);
+                            if (tutors.Length > 1) tutors = tutors.Substring(0, tutors.Length - 1);
                             Table.Rows[Row][Col].SetTextAlign(Word.Net.WordTextAlign.Center);
                             // Subjects one per line, a blank line, then tutors one per line.
-                            Table.Rows[Row][Col].Write(sht.ToUpper().Replace(',', '\n') + '\n' + '\n' + sub.ToUpper().Replace(',', '\n'));
+                            Table.Rows[Row][Col].Write(subjects.ToUpper().Replace(',', '\n') + '\n' + '\n' + tutors.ToUpper().Replace(',', '\n'));
                             }
                             else
                             {
                             foreach (DataRow p1 in dr)
                             {
                                 DataRow dr1 = p1;
-                                if (!("," + sht).Contains("," + dr1["shortname"].ToString() + ","))
-                                    sht = sht + dr1["shortname"].ToString() + ",";
-                                if (!("," + sub).Contains("," + dr1["sht_name"].ToString() + ","))
-                                    sub = sub + dr1["sht_name"].ToString() + ",";
+                                if (!("," + subjects).Contains("," + dr1["shortname"].ToString() + ","))
+                                    subjects = subjects + dr1["shortname"].ToString() + ",";
+                                if (!("," + tutors).Contains("," + dr1["sht_name"].ToString() + ","))
+                                    tutors = tutors + dr1["sht_name"].ToString() + ",";
                             }
-                            if (sht.Length > 1) sht = sht.Substring(0, sht.Length - 1);
-                            if (sub.Length > 1) sub = sub.Substring(0, sub.Length - 1);
+                            if (subjects.Length > 1) subjects = subjects.Substring(0, subjects.Length - 1);
+                            if (tutors.Length > 1) tutors = tutors.Substring(0, tutors.Length - 1);
                             Table.Rows[Row][Col].SetTextAlign(Word.Net.WordTextAlign.Center);
-                            Table.Rows[Row][Col].Write(sht.ToUpper().Replace(',', '\n') + '\n' + '\n' + sub.ToUpper().Replace(',', '\n'));
+                            Table.Rows[Row][Col].Write(subjects.ToUpper().Replace(',', '\n') + '\n' + '\n' + tutors.ToUpper().Replace(',', '\n'));
                             }
 
                         }
@@ -2392,14 +2390,14 @@ namespace TimeTable
             }
 
             #region Change Row Height
-            for (int r = 0; r < TheRowguesses; r++)
+            for (int r = 0; r < TableRows; r++)
             {
                 Table.Rows[r].SetRowHeight(200);
             }
             #endregion
 
             Table.SetBorders(Color.Red, 2, true, true, true, true);
-            Table.SaveToDocument(TheColumnguesses * 1500,10);
+            Table.SaveToDocument(TableColumns * 1500,10);
             document.WriteLine();
             document.SaveToFile(Application.StartupPath + "\\SchoolTimeTable.doc");
             System.Diagnostics.Process.Start(Application.StartupPath + "\\SchoolTimeTable.doc");
@@ -2434,8 +2432,8 @@ namespace TimeTable
             DataTable dtClasses = TimeTable.Database.Class_InfoClass.GetAvailableClassIds();
 
             // For example, 8 periods give 9 columns, and 20 classes give 21 rows.
-            int TheColumnguesses = 1 + dtPeriods.Select("Period_Type='Period'").Length, TheRowguesses = dtClasses.Rows.Count + 1;
-            Word.Net.WordTable Table = document.NewTable(BodyFont, System.Drawing.Color.Black, TheRowguesses, TheColumnguesses, 0);
+            int TableColumns = 1 + dtPeriods.Select("Period_Type='Period'").Length, TableRows = dtClasses.Rows.Count + 1;
+            Word.Net.WordTable Table = document.NewTable(BodyFont, System.Drawing.Color.Black, TableRows, TableColumns, 0);
 
             int Row = 1, Col = 1;
             #region Class Rows
@@ -2602,14 +2600,14 @@ namespace TimeTable
             }
 
             #region Change Row Height
-            for (int r = 0; r < TheRowguesses; r++)
+            for (int r = 0; r < TableRows; r++)
             {
                 Table.Rows[r].SetRowHeight(200);
             }
             #endregion
 
             Table.SetBorders(Color.Red, 2, true, true, true, true);
-            Table.SaveToDocument(TheColumnguesses * 1300,0);
+            Table.SaveToDocument(TableColumns * 1300,0);
             document.WriteLine();
             document.SaveToFile(Application.StartupPath + "\\SchoolTimeTable.doc");
             System.Diagnostics.Process.Start(Application.StartupPath + "\\SchoolTimeTable.doc");
@@ -2623,12 +2621,12 @@ namespace TimeTable
         {
             ContextMenuStrip c = (ContextMenuStrip)sender;
             Panel p = (Panel)c.SourceControl;
-            string[] TimeTableId = p.Tag.ToString().Split('_');
+            string[] Tag = p.Tag.ToString().Split('_');
 
             //Free Tutors by Class period
-            if (TimeTableId.Length == 3)
+            if (Tag.Length == 3)
             {
-                DataTable tutors = TimeTable.Database.TimeTableClass.GetFreeTutorsByClass(TimeTableId[0], Convert.ToInt32(TimeTableId[2]));
+                DataTable tutors = TimeTable.Database.TimeTableClass.GetFreeTutorsByClass(Tag[0], Convert.ToInt32(Tag[2]));
                 if (tutors.Rows.Count > 0)
                 {
                     freeTutorsToolStripMenuItem.DropDownItems.Clear();
