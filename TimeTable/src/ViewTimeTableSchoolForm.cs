@@ -1,11 +1,8 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Threading;
 
 namespace TimeTable
 {
@@ -678,9 +675,8 @@ namespace TimeTable
             ColumnStyle c = new ColumnStyle(SizeType.Absolute, 40);
             TimeTableLayoutPanel.ColumnStyles.Add(c);
 
-            foreach (string d in days)
+            foreach (string Day in days)
             {
-                string Day = d;
                 // Working days are stored as two-letter codes, which map to the three-letter
                 // header text.
                 if (Day == "Mo") WeekName = "Mon";
@@ -838,7 +834,7 @@ namespace TimeTable
                                 // only periods whose ids appear in halfday_periods stay usable.
                                 // The rest are drawn as "no class".
                                 bool halfday = false;
-                                string[] hp = info.halfday_periods.ToString().Split(',');
+                                string[] hp = info.halfday_periods.Split(',');
                                 foreach (string PeriodId in hp)
                                 {
                                     if (PeriodId == drPeriod["id"].ToString()) halfday = true;
@@ -1426,9 +1422,8 @@ namespace TimeTable
                                                 else
                                                 {
                                                     bool TutorAvailable = true;
-                                                    foreach (DataRow shar in Sharing)
+                                                    foreach (DataRow dr in Sharing)
                                                     {
-                                                        DataRow dr = shar;
                                                         if (myTimeTable.Select("cDay='" + DestinationDay + "' and pid=" + DestinationPeriodId + " and tutorid=" + dr["tutor"] + " and not (cls_id='" + SourceId + "' and cDay='" + SourceDay + "' and pid=" + SourcePeriodId + ")").Length > 0)
                                                             TutorAvailable = false;
                                                     }
@@ -1541,7 +1536,6 @@ namespace TimeTable
                                                     dr["RecordType"] = "Ins";
                                                     myTimeTable.Rows.Add(dr);
 
-                                                    Color bgcolor = FreePanel.BackColor;
                                                     StartPanel.BackColor = FreePanel.BackColor;
                                                     StartPanel.Controls[0].Text = FreePanel.Controls[0].Text;
                                                     StartPanel.Controls[1].Text = FreePanel.Controls[1].Text;
@@ -1566,9 +1560,8 @@ namespace TimeTable
                                             {
                                                 DataRow[] Sharing = myTutorClasses.Select("cls_id='" + DestinationId + "' and sid=" + SubjectId + "");
                                                 bool TutorAvailable = true;
-                                                foreach (DataRow shar in Sharing)
+                                                foreach (DataRow dr in Sharing)
                                                 {
-                                                    DataRow dr = shar;
                                                     if (myTimeTable.Select("cDay='" + DestinationDay + "' and pid=" + DestinationPeriodId + " and tutorid=" + dr["tutor"] + "").Length > 0)
                                                     {
                                                         TutorAvailable = false;
@@ -1582,9 +1575,8 @@ namespace TimeTable
                                                     int timetableId = TimeTable.Database.TimeTableClass.Insert_Sharing(DestinationId, DestinationDay, Convert.ToInt32(DestinationPeriodId), Sharing, SubjectId);
                                                     if (timetableId > 0)
                                                     {
-                                                        foreach (DataRow shar in Sharing)
+                                                        foreach (DataRow dr in Sharing)
                                                         {
-                                                            DataRow dr = shar;
                                                             DataRow row = myTimeTable.NewRow();
                                                             // All team rows share the one id returned by
                                                             // Insert_Sharing and are marked "Sharing". That
@@ -1607,8 +1599,6 @@ namespace TimeTable
                                                             myTimeTable.Rows.Add(row);
                                                         }
 
-
-                                                        Color bgcolor = FreePanel.BackColor;
                                                         StartPanel.BackColor = FreePanel.BackColor;
                                                         StartPanel.Controls[0].Text = FreePanel.Controls[0].Text;
                                                         StartPanel.Controls[1].Text = FreePanel.Controls[1].Text;
@@ -2286,9 +2276,8 @@ namespace TimeTable
             Row = 0;
             Col = 1;
             string WeekName = "";
-            foreach (string d in weekdays)
+            foreach (string Day in weekdays)
             {
-                string Day = d;
                 if (Day == "Mo") WeekName = "Mon";
                 else if (Day == "Tu") WeekName = "Tue";
                 else if (Day == "We") WeekName = "Wed";
@@ -2328,14 +2317,12 @@ namespace TimeTable
 
             Row = 2;
             Col = 1;
-            bool DayEnd = true;
             foreach (DataRow drClass in dtClasses.Rows)
             {
                 Col = 1;
                 foreach (string d in weekdays)
                 {
                     WeekName = d;
-                    DayEnd = true;
 
                     foreach (DataRow p in dtPeriods.Select("Period_Type='Period'"))
                     {
@@ -2348,9 +2335,8 @@ namespace TimeTable
                             DataRow[] drsubs = tsubstitute.Select("cls_id='" + drClass["cls_id"].ToString() + "' and period='" + p["period"].ToString() + "' and cday='" + WeekName + "'");
                             if (drsubs.Length > 0)
                             {
-                            foreach (DataRow p1 in drsubs)
+                            foreach (DataRow dr1 in drsubs)
                             {
-                                DataRow dr1 = p1;
                                 if (!("," + subjects).Contains("," + dr1["shortname"].ToString() + ","))
                                     subjects = subjects + dr1["shortname"].ToString() + ",";
                                 if (!("," + tutors).Contains("," + dr1["sht_name"].ToString() + ","))
@@ -2365,9 +2351,8 @@ namespace TimeTable
                             }
                             else
                             {
-                            foreach (DataRow p1 in dr)
+                            foreach (DataRow dr1 in dr)
                             {
-                                DataRow dr1 = p1;
                                 if (!("," + subjects).Contains("," + dr1["shortname"].ToString() + ","))
                                     subjects = subjects + dr1["shortname"].ToString() + ",";
                                 if (!("," + tutors).Contains("," + dr1["sht_name"].ToString() + ","))
@@ -2383,7 +2368,6 @@ namespace TimeTable
                         Table.Rows[Row][Col].SetBorders(Color.Black, 1, true, true, true, true);
 
                         Col++;
-                        DayEnd = false;
                     }
                 }
                 Row++;
@@ -2483,7 +2467,7 @@ namespace TimeTable
 
                     if (dr.Length > 0)
                     {
-                        string sub = "", day = "", sht = "", text = "";
+                        string sub = "";
                         DataTable dt = new DataTable();
                         dt.Columns.Add("Subject", typeof(string));
                         dt.Columns.Add("Days", typeof(string));
@@ -2512,9 +2496,8 @@ namespace TimeTable
                         {
                             //WeekName
                             string fullday = "";
-                            foreach (string d in drt["Days"].ToString().Split(','))
+                            foreach (string day in drt["Days"].ToString().Split(','))
                             {
-                                day = d;
                                 // Appending one letter turns a code into a three-letter name: "Mo"
                                 // + "n" gives "Mon".
                                 if (day == "Mo") fullday = fullday + day + "n" + ", ";
@@ -2533,9 +2516,8 @@ namespace TimeTable
                             // duplicate key.
                             SortedList slcollection = new SortedList();
 
-                            foreach (string d in dxx)
+                            foreach (string day in dxx)
                             {
-                                day = d;
                                 if (day == "Mo") slcollection.Add(1, day + "n");
                                 else if (day == "Tu") slcollection.Add(2, day + "e");
                                 else if (day == "We") slcollection.Add(3, day + "d");
