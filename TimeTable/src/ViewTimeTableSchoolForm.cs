@@ -576,14 +576,6 @@ namespace TimeTable
             l.Dock = DockStyle.Fill;
             l.TextAlign = ContentAlignment.MiddleCenter;
 
-            Label s = new Label();
-            s.Dock = DockStyle.Fill;
-            s.Margin = new Padding(3, 5, 3, 10);
-
-            Label t = new Label();
-            t.Dock = DockStyle.Fill;
-            t.Margin = new Padding(3, 0, 3, 0);
-
             // Clearing and zeroing the counts drops any earlier grid before it is rebuilt.
             this.TimeTableLayoutPanel.Controls.Clear();
             this.TimeTableLayoutPanel.RowCount = 0;
@@ -761,17 +753,17 @@ namespace TimeTable
             myPeriodsData = TimeTable.Database.PeriodsClass.GetPeriods().Tables[0];
             myTutors = TimeTable.Database.TutorClass.GetTutors();
 
-            int Row1 = 2, Col1 = 1;
+            int CellRow = 2, CellCol = 1;
             bool DayEnd = true;
 
             string locked = "";
 
             foreach (DataRow drClass in myClasses.Rows)
             {
-                Col1 = 1;
-                foreach (string dr in days)
+                CellCol = 1;
+                foreach (string d in days)
                 {
-                    WeekName = dr;
+                    WeekName = d;
                     DayEnd = true;
 
                     foreach (DataRow drPeriod in dtPeriods.Select("Period_Type='Period'"))
@@ -800,7 +792,7 @@ namespace TimeTable
                                 }
                             }
 
-                            AddDataControl(dr1["shortname"].ToString(), dr1["sht_name"].ToString(), Row1, Col1, GetColor(ind), Convert.ToInt32(dr1["id"]), drClass["cls_id"].ToString(), WeekName, Convert.ToInt32(drPeriod["id"]), DayEnd, dr1["RecordType"].ToString(), dr1["subject"].ToString(), dr1["tutor_name"].ToString(), locked);
+                            AddDataControl(dr1["shortname"].ToString(), dr1["sht_name"].ToString(), CellRow, CellCol, GetColor(ind), Convert.ToInt32(dr1["id"]), drClass["cls_id"].ToString(), WeekName, Convert.ToInt32(drPeriod["id"]), DayEnd, dr1["RecordType"].ToString(), dr1["subject"].ToString(), dr1["tutor_name"].ToString(), locked);
                         }
                         else
                         {
@@ -821,8 +813,8 @@ namespace TimeTable
                                 p1.BackgroundImage = TimeTable.Properties.Resources.noclass;
                                 if (locked == "Y") p1.Enabled = false;
                                 TimeTableLayoutPanel.Controls.Add(p1);
-                                TimeTableLayoutPanel.SetRow(p1, Row1);
-                                TimeTableLayoutPanel.SetColumn(p1, Col1);
+                                TimeTableLayoutPanel.SetRow(p1, CellRow);
+                                TimeTableLayoutPanel.SetColumn(p1, CellCol);
                                 LabelNumber++;
 
 
@@ -854,22 +846,22 @@ namespace TimeTable
                                     p1.BackgroundImage = TimeTable.Properties.Resources.noclass;
                                     if (locked=="Y") p1.Enabled = false;
                                     TimeTableLayoutPanel.Controls.Add(p1);
-                                    TimeTableLayoutPanel.SetRow(p1, Row1);
-                                    TimeTableLayoutPanel.SetColumn(p1, Col1);
+                                    TimeTableLayoutPanel.SetRow(p1, CellRow);
+                                    TimeTableLayoutPanel.SetColumn(p1, CellCol);
                                     LabelNumber++;
                                     SetProgress("Loading " + drClass["cls_id"].ToString() + ", " + Database.DaysClass.GetDayName(WeekName) + " Periods...");
                                 }
-                                else AddDataControl("", "", Row1, Col1, "#CECED3", 0, drClass["cls_id"].ToString(), WeekName, Convert.ToInt32(drPeriod["id"]), DayEnd, "", "", "", locked);
+                                else AddDataControl("", "", CellRow, CellCol, "#CECED3", 0, drClass["cls_id"].ToString(), WeekName, Convert.ToInt32(drPeriod["id"]), DayEnd, "", "", "", locked);
                             }
-                            else AddDataControl("", "", Row1, Col1, "#CECED3", 0, drClass["cls_id"].ToString(), WeekName, Convert.ToInt32(drPeriod["id"]), DayEnd, "", "", "", locked);
+                            else AddDataControl("", "", CellRow, CellCol, "#CECED3", 0, drClass["cls_id"].ToString(), WeekName, Convert.ToInt32(drPeriod["id"]), DayEnd, "", "", "", locked);
                         }
 
-                        Col1++;
+                        CellCol++;
                         // DayEnd is true only for the first period of each day.
                         DayEnd = false;
                     }
                 }
-                Row1++;
+                CellRow++;
             }
 
             // The steps taken stay below the cell count used as Maximum, so the bar is filled
@@ -1498,8 +1490,8 @@ namespace TimeTable
                                         // exclude.
                                         if (myTimeTable.Select("cDay='" + DestinationDay + "' and pid=" + DestinationPeriodId + " and tutorid=" + TutorId + "").Length == 0)
                                         {
-                                            DataRow[] ClassSubjects1 = myClassSubjects.Select("cls_id='" + DestinationId + "' and subject=" + SubjectId + "");
-                                            int Periods = Convert.ToInt32(ClassSubjects1[0]["nopweek"]);
+                                            DataRow[] ClassSubjects = myClassSubjects.Select("cls_id='" + DestinationId + "' and subject=" + SubjectId + "");
+                                            int Periods = Convert.ToInt32(ClassSubjects[0]["nopweek"]);
                                             int TutorCount = myTutorClasses.Select("cls_id='" + DestinationId + "' and sid=" + SubjectId + "").Length;
                                             // Keeps the division below defined when no tutor is
                                             // linked.
@@ -2510,13 +2502,13 @@ namespace TimeTable
                             }
                             if(fullday.Length > 1) fullday = fullday.Substring(0, fullday.Length - 2);
 
-                            string[] dxx = drt["Days"].ToString().Split(',');
+                            string[] days = drt["Days"].ToString().Split(',');
                             // Keys are weekday numbers 1 to 7, so the list comes out in week
                             // order. The days were made distinct above, so Add never meets a
                             // duplicate key.
                             SortedList slcollection = new SortedList();
 
-                            foreach (string day in dxx)
+                            foreach (string day in days)
                             {
                                 if (day == "Mo") slcollection.Add(1, day + "n");
                                 else if (day == "Tu") slcollection.Add(2, day + "e");
