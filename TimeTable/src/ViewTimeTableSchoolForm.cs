@@ -1547,7 +1547,7 @@ namespace TimeTable
                                                     Result = true;
                                                 }
                                             }
-                                            //team teaching move
+                                            //team teaching insert
                                             else
                                             {
                                                 DataRow[] Sharing = myTutorClasses.Select("cls_id='" + DestinationId + "' and sid=" + SubjectId + "");
