@@ -1,11 +1,8 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Threading;
 
 namespace TimeTable
 {
@@ -29,7 +26,7 @@ namespace TimeTable
         /// <summary>
         /// Set while an item is carried, cleared on drop or cancel.
         /// </summary>
-        private bool StartControlPosition = false;
+        private bool ItemCarried = false;
         /// <summary>
         /// Encodes what is being carried: -1 for nothing, a timetable id (read from a grid panel's
         /// name) for a lesson lifted from the grid, or -100 for a tile picked from the tray.
@@ -38,7 +35,7 @@ namespace TimeTable
         /// <summary>
         /// Counter that keeps label names distinct; only ever incremented.
         /// </summary>
-        private int z = 1;
+        private int LabelNumber = 1;
         /// <summary>
         /// Guards against rebuilding the grid on every activation.
         /// </summary>
@@ -579,14 +576,6 @@ namespace TimeTable
             l.Dock = DockStyle.Fill;
             l.TextAlign = ContentAlignment.MiddleCenter;
 
-            Label s = new Label();
-            s.Dock = DockStyle.Fill;
-            s.Margin = new Padding(3, 5, 3, 10);
-
-            Label t = new Label();
-            t.Dock = DockStyle.Fill;
-            t.Margin = new Padding(3, 0, 3, 0);
-
             // Clearing and zeroing the counts drops any earlier grid before it is rebuilt.
             this.TimeTableLayoutPanel.Controls.Clear();
             this.TimeTableLayoutPanel.RowCount = 0;
@@ -678,9 +667,8 @@ namespace TimeTable
             ColumnStyle c = new ColumnStyle(SizeType.Absolute, 40);
             TimeTableLayoutPanel.ColumnStyles.Add(c);
 
-            foreach (string d in days)
+            foreach (string Day in days)
             {
-                string Day = d;
                 // Working days are stored as two-letter codes, which map to the three-letter
                 // header text.
                 if (Day == "Mo") WeekName = "Mon";
@@ -765,17 +753,17 @@ namespace TimeTable
             myPeriodsData = TimeTable.Database.PeriodsClass.GetPeriods().Tables[0];
             myTutors = TimeTable.Database.TutorClass.GetTutors();
 
-            int Row1 = 2, Col1 = 1;
+            int CellRow = 2, CellCol = 1;
             bool DayEnd = true;
 
             string locked = "";
 
             foreach (DataRow drClass in myClasses.Rows)
             {
-                Col1 = 1;
-                foreach (string dr in days)
+                CellCol = 1;
+                foreach (string d in days)
                 {
-                    WeekName = dr;
+                    WeekName = d;
                     DayEnd = true;
 
                     foreach (DataRow drPeriod in dtPeriods.Select("Period_Type='Period'"))
@@ -804,7 +792,7 @@ namespace TimeTable
                                 }
                             }
 
-                            AddDataControl(dr1["shortname"].ToString(), dr1["sht_name"].ToString(), Row1, Col1, GetColor(ind), Convert.ToInt32(dr1["id"]), drClass["cls_id"].ToString(), WeekName, Convert.ToInt32(drPeriod["id"]), DayEnd, dr1["RecordType"].ToString(), dr1["subject"].ToString(), dr1["tutor_name"].ToString(), locked);
+                            AddDataControl(dr1["shortname"].ToString(), dr1["sht_name"].ToString(), CellRow, CellCol, GetColor(ind), Convert.ToInt32(dr1["id"]), drClass["cls_id"].ToString(), WeekName, Convert.ToInt32(drPeriod["id"]), DayEnd, dr1["RecordType"].ToString(), dr1["subject"].ToString(), dr1["tutor_name"].ToString(), locked);
                         }
                         else
                         {
@@ -825,9 +813,9 @@ namespace TimeTable
                                 p1.BackgroundImage = TimeTable.Properties.Resources.noclass;
                                 if (locked == "Y") p1.Enabled = false;
                                 TimeTableLayoutPanel.Controls.Add(p1);
-                                TimeTableLayoutPanel.SetRow(p1, Row1);
-                                TimeTableLayoutPanel.SetColumn(p1, Col1);
-                                z++;
+                                TimeTableLayoutPanel.SetRow(p1, CellRow);
+                                TimeTableLayoutPanel.SetColumn(p1, CellCol);
+                                LabelNumber++;
 
 
                                 SetProgress("Loading " + drClass["cls_id"].ToString() + ", " + Database.DaysClass.GetDayName(WeekName) + " Periods...");
@@ -838,7 +826,7 @@ namespace TimeTable
                                 // only periods whose ids appear in halfday_periods stay usable.
                                 // The rest are drawn as "no class".
                                 bool halfday = false;
-                                string[] hp = info.halfday_periods.ToString().Split(',');
+                                string[] hp = info.halfday_periods.Split(',');
                                 foreach (string PeriodId in hp)
                                 {
                                     if (PeriodId == drPeriod["id"].ToString()) halfday = true;
@@ -858,22 +846,22 @@ namespace TimeTable
                                     p1.BackgroundImage = TimeTable.Properties.Resources.noclass;
                                     if (locked=="Y") p1.Enabled = false;
                                     TimeTableLayoutPanel.Controls.Add(p1);
-                                    TimeTableLayoutPanel.SetRow(p1, Row1);
-                                    TimeTableLayoutPanel.SetColumn(p1, Col1);
-                                    z++;
+                                    TimeTableLayoutPanel.SetRow(p1, CellRow);
+                                    TimeTableLayoutPanel.SetColumn(p1, CellCol);
+                                    LabelNumber++;
                                     SetProgress("Loading " + drClass["cls_id"].ToString() + ", " + Database.DaysClass.GetDayName(WeekName) + " Periods...");
                                 }
-                                else AddDataControl("", "", Row1, Col1, "#CECED3", 0, drClass["cls_id"].ToString(), WeekName, Convert.ToInt32(drPeriod["id"]), DayEnd, "", "", "", locked);
+                                else AddDataControl("", "", CellRow, CellCol, "#CECED3", 0, drClass["cls_id"].ToString(), WeekName, Convert.ToInt32(drPeriod["id"]), DayEnd, "", "", "", locked);
                             }
-                            else AddDataControl("", "", Row1, Col1, "#CECED3", 0, drClass["cls_id"].ToString(), WeekName, Convert.ToInt32(drPeriod["id"]), DayEnd, "", "", "", locked);
+                            else AddDataControl("", "", CellRow, CellCol, "#CECED3", 0, drClass["cls_id"].ToString(), WeekName, Convert.ToInt32(drPeriod["id"]), DayEnd, "", "", "", locked);
                         }
 
-                        Col1++;
+                        CellCol++;
                         // DayEnd is true only for the first period of each day.
                         DayEnd = false;
                     }
                 }
-                Row1++;
+                CellRow++;
             }
 
             // The steps taken stay below the cell count used as Maximum, so the bar is filled
@@ -919,7 +907,7 @@ namespace TimeTable
                                         }
                                     }
 
-                                    for (int drc = 1; drc <= Peroids; drc++)
+                                    for (int i = 1; i <= Peroids; i++)
                                     {
                                         FreePeriodAddControl(dr1["SubjectShortName"].ToString(), drt[0]["sht_name"].ToString(), GetColor(ind), dr["cls_id"].ToString(), "", 0, dr1["Subject"].ToString(), drt[0]["tutor_name"].ToString(), Convert.ToInt32(dr1["SubjectId"]), Convert.ToInt32(drtut[0]["tutor"]));
 
@@ -1023,7 +1011,7 @@ namespace TimeTable
                 l.ForeColor = Color.Black;
                 l.Size = new Size(p.Width, 11);
                 l.TextAlign = ContentAlignment.MiddleCenter;
-                l.Name = "y" + z;
+                l.Name = "y" + LabelNumber;
                 l.Text = Subject.ToUpper();
                 l.MouseClick += new MouseEventHandler(Subject_MouseClick);
                 l.MouseEnter += new EventHandler(ViewInfo_MouseEnter);
@@ -1035,7 +1023,7 @@ namespace TimeTable
                 l1.ForeColor = Color.Black;
                 l1.Size = new Size(p.Width, 11);
                 l1.TextAlign = ContentAlignment.MiddleCenter;
-                l1.Name = "z" + z;
+                l1.Name = "z" + LabelNumber;
                 l1.Text = Tutor.ToUpper();
                 l1.MouseClick += new MouseEventHandler(Subject_MouseClick);
                 l1.MouseEnter += new EventHandler(ViewInfo_MouseEnter);
@@ -1045,8 +1033,8 @@ namespace TimeTable
                 TimeTableLayoutPanel.Controls.Add(p);
                 TimeTableLayoutPanel.SetRow(p, Row);
                 TimeTableLayoutPanel.SetColumn(p, Col);
-                // z only keeps label names distinct.
-                z++;
+                // LabelNumber only keeps label names distinct.
+                LabelNumber++;
                 SetProgress("Loading " + ClsId + ", " + Database.DaysClass.GetDayName(Day) + " Periods...");
 
             }
@@ -1088,7 +1076,7 @@ namespace TimeTable
             l.ForeColor = Color.Black;
             l.Size = new Size(p.Width, 11);
             l.TextAlign = ContentAlignment.MiddleCenter;
-            l.Name = "y" + z;
+            l.Name = "y" + LabelNumber;
             l.Text = Subject.ToUpper();
             l.MouseClick += new MouseEventHandler(FreePeriod_MouseClick);
             l.MouseEnter += new EventHandler(FreeViewInfo_MouseEnter);
@@ -1100,7 +1088,7 @@ namespace TimeTable
             l1.ForeColor = Color.Black;
             l1.Size = new Size(p.Width, 11);
             l1.TextAlign = ContentAlignment.MiddleCenter;
-            l1.Name = "z" + z;
+            l1.Name = "z" + LabelNumber;
             l1.Text = Tutor.ToUpper();
             l1.MouseClick += new MouseEventHandler(FreePeriod_MouseClick);
             l1.MouseEnter += new EventHandler(FreeViewInfo_MouseEnter);
@@ -1108,7 +1096,7 @@ namespace TimeTable
             l1.Tag = TutorFull;
 
             FreeTutorsPanel.Controls.Add(p);
-            z++;
+            LabelNumber++;
         }
 
         /// <summary>
@@ -1146,7 +1134,7 @@ namespace TimeTable
                     PreviousId = -Convert.ToInt32(StartPanel.Name.Substring(1));
                     // Hiding the tile while the cursor shows its copy makes it look carried.
                     StartPanel.Visible = false;
-                    StartControlPosition = true;
+                    ItemCarried = true;
                     SetCursor(StartPanel.BackColor, StartPanel.Controls[0].Text, StartPanel.Controls[1].Text);
                 }
                 else
@@ -1309,13 +1297,13 @@ namespace TimeTable
                         if (StartPanel.Controls[0].Text != String.Empty)
                         {
                             bool started = false;
-                            string[] TimeTableId = StartPanel.Tag.ToString().Split('_');
+                            string[] StartPanelTag = StartPanel.Tag.ToString().Split('_');
                             // Grid cell tags always have three parts, so every lesson lifted from
                             // the grid is checked here. Constraint periods can't be lifted.
-                            if (TimeTableId.Length == 3)
+                            if (StartPanelTag.Length == 3)
                             {
                                 //constraint
-                                if (myTimeTable.Select("cday='" + TimeTableId[1] + "' and cls_id='" + TimeTableId[0] + "' and pid=" + TimeTableId[2] + " and RecordType='Constraints'").Length > 0)
+                                if (myTimeTable.Select("cday='" + StartPanelTag[1] + "' and cls_id='" + StartPanelTag[0] + "' and pid=" + StartPanelTag[2] + " and RecordType='Constraints'").Length > 0)
                                     MessageBox.Show("Constraint Period. You can't move", "", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                                 else
                                 started = true;
@@ -1339,7 +1327,7 @@ namespace TimeTable
                             Col = ColumnRow.Column;
                             PreviousId = Convert.ToInt32(StartPanel.Name.Substring(1));
                             StartPanel.Visible = false;
-                            StartControlPosition = true;
+                            ItemCarried = true;
                             SetCursor(StartPanel.BackColor, StartPanel.Controls[0].Text, StartPanel.Controls[1].Text);
                             Result = true;
                             }
@@ -1416,7 +1404,7 @@ namespace TimeTable
 
                                                         Row = -1;
                                                         Col = -1;
-                                                        StartControlPosition = false;
+                                                        ItemCarried = false;
                                                         PreviousId = -1;
                                                         SetCursor();
                                                         Result = true;
@@ -1426,9 +1414,8 @@ namespace TimeTable
                                                 else
                                                 {
                                                     bool TutorAvailable = true;
-                                                    foreach (DataRow shar in Sharing)
+                                                    foreach (DataRow dr in Sharing)
                                                     {
-                                                        DataRow dr = shar;
                                                         if (myTimeTable.Select("cDay='" + DestinationDay + "' and pid=" + DestinationPeriodId + " and tutorid=" + dr["tutor"] + " and not (cls_id='" + SourceId + "' and cDay='" + SourceDay + "' and pid=" + SourcePeriodId + ")").Length > 0)
                                                             TutorAvailable = false;
                                                     }
@@ -1462,7 +1449,7 @@ namespace TimeTable
 
                                                             Row = -1;
                                                             Col = -1;
-                                                            StartControlPosition = false;
+                                                            ItemCarried = false;
                                                             PreviousId = -1;
                                                             SetCursor();
                                                             Result = true;
@@ -1503,21 +1490,21 @@ namespace TimeTable
                                         // exclude.
                                         if (myTimeTable.Select("cDay='" + DestinationDay + "' and pid=" + DestinationPeriodId + " and tutorid=" + TutorId + "").Length == 0)
                                         {
-                                            DataRow[] ClassSubjects1 = myClassSubjects.Select("cls_id='" + DestinationId + "' and subject=" + SubjectId + "");
-                                            int Periods = Convert.ToInt32(ClassSubjects1[0]["nopweek"]);
-                                            int wekperiods = myTutorClasses.Select("cls_id='" + DestinationId + "' and sid=" + SubjectId + "").Length;
+                                            DataRow[] ClassSubjects = myClassSubjects.Select("cls_id='" + DestinationId + "' and subject=" + SubjectId + "");
+                                            int Periods = Convert.ToInt32(ClassSubjects[0]["nopweek"]);
+                                            int TutorCount = myTutorClasses.Select("cls_id='" + DestinationId + "' and sid=" + SubjectId + "").Length;
                                             // Keeps the division below defined when no tutor is
                                             // linked.
-                                            if (wekperiods == 0) wekperiods = 1;
+                                            if (TutorCount == 0) TutorCount = 1;
                                             // Quota check with integer division. A team lesson
                                             // stores one row per tutor, so dividing the row count
                                             // by the number of linked tutors gives the lessons
                                             // placed. For example, nopweek 4 with 2 tutors and 6
                                             // rows gives 6 / 2 = 3, so one more may be placed; 8
                                             // rows give 4 and the subject is full.
-                                            if (Periods > myTimeTable.Select("cls_id='" + DestinationId + "' and subjectid=" + SubjectId + "").Length / wekperiods)
+                                            if (Periods > myTimeTable.Select("cls_id='" + DestinationId + "' and subjectid=" + SubjectId + "").Length / TutorCount)
                                             {
-                                            if (wekperiods == 1)
+                                            if (TutorCount == 1)
                                             {
                                                 int timetableId = TimeTable.Database.TimeTableClass.Insert(DestinationId, DestinationDay, Convert.ToInt32(DestinationPeriodId), TutorId, SubjectId);
                                                 if (timetableId > 0)
@@ -1541,7 +1528,6 @@ namespace TimeTable
                                                     dr["RecordType"] = "Ins";
                                                     myTimeTable.Rows.Add(dr);
 
-                                                    Color bgcolor = FreePanel.BackColor;
                                                     StartPanel.BackColor = FreePanel.BackColor;
                                                     StartPanel.Controls[0].Text = FreePanel.Controls[0].Text;
                                                     StartPanel.Controls[1].Text = FreePanel.Controls[1].Text;
@@ -1555,20 +1541,19 @@ namespace TimeTable
 
                                                     Row = -1;
                                                     Col = -1;
-                                                    StartControlPosition = false;
+                                                    ItemCarried = false;
                                                     PreviousId = -1;
                                                     SetCursor();
                                                     Result = true;
                                                 }
                                             }
-                                            //team teaching move
+                                            //team teaching insert
                                             else
                                             {
                                                 DataRow[] Sharing = myTutorClasses.Select("cls_id='" + DestinationId + "' and sid=" + SubjectId + "");
                                                 bool TutorAvailable = true;
-                                                foreach (DataRow shar in Sharing)
+                                                foreach (DataRow dr in Sharing)
                                                 {
-                                                    DataRow dr = shar;
                                                     if (myTimeTable.Select("cDay='" + DestinationDay + "' and pid=" + DestinationPeriodId + " and tutorid=" + dr["tutor"] + "").Length > 0)
                                                     {
                                                         TutorAvailable = false;
@@ -1582,9 +1567,8 @@ namespace TimeTable
                                                     int timetableId = TimeTable.Database.TimeTableClass.Insert_Sharing(DestinationId, DestinationDay, Convert.ToInt32(DestinationPeriodId), Sharing, SubjectId);
                                                     if (timetableId > 0)
                                                     {
-                                                        foreach (DataRow shar in Sharing)
+                                                        foreach (DataRow dr in Sharing)
                                                         {
-                                                            DataRow dr = shar;
                                                             DataRow row = myTimeTable.NewRow();
                                                             // All team rows share the one id returned by
                                                             // Insert_Sharing and are marked "Sharing". That
@@ -1607,8 +1591,6 @@ namespace TimeTable
                                                             myTimeTable.Rows.Add(row);
                                                         }
 
-
-                                                        Color bgcolor = FreePanel.BackColor;
                                                         StartPanel.BackColor = FreePanel.BackColor;
                                                         StartPanel.Controls[0].Text = FreePanel.Controls[0].Text;
                                                         StartPanel.Controls[1].Text = FreePanel.Controls[1].Text;
@@ -1620,7 +1602,7 @@ namespace TimeTable
 
                                                         Row = -1;
                                                         Col = -1;
-                                                        StartControlPosition = false;
+                                                        ItemCarried = false;
                                                         PreviousId = -1;
                                                         SetCursor();
                                                         Result = true;
@@ -1646,13 +1628,13 @@ namespace TimeTable
                     // 200 ms (about 1.6 s), and the UI thread is blocked meanwhile.
                     if (!Result)
                     {
-                        bool Index = true;
+                        bool Focus = true;
                         for (int i = 1; i < 9; i++)
                         {
-                            SetCursorError(Index);
+                            SetCursorError(Focus);
                             System.Threading.Thread.Sleep(200);
-                            if (Index) Index = false;
-                            else Index = true;
+                            if (Focus) Focus = false;
+                            else Focus = true;
                         }
 
                     }
@@ -1894,7 +1876,7 @@ namespace TimeTable
                 Row = -1;
                 Col = -1;
                 PreviousId = -1;
-                StartControlPosition = false;
+                ItemCarried = false;
                 SetCursor();
             }
         }
@@ -1957,7 +1939,7 @@ namespace TimeTable
             StartPanel = null;
             Row = -1;
             Col = -1;
-            StartControlPosition = false;
+            ItemCarried = false;
             PreviousId = -1;
             SetCursor();
         }
@@ -1971,24 +1953,24 @@ namespace TimeTable
             {
                 int Result = 0;
                 Panel p = (Panel)contextMenuStrip1.SourceControl;
-                string[] TimeTableId = p.Tag.ToString().Split('_');
+                string[] Tag = p.Tag.ToString().Split('_');
                 // Grid cell tags always have three parts.
-                if (TimeTableId.Length == 3)
+                if (Tag.Length == 3)
                 {
                     //Constraint
-                    if (myTimeTable.Select("cday='" + TimeTableId[1] + "' and cls_id='" + TimeTableId[0] + "' and pid=" + TimeTableId[2] + " and RecordType='Constraints'").Length > 0)
+                    if (myTimeTable.Select("cday='" + Tag[1] + "' and cls_id='" + Tag[0] + "' and pid=" + Tag[2] + " and RecordType='Constraints'").Length > 0)
                         MessageBox.Show("Constraint Period. You can't remove", "", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     else
                     {
                         //Sharing Remove
-                        if (myTimeTable.Select("cday='" + TimeTableId[1] + "' and cls_id='" + TimeTableId[0] + "' and pid=" + TimeTableId[2] + " and RecordType='Sharing'").Length > 0)
+                        if (myTimeTable.Select("cday='" + Tag[1] + "' and cls_id='" + Tag[0] + "' and pid=" + Tag[2] + " and RecordType='Sharing'").Length > 0)
                         {
                             // A team lesson is deleted by slot, which removes every tutor's row at
                             // once.
-                            Result = Database.TimeTableClass.Delete_Sharing(TimeTableId[0], TimeTableId[1], Convert.ToInt32(TimeTableId[2]));
+                            Result = Database.TimeTableClass.Delete_Sharing(Tag[0], Tag[1], Convert.ToInt32(Tag[2]));
                             if (Result > 0)
                             {
-                                DataRow[] dr = myTimeTable.Select("cday='" + TimeTableId[1] + "' and cls_id='" + TimeTableId[0] + "' and pid=" + TimeTableId[2] + " and RecordType='Sharing'");
+                                DataRow[] dr = myTimeTable.Select("cday='" + Tag[1] + "' and cls_id='" + Tag[0] + "' and pid=" + Tag[2] + " and RecordType='Sharing'");
                                 if (dr.Length > 0)
                                 {
                                     int index = 0;
@@ -2258,12 +2240,12 @@ namespace TimeTable
             DataTable dtClasses = TimeTable.Database.Class_InfoClass.GetAvailableClassIds();
 
             // For example, 8 periods and 6 days give 49 columns, and 20 classes give 22 rows.
-            int TheColumnguesses = 1 + dtPeriods.Select("Period_Type='Period'").Length * weekdays.Length, TheRowguesses = dtClasses.Rows.Count + 2;
-            Word.Net.WordTable Table = document.NewTable(BodyFont, System.Drawing.Color.Black, TheRowguesses, TheColumnguesses, 0);
+            int TableColumns = 1 + dtPeriods.Select("Period_Type='Period'").Length * weekdays.Length, TableRows = dtClasses.Rows.Count + 2;
+            Word.Net.WordTable Table = document.NewTable(BodyFont, System.Drawing.Color.Black, TableRows, TableColumns, 0);
 
-            int[] columnwidth = new int[TheColumnguesses];
+            int[] columnwidth = new int[TableColumns];
 
-            for (int i = 0; i < TheColumnguesses; i++)
+            for (int i = 0; i < TableColumns; i++)
             {
                 columnwidth[i] = 34;
             }
@@ -2286,9 +2268,8 @@ namespace TimeTable
             Row = 0;
             Col = 1;
             string WeekName = "";
-            foreach (string d in weekdays)
+            foreach (string Day in weekdays)
             {
-                string Day = d;
                 if (Day == "Mo") WeekName = "Mon";
                 else if (Day == "Tu") WeekName = "Tue";
                 else if (Day == "We") WeekName = "Wed";
@@ -2328,78 +2309,71 @@ namespace TimeTable
 
             Row = 2;
             Col = 1;
-            bool DayEnd = true;
             foreach (DataRow drClass in dtClasses.Rows)
             {
                 Col = 1;
                 foreach (string d in weekdays)
                 {
                     WeekName = d;
-                    DayEnd = true;
 
                     foreach (DataRow p in dtPeriods.Select("Period_Type='Period'"))
                     {
                         DataRow[] dr = myTimeTable.Select("cls_id='" + drClass["cls_id"].ToString() + "' and period='" + p["period"].ToString() + "' and cday='" + WeekName + "'");
                         if (dr.Length > 0)
                         {
-                            // Despite the names, sht collects distinct subject short names and sub
-                            // distinct tutor short names.
-                            string sub = "", sht = "";
+                            string tutors = "", subjects = "";
                             // A substitute entry for the slot is exported in place of the regular
                             // lesson.
                             DataRow[] drsubs = tsubstitute.Select("cls_id='" + drClass["cls_id"].ToString() + "' and period='" + p["period"].ToString() + "' and cday='" + WeekName + "'");
                             if (drsubs.Length > 0)
                             {
-                            foreach (DataRow p1 in drsubs)
+                            foreach (DataRow dr1 in drsubs)
                             {
-                                DataRow dr1 = p1;
-                                if (!("," + sht).Contains("," + dr1["shortname"].ToString() + ","))
-                                    sht = sht + dr1["shortname"].ToString() + ",";
-                                if (!("," + sub).Contains("," + dr1["sht_name"].ToString() + ","))
-                                    sub = sub + dr1["sht_name"].ToString() + ",";
+                                if (!("," + subjects).Contains("," + dr1["shortname"].ToString() + ","))
+                                    subjects = subjects + dr1["shortname"].ToString() + ",";
+                                if (!("," + tutors).Contains("," + dr1["sht_name"].ToString() + ","))
+                                    tutors = tutors + dr1["sht_name"].ToString() + ",";
                             }
                             // Drops the trailing comma.
-                            if (sht.Length > 1) sht = sht.Substring(0, sht.Length - 1);
-                            if (sub.Length > 1) sub = sub.Substring(0, sub.Length - 1);
+                            if (subjects.Length > 1) subjects = subjects.Substring(0, subjects.Length - 1);
+                            if (tutors.Length > 1) tutors = tutors.Substring(0, tutors.Length - 1);
                             Table.Rows[Row][Col].SetTextAlign(Word.Net.WordTextAlign.Center);
                             // Subjects one per line, a blank line, then tutors one per line.
-                            Table.Rows[Row][Col].Write(sht.ToUpper().Replace(',', '\n') + '\n' + '\n' + sub.ToUpper().Replace(',', '\n'));
+                            Table.Rows[Row][Col].Write(subjects.ToUpper().Replace(',', '\n') + '\n' + '\n' + tutors.ToUpper().Replace(',', '\n'));
                             }
                             else
                             {
-                            foreach (DataRow p1 in dr)
+                            foreach (DataRow dr1 in dr)
                             {
-                                DataRow dr1 = p1;
-                                if (!("," + sht).Contains("," + dr1["shortname"].ToString() + ","))
-                                    sht = sht + dr1["shortname"].ToString() + ",";
-                                if (!("," + sub).Contains("," + dr1["sht_name"].ToString() + ","))
-                                    sub = sub + dr1["sht_name"].ToString() + ",";
+                                if (!("," + subjects).Contains("," + dr1["shortname"].ToString() + ","))
+                                    subjects = subjects + dr1["shortname"].ToString() + ",";
+                                if (!("," + tutors).Contains("," + dr1["sht_name"].ToString() + ","))
+                                    tutors = tutors + dr1["sht_name"].ToString() + ",";
                             }
-                            if (sht.Length > 1) sht = sht.Substring(0, sht.Length - 1);
-                            if (sub.Length > 1) sub = sub.Substring(0, sub.Length - 1);
+                            if (subjects.Length > 1) subjects = subjects.Substring(0, subjects.Length - 1);
+                            if (tutors.Length > 1) tutors = tutors.Substring(0, tutors.Length - 1);
                             Table.Rows[Row][Col].SetTextAlign(Word.Net.WordTextAlign.Center);
-                            Table.Rows[Row][Col].Write(sht.ToUpper().Replace(',', '\n') + '\n' + '\n' + sub.ToUpper().Replace(',', '\n'));
+                            Table.Rows[Row][Col].Write(subjects.ToUpper().Replace(',', '\n') + '\n' + '\n' + tutors.ToUpper().Replace(',', '\n'));
                             }
 
                         }
                         Table.Rows[Row][Col].SetBorders(Color.Black, 1, true, true, true, true);
 
                         Col++;
-                        DayEnd = false;
                     }
                 }
                 Row++;
             }
 
             #region Change Row Height
-            for (int r = 0; r < TheRowguesses; r++)
+            for (int r = 0; r < TableRows; r++)
             {
                 Table.Rows[r].SetRowHeight(200);
             }
             #endregion
 
             Table.SetBorders(Color.Red, 2, true, true, true, true);
-            Table.SaveToDocument(TheColumnguesses * 1500,10);
+            Table.SaveToDocument(TableColumns * 1500,10);
             document.WriteLine();
             document.SaveToFile(Application.StartupPath + "\\SchoolTimeTable.doc");
             System.Diagnostics.Process.Start(Application.StartupPath + "\\SchoolTimeTable.doc");
@@ -2434,8 +2408,8 @@ namespace TimeTable
             DataTable dtClasses = TimeTable.Database.Class_InfoClass.GetAvailableClassIds();
 
             // For example, 8 periods give 9 columns, and 20 classes give 21 rows.
-            int TheColumnguesses = 1 + dtPeriods.Select("Period_Type='Period'").Length, TheRowguesses = dtClasses.Rows.Count + 1;
-            Word.Net.WordTable Table = document.NewTable(BodyFont, System.Drawing.Color.Black, TheRowguesses, TheColumnguesses, 0);
+            int TableColumns = 1 + dtPeriods.Select("Period_Type='Period'").Length, TableRows = dtClasses.Rows.Count + 1;
+            Word.Net.WordTable Table = document.NewTable(BodyFont, System.Drawing.Color.Black, TableRows, TableColumns, 0);
 
             int Row = 1, Col = 1;
             #region Class Rows
@@ -2485,7 +2459,7 @@ namespace TimeTable
 
                     if (dr.Length > 0)
                     {
-                        string sub = "", day = "", sht = "", text = "";
+                        string sub = "";
                         DataTable dt = new DataTable();
                         dt.Columns.Add("Subject", typeof(string));
                         dt.Columns.Add("Days", typeof(string));
@@ -2514,9 +2488,8 @@ namespace TimeTable
                         {
                             //WeekName
                             string fullday = "";
-                            foreach (string d in drt["Days"].ToString().Split(','))
+                            foreach (string day in drt["Days"].ToString().Split(','))
                             {
-                                day = d;
                                 // Appending one letter turns a code into a three-letter name: "Mo"
                                 // + "n" gives "Mon".
                                 if (day == "Mo") fullday = fullday + day + "n" + ", ";
@@ -2529,15 +2502,14 @@ namespace TimeTable
                             }
                             if(fullday.Length > 1) fullday = fullday.Substring(0, fullday.Length - 2);
 
-                            string[] dxx = drt["Days"].ToString().Split(',');
+                            string[] days = drt["Days"].ToString().Split(',');
                             // Keys are weekday numbers 1 to 7, so the list comes out in week
                             // order. The days were made distinct above, so Add never meets a
                             // duplicate key.
                             SortedList slcollection = new SortedList();
 
-                            foreach (string d in dxx)
+                            foreach (string day in days)
                             {
-                                day = d;
                                 if (day == "Mo") slcollection.Add(1, day + "n");
                                 else if (day == "Tu") slcollection.Add(2, day + "e");
                                 else if (day == "We") slcollection.Add(3, day + "d");
@@ -2602,14 +2574,14 @@ namespace TimeTable
             }
 
             #region Change Row Height
-            for (int r = 0; r < TheRowguesses; r++)
+            for (int r = 0; r < TableRows; r++)
             {
                 Table.Rows[r].SetRowHeight(200);
             }
             #endregion
 
             Table.SetBorders(Color.Red, 2, true, true, true, true);
-            Table.SaveToDocument(TheColumnguesses * 1300,0);
+            Table.SaveToDocument(TableColumns * 1300,0);
             document.WriteLine();
             document.SaveToFile(Application.StartupPath + "\\SchoolTimeTable.doc");
             System.Diagnostics.Process.Start(Application.StartupPath + "\\SchoolTimeTable.doc");
@@ -2623,12 +2595,12 @@ namespace TimeTable
         {
             ContextMenuStrip c = (ContextMenuStrip)sender;
             Panel p = (Panel)c.SourceControl;
-            string[] TimeTableId = p.Tag.ToString().Split('_');
+            string[] Tag = p.Tag.ToString().Split('_');
 
             //Free Tutors by Class period
-            if (TimeTableId.Length == 3)
+            if (Tag.Length == 3)
             {
-                DataTable tutors = TimeTable.Database.TimeTableClass.GetFreeTutorsByClass(TimeTableId[0], Convert.ToInt32(TimeTableId[2]));
+                DataTable tutors = TimeTable.Database.TimeTableClass.GetFreeTutorsByClass(Tag[0], Convert.ToInt32(Tag[2]));
                 if (tutors.Rows.Count > 0)
                 {
                     freeTutorsToolStripMenuItem.DropDownItems.Clear();
