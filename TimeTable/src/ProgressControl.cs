@@ -652,7 +652,7 @@ namespace TimeTable
                     }
                 }
 
-                //Start Non Simultaneous Sharing/Non-Simultaneous
+                //Start Normal Placement
                 foreach (DataRow dr1 in TutorClass.Rows)
                 {
                     foreach (DataRow dr2 in myTutors.Rows)
@@ -778,7 +778,8 @@ namespace TimeTable
                     }
                 }
 
-                // Filling pass, day by day. Both ClassIds and the per-day work restart for each
+                //Start Day Filling
+                // Both ClassIds and the per-day work restart for each
                 // day. Processing stops at the first "Sa" in the Workingday order, so Sa and every
                 // day listed after it are left to the finalise pass.
                 foreach (string strDay in workingday)       //Loop for each day

@@ -276,7 +276,7 @@ namespace TimeTable.Database
                     }
                 }
 
-                //Step 1,2
+                //Start Same Time Sharing Subject
                 int MaxP = 0;
                 int Priority = 0;
                 bool CheckFlag = false;
@@ -285,7 +285,7 @@ namespace TimeTable.Database
                     DataRow[] drSH;
                     drSH = TutorClass.Select("cls_id='" + CS["cls_id"].ToString() + "' and subject=" + CS["subject"] + "");
                     // Only subjects with more than one tutor for the class are handled here as
-                    // shared lessons. Single-tutor subjects are left for Step 3.
+                    // shared lessons. Single-tutor subjects are left for the normal placement.
                     if (drSH.Length > 1)
                     {
                         MaxP = Convert.ToInt32(CS["nopweek"]);
@@ -386,7 +386,7 @@ namespace TimeTable.Database
                     }
                 }
 
-                //Step 3
+                //Start Normal Placement
                 foreach (DataRow dr1 in TutorClass.Rows) //Tutor Level
                     foreach (DataRow s in Tutors.Rows)
                     {
@@ -502,7 +502,7 @@ namespace TimeTable.Database
                         }
                     }
 
-                //Step 4
+                //Start Day Filling
                 foreach (string Day in WorkingDays)
                 {
                     // This is a break, not a skip, so "Sa" and every day listed after it in
@@ -759,7 +759,7 @@ namespace TimeTable.Database
                                                     dr2 = TutorClass.Select("cls_id='" + Cls["cls_id"] + "' and subject=" + C["subject"] + "");
                                                     // Each free tutor of the subject gets a row, which
                                                     // gives a shared subject one row per tutor, as in
-                                                    // Steps 1 and 2.
+                                                    // the sharing pass.
                                                     foreach (DataRow dr1 in dr2)
                                                     {
                                                         if (TimeTable.Select("Day='" + Day + "' and Period=" + P["period"].ToString() + " and Tutor=" + dr1["tutor"] + "").Length == 0)
@@ -795,11 +795,11 @@ namespace TimeTable.Database
                     }
                 }
 
-                //4 Steps
+                //Start Finalise Method
                 foreach (DataRow Cls in Class.Rows)
                 {
                     // The final fill covers every working day and applies the half-day rule, which
-                    // Step 4 does not. It only places subjects that have exactly one tutor.
+                    // the day filling does not. It only places subjects that have exactly one tutor.
                     DataRow[] Cperiod = new DataRow[0];
                     Cperiod = myClassPeriods.Select("cls_id='" + Cls["cls_id"] + "'");
                     foreach (DataRow P in Cperiod)
