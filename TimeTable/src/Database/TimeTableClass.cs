@@ -60,7 +60,7 @@ namespace TimeTable.Database
             da = new OleDbDataAdapter("Select * from tutor_class Where cls_id in (Select cls_id from classids Where locked='N')", ConnectionClass.GetConnection());
             da.Fill(TutorClass);
             TutorClass.Columns.Add("Completed", typeof(string));
-            DataRow TutorClassRow;
+            DataRow TimeTableRow;
             //Check for necessary
             bool DataUnComplete = false;
             if (Periods.Rows.Count == 0)
@@ -168,7 +168,7 @@ namespace TimeTable.Database
             if (TimeTableStoped) return false;
             //Check Generation
             TimeTableStoped = false;
-            string TimeTableStopedResult = string.Empty;
+            string PreviousPeriod = string.Empty;
             int NOP = Periods.Select("Period_Type='Period'").Length; // No Of Periods
             if (HalfDays.Length == 0)
                 NOP = WorkingDays.Length * NOP;
@@ -220,14 +220,14 @@ namespace TimeTable.Database
                                 foreach (string ClsId in ConstClassIds)
                                     foreach (string Tu in cc["Tutor"].ToString().Split(','))
                                     {
-                                        TutorClassRow = TimeTable.NewRow();
-                                        TutorClassRow["Day"] = Day;
-                                        TutorClassRow["Cls_Id"] = ClsId;
-                                        TutorClassRow["Period"] = cc["Period"];
-                                        TutorClassRow["Subject"] = cc["Subject"];
-                                        TutorClassRow["RecordType"] = "Constraints";
-                                        TutorClassRow["Tutor"] = Tu;
-                                        TimeTable.Rows.Add(TutorClassRow);
+                                        TimeTableRow = TimeTable.NewRow();
+                                        TimeTableRow["Day"] = Day;
+                                        TimeTableRow["Cls_Id"] = ClsId;
+                                        TimeTableRow["Period"] = cc["Period"];
+                                        TimeTableRow["Subject"] = cc["Subject"];
+                                        TimeTableRow["RecordType"] = "Constraints";
+                                        TimeTableRow["Tutor"] = Tu;
+                                        TimeTable.Rows.Add(TimeTableRow);
                                     }
                         }
                     }
@@ -250,12 +250,12 @@ namespace TimeTable.Database
                             drTT = TimeTable.Select("Day='" + Day + "' and Period=" + CTperiod + " and Tutor=" + t["id"] + "");
                             if (drTT.Length == 0)
                             {
-                                TutorClassRow = TimeTable.NewRow();
-                                TutorClassRow["Day"] = Day;
-                                TutorClassRow["Cls_Id"] = t["classteacher_for"].ToString();
-                                TutorClassRow["Period"] = CTperiod;
-                                TutorClassRow["Tutor"] = t["id"];
-                                TutorClassRow["RecordType"] = "ClassTeacher";
+                                TimeTableRow = TimeTable.NewRow();
+                                TimeTableRow["Day"] = Day;
+                                TimeTableRow["Cls_Id"] = t["classteacher_for"].ToString();
+                                TimeTableRow["Period"] = CTperiod;
+                                TimeTableRow["Tutor"] = t["id"];
+                                TimeTableRow["RecordType"] = "ClassTeacher";
                                 // A row is added only when the tutor has a tutor_class row for
                                 // that class and the subject's weekly count is not reached. The
                                 // subject comes from the first matching tutor_class row.
@@ -267,8 +267,8 @@ namespace TimeTable.Database
                                     int maxpW = Convert.ToInt32(ClassSubjects.Select("cls_id='" + t["classteacher_for"] + "' and subject=" + drTT[0]["subject"] + "")[0]["nopweek"]);
                                     if (maxpW > TimeTable.Select("cls_id='" + t["classteacher_for"] + "' and subject=" + drTT[0]["subject"] + "").Length)
                                     {
-                                        TutorClassRow["Subject"] = drTT[0]["subject"];
-                                        TimeTable.Rows.Add(TutorClassRow);
+                                        TimeTableRow["Subject"] = drTT[0]["subject"];
+                                        TimeTable.Rows.Add(TimeTableRow);
                                     }
                                 }
                             }
@@ -367,14 +367,14 @@ namespace TimeTable.Database
                                                     // them together.
                                                     foreach (DataRow drS in drSH)
                                                     {
-                                                        TutorClassRow = TimeTable.NewRow();
-                                                        TutorClassRow["Day"] = Day;
-                                                        TutorClassRow["Cls_Id"] = CS["cls_id"].ToString();
-                                                        TutorClassRow["Period"] = P["period"].ToString();
-                                                        TutorClassRow["Subject"] = CS["subject"];
-                                                        TutorClassRow["RecordType"] = "Sharing";
-                                                        TutorClassRow["Tutor"] = drS["tutor"];
-                                                        TimeTable.Rows.Add(TutorClassRow);
+                                                        TimeTableRow = TimeTable.NewRow();
+                                                        TimeTableRow["Day"] = Day;
+                                                        TimeTableRow["Cls_Id"] = CS["cls_id"].ToString();
+                                                        TimeTableRow["Period"] = P["period"].ToString();
+                                                        TimeTableRow["Subject"] = CS["subject"];
+                                                        TimeTableRow["RecordType"] = "Sharing";
+                                                        TimeTableRow["Tutor"] = drS["tutor"];
+                                                        TimeTable.Rows.Add(TimeTableRow);
                                                     }
                                                 }
                                             }
@@ -388,10 +388,10 @@ namespace TimeTable.Database
 
                 //Start Normal Placement
                 foreach (DataRow dr1 in TutorClass.Rows) //Tutor Level
-                    foreach (DataRow s in Tutors.Rows)
+                    foreach (DataRow Tutor in Tutors.Rows)
                     {
                         DataRow[] DSH;
-                        DSH = TutorClass.Select("tutor=" + s["id"] + " and Completed is null");
+                        DSH = TutorClass.Select("tutor=" + Tutor["id"] + " and Completed is null");
                         int Index = 0;
                         // The pending row is picked at random, so repeated runs can give different
                         // timetables from the same data.
@@ -455,39 +455,39 @@ namespace TimeTable.Database
                                                 PVrows = TimeTable.Select("Day='" + cDay + "' and Cls_Id='" + DrSub1["cls_id"] + "' and Subject=" + DrSub1["subject"] + "");
                                                 if (PVrows.Length == 0)
                                                 {
-                                                    PVrows = TimeTable.Select("Day='" + cDay + "' and Period=" + P["period"] + " and Tutor=" + s["id"] + "");
+                                                    PVrows = TimeTable.Select("Day='" + cDay + "' and Period=" + P["period"] + " and Tutor=" + Tutor["id"] + "");
                                                     if (PVrows.Length == 0)
                                                     {
                                                         PVrows = TimeTable.Select("Cls_Id='" + DrSub1["cls_id"] + "' and Subject=" + DrSub1["subject"] + "");
                                                         if (PVrows.Length < MaxP)
                                                         {
-                                                            bool CheckCP1 = false;
+                                                            bool WithinWorkLoad = false;
                                                             // A periodsperweek of 0 means the tutor has no
                                                             // weekly cap. Otherwise every row already held by
                                                             // the tutor counts toward the cap, including
                                                             // constraint and shared rows.
-                                                            if (Convert.ToInt32(s["periodsperweek"]) == 0) CheckCP1 = true;
+                                                            if (Convert.ToInt32(Tutor["periodsperweek"]) == 0) WithinWorkLoad = true;
                                                             else
                                                             {
-                                                                if (TimeTable.Select("Tutor=" + s["id"] + "").Length < Convert.ToInt32(s["periodsperweek"])) CheckCP1 = true;
-                                                                else CheckCP1 = false;
+                                                                if (TimeTable.Select("Tutor=" + Tutor["id"] + "").Length < Convert.ToInt32(Tutor["periodsperweek"])) WithinWorkLoad = true;
+                                                                else WithinWorkLoad = false;
                                                             }
                                                             // The tutor is also rejected when the periods just
                                                             // before this one already form the tutor's full run
                                                             // of consecutive lessons; see CheckContinuePeriod.
-                                                            if (CheckCP1)
+                                                            if (WithinWorkLoad)
                                                             {
-                                                                if (TutorClass.Select("cls_id='" + DrSub1["cls_id"].ToString() + "' and subject=" + DrSub1["subject"].ToString() + " and tutor=" + s["id"].ToString() + "").Length > 0)
-                                                                    if (!CheckContinuePeriod(Convert.ToInt32(s["id"]), Convert.ToInt32(s["continuesperiodsday"]), TimeTable, Periods, cDay, Convert.ToInt32(P["period"])))
+                                                                if (TutorClass.Select("cls_id='" + DrSub1["cls_id"].ToString() + "' and subject=" + DrSub1["subject"].ToString() + " and tutor=" + Tutor["id"].ToString() + "").Length > 0)
+                                                                    if (!CheckContinuePeriod(Convert.ToInt32(Tutor["id"]), Convert.ToInt32(Tutor["continuesperiodsday"]), TimeTable, Periods, cDay, Convert.ToInt32(P["period"])))
                                                                     {
-                                                                        TutorClassRow = TimeTable.NewRow();
-                                                                        TutorClassRow["Day"] = cDay;
-                                                                        TutorClassRow["Cls_Id"] = DrSub1["cls_id"].ToString();
-                                                                        TutorClassRow["Period"] = P["period"].ToString();
-                                                                        TutorClassRow["Subject"] = DrSub1["subject"];
-                                                                        TutorClassRow["RecordType"] = "Normal";
-                                                                        TutorClassRow["Tutor"] = s["id"];
-                                                                        TimeTable.Rows.Add(TutorClassRow);
+                                                                        TimeTableRow = TimeTable.NewRow();
+                                                                        TimeTableRow["Day"] = cDay;
+                                                                        TimeTableRow["Cls_Id"] = DrSub1["cls_id"].ToString();
+                                                                        TimeTableRow["Period"] = P["period"].ToString();
+                                                                        TimeTableRow["Subject"] = DrSub1["subject"];
+                                                                        TimeTableRow["RecordType"] = "Normal";
+                                                                        TimeTableRow["Tutor"] = Tutor["id"];
+                                                                        TimeTable.Rows.Add(TimeTableRow);
                                                                     }
                                                             }
                                                         }
@@ -514,7 +514,7 @@ namespace TimeTable.Database
                     ClassSubjectName = "";
                     foreach (DataRow Cls in Class.Rows)
                     {
-                        TimeTableStopedResult = "";
+                        PreviousPeriod = "";
                         DataRow[] Cperiod = myClassPeriods.Select("cls_id='" + Cls["cls_id"] + "'");
                         foreach (DataRow P in Cperiod)
                         {
@@ -592,17 +592,17 @@ namespace TimeTable.Database
                                                     {
                                                         if (Is_Break)
                                                         {
-                                                            DataRow[] DrCplp1 = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Cls_Id='" + Cls["cls_id"] + "'");
+                                                            DataRow[] OldPeriodRows = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Cls_Id='" + Cls["cls_id"] + "'");
                                                             int PrevSubject = 0;
-                                                            if (DrCplp1.Length > 0)
+                                                            if (OldPeriodRows.Length > 0)
                                                             {
                                                                 // PrevSubject is the subject this class already has
                                                                 // in period P1. It is cleared when subject C is
                                                                 // already taught somewhere in that period, so that
                                                                 // period is not used for a swap.
-                                                                PrevSubject = Convert.ToInt32(DrCplp1[0]["subject"]);
-                                                                DataRow[] DrCplp2 = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Subject=" + C["subject"] + "");
-                                                                if (DrCplp2.Length > 0)
+                                                                PrevSubject = Convert.ToInt32(OldPeriodRows[0]["subject"]);
+                                                                DataRow[] SubjectRows = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Subject=" + C["subject"] + "");
+                                                                if (SubjectRows.Length > 0)
                                                                     PrevSubject = 0;
                                                                 if (PrevSubject > 0)
                                                                 {
@@ -671,42 +671,42 @@ namespace TimeTable.Database
                                                                                 DataRow[] dx2;
                                                                                 // Both subjects must still be under MaxP for this
                                                                                 // class before the two rows are exchanged.
-                                                                                bool dx0 = TimeTable.Select("Cls_Id='" + Cls["cls_id"] + "' and Subject=" + PrevSubject + "").Length < MaxP;
-                                                                                bool dx01 = TimeTable.Select("Cls_Id='" + Cls["cls_id"] + "' and Subject=" + C["subject"] + "").Length < MaxP;
-                                                                                if (dx0 & dx01)
+                                                                                bool PrevSubjectBelowMax = TimeTable.Select("Cls_Id='" + Cls["cls_id"] + "' and Subject=" + PrevSubject + "").Length < MaxP;
+                                                                                bool SubjectBelowMax = TimeTable.Select("Cls_Id='" + Cls["cls_id"] + "' and Subject=" + C["subject"] + "").Length < MaxP;
+                                                                                if (PrevSubjectBelowMax & SubjectBelowMax)
                                                                                 {
                                                                                     dx2 = TutorClass.Select("cls_id='" + Cls["cls_id"] + "' and subject=" + PrevSubject + "");
                                                                                     DataRow[] dx3;
                                                                                     dx3 = TutorClass.Select("subject=" + C["subject"] + " and cls_id='" + dx1[0]["cls_id"] + "'");
                                                                                     if (dx2.Length > 0 & dx3.Length > 0)
                                                                                     {
-                                                                                        bool dx4;
+                                                                                        bool PrevTutorFree;
                                                                                         // Both tutors must be free in the periods they would
                                                                                         // take.
-                                                                                        dx4 = TimeTable.Select("Day='" + Day + "' and Period=" + P["period"] + " and Tutor=" + dx2[0]["tutor"] + "").Length == 0;
-                                                                                        bool dx5;
-                                                                                        dx5 = TimeTable.Select("Day='" + Day + "' and Period=" + dx1[0]["period"] + " and Tutor=" + dx3[0]["tutor"] + "").Length == 0;
-                                                                                        if (dx4 & dx5)
+                                                                                        PrevTutorFree = TimeTable.Select("Day='" + Day + "' and Period=" + P["period"] + " and Tutor=" + dx2[0]["tutor"] + "").Length == 0;
+                                                                                        bool SubjectTutorFree;
+                                                                                        SubjectTutorFree = TimeTable.Select("Day='" + Day + "' and Period=" + dx1[0]["period"] + " and Tutor=" + dx3[0]["tutor"] + "").Length == 0;
+                                                                                        if (PrevTutorFree & SubjectTutorFree)
                                                                                         {
                                                                                             if (PrevSubject.ToString() != C["subject"].ToString())
                                                                                             {
-                                                                                                bool CheckCRow = CheckSameSubject(TimeTable, dx1[0]["period"].ToString(), dx1[0]["Day"].ToString(), dx1[0]["Cls_Id"].ToString(), C["subject"].ToString());
-                                                                                                bool CheckCRow1 = CheckSameSubject(TimeTable, P["period"].ToString(), Day, Cls["cls_id"].ToString(), PrevSubject.ToString());
+                                                                                                bool SubjectBesideSame = CheckSameSubject(TimeTable, dx1[0]["period"].ToString(), dx1[0]["Day"].ToString(), dx1[0]["Cls_Id"].ToString(), C["subject"].ToString());
+                                                                                                bool PrevSubjectBesideSame = CheckSameSubject(TimeTable, P["period"].ToString(), Day, Cls["cls_id"].ToString(), PrevSubject.ToString());
                                                                                                 // Neither subject may end up next to another lesson
                                                                                                 // of itself on that day.
-                                                                                                if (!CheckCRow1 & !CheckCRow)
+                                                                                                if (!PrevSubjectBesideSame & !SubjectBesideSame)
                                                                                                 {
                                                                                                     // The Filling Side-1 row, PrevSubject in the empty
                                                                                                     // period P, and the Filling Side-2 row, subject C in
                                                                                                     // P1, are written together as a pair.
-                                                                                                    TutorClassRow = TimeTable.NewRow();
-                                                                                                    TutorClassRow["Day"] = Day;
-                                                                                                    TutorClassRow["Cls_Id"] = Cls["cls_id"].ToString();
-                                                                                                    TutorClassRow["Period"] = P["period"].ToString();
-                                                                                                    TutorClassRow["Subject"] = PrevSubject;
-                                                                                                    TutorClassRow["RecordType"] = "Filling Side-1";
-                                                                                                    TutorClassRow["Tutor"] = Convert.ToInt32(dx2[0]["tutor"]);
-                                                                                                    TimeTable.Rows.Add(TutorClassRow);
+                                                                                                    TimeTableRow = TimeTable.NewRow();
+                                                                                                    TimeTableRow["Day"] = Day;
+                                                                                                    TimeTableRow["Cls_Id"] = Cls["cls_id"].ToString();
+                                                                                                    TimeTableRow["Period"] = P["period"].ToString();
+                                                                                                    TimeTableRow["Subject"] = PrevSubject;
+                                                                                                    TimeTableRow["RecordType"] = "Filling Side-1";
+                                                                                                    TimeTableRow["Tutor"] = Convert.ToInt32(dx2[0]["tutor"]);
+                                                                                                    TimeTable.Rows.Add(TimeTableRow);
                                                                                                     dx1[0]["Subject"] = C["subject"];
                                                                                                     dx1[0]["Tutor"] = dx3[0]["tutor"];
                                                                                                     dx1[0]["RecordType"] = "Filling Side-2";
@@ -767,14 +767,14 @@ namespace TimeTable.Database
                                                             if (!(CheckSameSubject(TimeTable, P["period"].ToString(), Day, Cls["cls_id"].ToString(), C["subject"].ToString())))
                                                             {
 
-                                                                TutorClassRow = TimeTable.NewRow();
-                                                                TutorClassRow["Day"] = Day;
-                                                                TutorClassRow["Cls_Id"] = Cls["cls_id"].ToString();
-                                                                TutorClassRow["Period"] = P["period"].ToString();
-                                                                TutorClassRow["Subject"] = C["subject"];
-                                                                TutorClassRow["RecordType"] = "Filling";
-                                                                TutorClassRow["Tutor"] = Convert.ToInt32(dr1["tutor"]);
-                                                                TimeTable.Rows.Add(TutorClassRow);
+                                                                TimeTableRow = TimeTable.NewRow();
+                                                                TimeTableRow["Day"] = Day;
+                                                                TimeTableRow["Cls_Id"] = Cls["cls_id"].ToString();
+                                                                TimeTableRow["Period"] = P["period"].ToString();
+                                                                TimeTableRow["Subject"] = C["subject"];
+                                                                TimeTableRow["RecordType"] = "Filling";
+                                                                TimeTableRow["Tutor"] = Convert.ToInt32(dr1["tutor"]);
+                                                                TimeTable.Rows.Add(TimeTableRow);
                                                             }
                                                         }
                                                     }
@@ -784,7 +784,7 @@ namespace TimeTable.Database
                                     }
                                 }
                             }
-                            TimeTableStopedResult = P["period"].ToString();
+                            PreviousPeriod = P["period"].ToString();
                         }
                         // The current class is added to the handled list only after all its
                         // periods have been tried.
@@ -838,14 +838,14 @@ namespace TimeTable.Database
                                                         {
                                                             if (!(CheckSameSubject(TimeTable, P["period"].ToString(), Day, Cls["cls_id"].ToString(), C["subject"].ToString())))
                                                             {
-                                                                TutorClassRow = TimeTable.NewRow();
-                                                                TutorClassRow["Day"] = Day;
-                                                                TutorClassRow["Cls_Id"] = Cls["cls_id"].ToString();
-                                                                TutorClassRow["Period"] = P["period"].ToString();
-                                                                TutorClassRow["Subject"] = C["subject"];
-                                                                TutorClassRow["RecordType"] = "Final";
-                                                                TutorClassRow["Tutor"] = Convert.ToInt32(dr2[0]["tutor"]);
-                                                                TimeTable.Rows.Add(TutorClassRow);
+                                                                TimeTableRow = TimeTable.NewRow();
+                                                                TimeTableRow["Day"] = Day;
+                                                                TimeTableRow["Cls_Id"] = Cls["cls_id"].ToString();
+                                                                TimeTableRow["Period"] = P["period"].ToString();
+                                                                TimeTableRow["Subject"] = C["subject"];
+                                                                TimeTableRow["RecordType"] = "Final";
+                                                                TimeTableRow["Tutor"] = Convert.ToInt32(dr2[0]["tutor"]);
+                                                                TimeTable.Rows.Add(TimeTableRow);
                                                             }
                                                         }
                                                     }
