@@ -398,12 +398,12 @@ namespace TimeTable.Database
                         if (DSH.Length > 0) Index = GetRandomNos(DSH.Length - 1);
                         foreach (DataRow dr2 in DSH)
                         {
-                            DataRow DrSub1;
-                            DrSub1 = DSH[Index];
+                            DataRow TutorClassRow;
+                            TutorClassRow = DSH[Index];
                             // The row is marked before placement is tried, so it is not retried in
                             // later passes even if no period could be given to it.
-                            DrSub1["Completed"] = "Y";
-                            dr = ClassSubjects.Select("cls_id='" + DrSub1["cls_id"].ToString() + "' and subject=" + DrSub1["subject"] + "");
+                            TutorClassRow["Completed"] = "Y";
+                            dr = ClassSubjects.Select("cls_id='" + TutorClassRow["cls_id"].ToString() + "' and subject=" + TutorClassRow["subject"] + "");
                             if (dr.Length > 0)
                             {
                                 MaxP = Convert.ToInt32(dr[0]["nopweek"]);
@@ -415,20 +415,20 @@ namespace TimeTable.Database
                                 if (Priority == 1)
                                 {
                                     if (pr1.Length > 0)
-                                        Dperiod = myClassPeriods.Select("cls_id='" + DrSub1["cls_id"] + "' and period < " + pr1[0]["id"] + "");
+                                        Dperiod = myClassPeriods.Select("cls_id='" + TutorClassRow["cls_id"] + "' and period < " + pr1[0]["id"] + "");
                                     if (Dperiod.Length == 0)
-                                        Dperiod = myClassPeriods.Select("cls_id='" + DrSub1["cls_id"] + "'");
+                                        Dperiod = myClassPeriods.Select("cls_id='" + TutorClassRow["cls_id"] + "'");
                                 }
                                 else if (Priority == 2)
                                 {
                                     if (pr1.Length > 0)
-                                        Dperiod = myClassPeriods.Select("cls_id='" + DrSub1["cls_id"] + "' and period > " + pr1[0]["id"] + "");
+                                        Dperiod = myClassPeriods.Select("cls_id='" + TutorClassRow["cls_id"] + "' and period > " + pr1[0]["id"] + "");
                                     else
-                                        Dperiod = myClassPeriods.Select("cls_id='" + DrSub1["cls_id"] + "'");
+                                        Dperiod = myClassPeriods.Select("cls_id='" + TutorClassRow["cls_id"] + "'");
                                 }
                                 else
                                 {
-                                    Dperiod = myClassPeriods.Select("cls_id='" + DrSub1["cls_id"] + "'");
+                                    Dperiod = myClassPeriods.Select("cls_id='" + TutorClassRow["cls_id"] + "'");
                                 }
                                 //Working Days
                                 foreach (DataRow P in Dperiod)
@@ -449,16 +449,16 @@ namespace TimeTable.Database
                                             // empty, the class does not already have this subject
                                             // that day, the tutor is free in that period, and the
                                             // weekly count is below nopweek.
-                                            PVrows = TimeTable.Select("Day='" + cDay + "' and Period=" + P["period"] + " and Cls_Id='" + DrSub1["cls_id"] + "'");
+                                            PVrows = TimeTable.Select("Day='" + cDay + "' and Period=" + P["period"] + " and Cls_Id='" + TutorClassRow["cls_id"] + "'");
                                             if (PVrows.Length == 0)
                                             {
-                                                PVrows = TimeTable.Select("Day='" + cDay + "' and Cls_Id='" + DrSub1["cls_id"] + "' and Subject=" + DrSub1["subject"] + "");
+                                                PVrows = TimeTable.Select("Day='" + cDay + "' and Cls_Id='" + TutorClassRow["cls_id"] + "' and Subject=" + TutorClassRow["subject"] + "");
                                                 if (PVrows.Length == 0)
                                                 {
                                                     PVrows = TimeTable.Select("Day='" + cDay + "' and Period=" + P["period"] + " and Tutor=" + Tutor["id"] + "");
                                                     if (PVrows.Length == 0)
                                                     {
-                                                        PVrows = TimeTable.Select("Cls_Id='" + DrSub1["cls_id"] + "' and Subject=" + DrSub1["subject"] + "");
+                                                        PVrows = TimeTable.Select("Cls_Id='" + TutorClassRow["cls_id"] + "' and Subject=" + TutorClassRow["subject"] + "");
                                                         if (PVrows.Length < MaxP)
                                                         {
                                                             bool WithinWorkLoad = false;
@@ -477,14 +477,14 @@ namespace TimeTable.Database
                                                             // of consecutive lessons; see CheckContinuePeriod.
                                                             if (WithinWorkLoad)
                                                             {
-                                                                if (TutorClass.Select("cls_id='" + DrSub1["cls_id"].ToString() + "' and subject=" + DrSub1["subject"].ToString() + " and tutor=" + Tutor["id"].ToString() + "").Length > 0)
+                                                                if (TutorClass.Select("cls_id='" + TutorClassRow["cls_id"].ToString() + "' and subject=" + TutorClassRow["subject"].ToString() + " and tutor=" + Tutor["id"].ToString() + "").Length > 0)
                                                                     if (!CheckContinuePeriod(Convert.ToInt32(Tutor["id"]), Convert.ToInt32(Tutor["continuesperiodsday"]), TimeTable, Periods, cDay, Convert.ToInt32(P["period"])))
                                                                     {
                                                                         TimeTableRow = TimeTable.NewRow();
                                                                         TimeTableRow["Day"] = cDay;
-                                                                        TimeTableRow["Cls_Id"] = DrSub1["cls_id"].ToString();
+                                                                        TimeTableRow["Cls_Id"] = TutorClassRow["cls_id"].ToString();
                                                                         TimeTableRow["Period"] = P["period"].ToString();
-                                                                        TimeTableRow["Subject"] = DrSub1["subject"];
+                                                                        TimeTableRow["Subject"] = TutorClassRow["subject"];
                                                                         TimeTableRow["RecordType"] = "Normal";
                                                                         TimeTableRow["Tutor"] = Tutor["id"];
                                                                         TimeTable.Rows.Add(TimeTableRow);
@@ -618,9 +618,9 @@ namespace TimeTable.Database
                                                                         {
                                                                             foreach (DataRow d1 in drD1)
                                                                             {
-                                                                                DataRow[] dxT;
-                                                                                dxT = TutorClass.Select("tutor=" + d1["Tutor"] + " and cls_id='" + Cls["cls_id"] + "'");
-                                                                                if (dxT.Length > 0)
+                                                                                DataRow[] TutorClassRows;
+                                                                                TutorClassRows = TutorClass.Select("tutor=" + d1["Tutor"] + " and cls_id='" + Cls["cls_id"] + "'");
+                                                                                if (TutorClassRows.Length > 0)
                                                                                 {
                                                                                     DataRow[] dp2;
                                                                                     dp2 = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Cls_Id='" + Cls["cls_id"] + "'");
@@ -636,9 +636,9 @@ namespace TimeTable.Database
                                                                                             {
                                                                                                 if (!(CheckSameSubject(TimeTable, dp2[0]["period"].ToString(), Day, Cls["cls_id"].ToString(), C["subject"].ToString())))
                                                                                                 {
-                                                                                                    DataRow[] dx;
-                                                                                                    dx = TutorClass.Select("tutor=" + d1["tutor"] + " and cls_id='" + Cls["cls_id"] + "' and subject=" + d1["subject"] + "");
-                                                                                                    if (dx.Length > 0)
+                                                                                                    DataRow[] TutorSubjectRows;
+                                                                                                    TutorSubjectRows = TutorClass.Select("tutor=" + d1["tutor"] + " and cls_id='" + Cls["cls_id"] + "' and subject=" + d1["subject"] + "");
+                                                                                                    if (TutorSubjectRows.Length > 0)
                                                                                                     {
                                                                                                         DataRow[] DrC;
                                                                                                         DrC = TimeTable.Select("cls_id='" + Cls["cls_id"] + "' and Day='" + dp2[0]["Day"] + "' and Period=" + dp2[0]["Period"] + "");
@@ -665,32 +665,32 @@ namespace TimeTable.Database
                                                                         }
                                                                         else
                                                                         {
-                                                                            DataRow[] dx1 = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Cls_Id='" + Cls["cls_id"] + "'");
-                                                                            if (dx1.Length > 0)
+                                                                            DataRow[] P1Rows = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Cls_Id='" + Cls["cls_id"] + "'");
+                                                                            if (P1Rows.Length > 0)
                                                                             {
-                                                                                DataRow[] dx2;
+                                                                                DataRow[] PrevSubjectTutors;
                                                                                 // Both subjects must still be under MaxP for this
                                                                                 // class before the two rows are exchanged.
                                                                                 bool PrevSubjectBelowMax = TimeTable.Select("Cls_Id='" + Cls["cls_id"] + "' and Subject=" + PrevSubject + "").Length < MaxP;
                                                                                 bool SubjectBelowMax = TimeTable.Select("Cls_Id='" + Cls["cls_id"] + "' and Subject=" + C["subject"] + "").Length < MaxP;
                                                                                 if (PrevSubjectBelowMax & SubjectBelowMax)
                                                                                 {
-                                                                                    dx2 = TutorClass.Select("cls_id='" + Cls["cls_id"] + "' and subject=" + PrevSubject + "");
-                                                                                    DataRow[] dx3;
-                                                                                    dx3 = TutorClass.Select("subject=" + C["subject"] + " and cls_id='" + dx1[0]["cls_id"] + "'");
-                                                                                    if (dx2.Length > 0 & dx3.Length > 0)
+                                                                                    PrevSubjectTutors = TutorClass.Select("cls_id='" + Cls["cls_id"] + "' and subject=" + PrevSubject + "");
+                                                                                    DataRow[] SubjectTutors;
+                                                                                    SubjectTutors = TutorClass.Select("subject=" + C["subject"] + " and cls_id='" + P1Rows[0]["cls_id"] + "'");
+                                                                                    if (PrevSubjectTutors.Length > 0 & SubjectTutors.Length > 0)
                                                                                     {
                                                                                         bool PrevTutorFree;
                                                                                         // Both tutors must be free in the periods they would
                                                                                         // take.
-                                                                                        PrevTutorFree = TimeTable.Select("Day='" + Day + "' and Period=" + P["period"] + " and Tutor=" + dx2[0]["tutor"] + "").Length == 0;
+                                                                                        PrevTutorFree = TimeTable.Select("Day='" + Day + "' and Period=" + P["period"] + " and Tutor=" + PrevSubjectTutors[0]["tutor"] + "").Length == 0;
                                                                                         bool SubjectTutorFree;
-                                                                                        SubjectTutorFree = TimeTable.Select("Day='" + Day + "' and Period=" + dx1[0]["period"] + " and Tutor=" + dx3[0]["tutor"] + "").Length == 0;
+                                                                                        SubjectTutorFree = TimeTable.Select("Day='" + Day + "' and Period=" + P1Rows[0]["period"] + " and Tutor=" + SubjectTutors[0]["tutor"] + "").Length == 0;
                                                                                         if (PrevTutorFree & SubjectTutorFree)
                                                                                         {
                                                                                             if (PrevSubject.ToString() != C["subject"].ToString())
                                                                                             {
-                                                                                                bool SubjectBesideSame = CheckSameSubject(TimeTable, dx1[0]["period"].ToString(), dx1[0]["Day"].ToString(), dx1[0]["Cls_Id"].ToString(), C["subject"].ToString());
+                                                                                                bool SubjectBesideSame = CheckSameSubject(TimeTable, P1Rows[0]["period"].ToString(), P1Rows[0]["Day"].ToString(), P1Rows[0]["Cls_Id"].ToString(), C["subject"].ToString());
                                                                                                 bool PrevSubjectBesideSame = CheckSameSubject(TimeTable, P["period"].ToString(), Day, Cls["cls_id"].ToString(), PrevSubject.ToString());
                                                                                                 // Neither subject may end up next to another lesson
                                                                                                 // of itself on that day.
@@ -705,11 +705,11 @@ namespace TimeTable.Database
                                                                                                     TimeTableRow["Period"] = P["period"].ToString();
                                                                                                     TimeTableRow["Subject"] = PrevSubject;
                                                                                                     TimeTableRow["RecordType"] = "Filling Side-1";
-                                                                                                    TimeTableRow["Tutor"] = Convert.ToInt32(dx2[0]["tutor"]);
+                                                                                                    TimeTableRow["Tutor"] = Convert.ToInt32(PrevSubjectTutors[0]["tutor"]);
                                                                                                     TimeTable.Rows.Add(TimeTableRow);
-                                                                                                    dx1[0]["Subject"] = C["subject"];
-                                                                                                    dx1[0]["Tutor"] = dx3[0]["tutor"];
-                                                                                                    dx1[0]["RecordType"] = "Filling Side-2";
+                                                                                                    P1Rows[0]["Subject"] = C["subject"];
+                                                                                                    P1Rows[0]["Tutor"] = SubjectTutors[0]["tutor"];
+                                                                                                    P1Rows[0]["RecordType"] = "Filling Side-2";
                                                                                                     IsRowCopied_LOOP = true;
                                                                                                 }
                                                                                             }
