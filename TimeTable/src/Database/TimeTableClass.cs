@@ -87,20 +87,16 @@ namespace TimeTable.Database
             // Check no of subjects configured? 
             DataRow[] dr;
             string ClassSubjectName = string.Empty;
-            DataRow cs;
-            string Tn;
             DataRow CSRow;
-            foreach (DataRow cs_loopVariable in ClassSubjects.Rows)
+            foreach (DataRow cs in ClassSubjects.Rows)
             {
-                cs = cs_loopVariable;
                 dr = TutorClass.Select("cls_id='" + cs["cls_id"].ToString() + "' and subject=" + Convert.ToInt32(cs["subject"]) + "");
                 if (dr.Length == 0)
                 {
-                    Tn = ClassSubjectName;
                     // The [0] expects a Subject row for every subject id in class_subject. A
                     // missing row throws here.
                     CSRow = Subjects.Select("id=" + Convert.ToInt32(cs["subject"]) + "")[0];
-                    ClassSubjectName = Tn + cs["cls_id"].ToString() + " - " + CSRow["subject"].ToString() + "\r\n";
+                    ClassSubjectName = ClassSubjectName + cs["cls_id"].ToString() + " - " + CSRow["subject"].ToString() + "\r\n";
                 }
             }
             if (ClassSubjectName != string.Empty)
@@ -444,7 +440,7 @@ namespace TimeTable.Database
                                         }
                                         if (IsProcess)
                                         {
-                                            System.Data.DataRow[] PVrows;
+                                            DataRow[] PVrows;
                                             // A placement needs four things: the class slot is
                                             // empty, the class does not already have this subject
                                             // that day, the tutor is free in that period, and the
@@ -800,8 +796,7 @@ namespace TimeTable.Database
                 {
                     // The final fill covers every working day and applies the half-day rule, which
                     // the day filling does not. It only places subjects that have exactly one tutor.
-                    DataRow[] Cperiod = new DataRow[0];
-                    Cperiod = myClassPeriods.Select("cls_id='" + Cls["cls_id"] + "'");
+                    DataRow[] Cperiod = myClassPeriods.Select("cls_id='" + Cls["cls_id"] + "'");
                     foreach (DataRow P in Cperiod)
                     {
                         foreach (string Day in WorkingDays)
@@ -915,7 +910,6 @@ namespace TimeTable.Database
         private static bool CheckContinuePeriod(int Tutor, int ContinuePeriods, DataTable TimeTable, DataTable Periods, string Day, int CurrentPeriod)
         {
             int Counter = 0;
-            DataRow DR;
             // A limit of 0 means the tutor has no limit on consecutive periods.
             if (ContinuePeriods == 0) return false;
             // Only rows of type Period with a lower id are read, so lunch and break rows neither
@@ -923,9 +917,8 @@ namespace TimeTable.Database
             // returned.
             foreach (DataRow Row in Periods.Select("Period_Type='Period' and id<" + CurrentPeriod + ""))
             {
-                DR = Row;
-                if (Convert.ToInt32(DR["id"]) == CurrentPeriod) break;
-                if (TimeTable.Select("Day='" + Day + "' and Tutor=" + Tutor + " and Period=" + DR["id"] + "").Length > 0)
+                if (Convert.ToInt32(Row["id"]) == CurrentPeriod) break;
+                if (TimeTable.Select("Day='" + Day + "' and Tutor=" + Tutor + " and Period=" + Row["id"] + "").Length > 0)
                     Counter = Counter + 1;
                 else
                     Counter = 0;
@@ -1008,8 +1001,7 @@ namespace TimeTable.Database
                 cmd.Parameters.AddWithValue("@cls_id", ClsId ?? string.Empty);
                 cmd.Parameters.AddWithValue("@period", Period);
                 cmd.Parameters.AddWithValue("@id", Id);
-                int Result = cmd.ExecuteNonQuery();
-                return Result;
+                return cmd.ExecuteNonQuery();
             }
         }
         public static int Modify_Sharing(string ClsId, string Day, int Period, string PrevClsId, string PrevDay, int PrevPeriod)
@@ -1026,8 +1018,7 @@ namespace TimeTable.Database
                 cmd.Parameters.AddWithValue("@prevday", PrevDay ?? string.Empty);
                 cmd.Parameters.AddWithValue("@prevcls_id", PrevClsId ?? string.Empty);
                 cmd.Parameters.AddWithValue("@prevperiod", PrevPeriod);
-                int Result = cmd.ExecuteNonQuery();
-                return Result;
+                return cmd.ExecuteNonQuery();
             }
         }
         public static int Delete(int Id)
@@ -1036,8 +1027,7 @@ namespace TimeTable.Database
             {
                 Con.Open();
                 OleDbCommand cmd = new OleDbCommand("Delete from Time_Table where id=" + Id + "", Con);
-                int Result = cmd.ExecuteNonQuery();
-                return Result;
+                return cmd.ExecuteNonQuery();
             }
         }
         public static int Delete_Sharing(string ClsId, string cDay, int Period)
@@ -1051,8 +1041,7 @@ namespace TimeTable.Database
                 cmd.Parameters.AddWithValue("@day", cDay ?? string.Empty);
                 cmd.Parameters.AddWithValue("@cls_id", ClsId ?? string.Empty);
                 cmd.Parameters.AddWithValue("@period", Period);
-                int Result = cmd.ExecuteNonQuery();
-                return Result;
+                return cmd.ExecuteNonQuery();
             }
         }
         public static int MaxId()
@@ -1084,7 +1073,7 @@ namespace TimeTable.Database
                 cmd.Parameters.AddWithValue("@tutorid", Tutor);
                 cmd.Parameters.AddWithValue("@subjectid", Subject);
                 cmd.Parameters.AddWithValue("@RecordType", "Ins");
-                int i = cmd.ExecuteNonQuery();
+                cmd.ExecuteNonQuery();
                 // Returns the id given to the new row, not the number of rows affected.
                 return MaxID;
             }
@@ -1108,7 +1097,7 @@ namespace TimeTable.Database
                     cmd.Parameters.AddWithValue("@tutorid", t["tutor"].ToString());
                     cmd.Parameters.AddWithValue("@subjectid", Subject);
                     cmd.Parameters.AddWithValue("@RecordType", "Sharing");
-                    int i = cmd.ExecuteNonQuery();
+                    cmd.ExecuteNonQuery();
                     SharingMaxId = SharingMaxId + 1;
                 }
                 return MaxID;
@@ -1426,12 +1415,10 @@ namespace TimeTable.Database
                             string[] str;
                             string ss;
                             ss = r2["Tutor"].ToString();
-                            bool IsProcess = false;
                             foreach (string s in ss.Split(','))
                             {
                                 if (s==r["id"].ToString())
                                 {
-                                    IsProcess = true;
                                     // A Combined value other than "0" links constraint rows. The
                                     // subject names of every linked row are collected into
                                     // CombinedTutor.
@@ -1527,8 +1514,7 @@ namespace TimeTable.Database
             {
                 Con.Open();
                 OleDbCommand cmd = new OleDbCommand("Delete from Time_Table_Substitute where id=" + Id + "", Con);
-                int Result = cmd.ExecuteNonQuery();
-                return Result;
+                return cmd.ExecuteNonQuery();
             }
         }
         #endregion
