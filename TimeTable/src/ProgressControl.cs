@@ -292,54 +292,54 @@ namespace TimeTable
             TutorClass.Columns.Add("Completed", typeof(string));
             
             DataRow dr;
-            bool blnFlag = false;
-            // A failed check sets blnFlag instead of returning, so the later questions are still
-            // asked. Only the first missing table is reported. With blnFlag set, no placement runs
-            // and the method returns false.
+            bool blnIncomplete = false;
+            // A failed check sets blnIncomplete instead of returning, so the later questions are
+            // still asked. Only the first missing table is reported. With blnIncomplete set, no
+            // placement runs and the method returns false.
             if (myPeriods.Rows.Count == 0)
             {
                 MessageBox.Show("No periods configured", "", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                blnFlag = true;
+                blnIncomplete = true;
             }
             else if (Classes.Rows.Count == 0)
             {
                 MessageBox.Show("No classes configured", "", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                blnFlag = true;
+                blnIncomplete = true;
             }
             else if (myTutors.Rows.Count == 0)
             {
                 MessageBox.Show("No tutors configured", "", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                blnFlag = true;
+                blnIncomplete = true;
             }
             else if (mySubjects.Rows.Count == 0)
             {
                 MessageBox.Show("No subjects configured", "", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                blnFlag = true;
+                blnIncomplete = true;
             }
 
             bool blnAbort = false;
             DataRow[] myrow;
-            string RowId = string.Empty;            
+            string ClassSubjectName = string.Empty;            
             foreach (DataRow dr1 in ClassSubject.Rows)
             {
                 myrow = TutorClass.Select("cls_id='" + dr1["cls_id"].ToString() + "' and subject=" + Convert.ToInt32(dr1["subject"]) + "");
                 if (myrow.Length == 0)
                 {
                     // Throws if the class subject's id is not in the Subject table.
-                    RowId = RowId + dr1["cls_id"].ToString() + " - " + mySubjects.Select("id=" + Convert.ToInt32(dr1["subject"]) + "")[0]["subject"].ToString() + "\r\n";
+                    ClassSubjectName = ClassSubjectName + dr1["cls_id"].ToString() + " - " + mySubjects.Select("id=" + Convert.ToInt32(dr1["subject"]) + "")[0]["subject"].ToString() + "\r\n";
                 }
             }
-            // Answering No stops generation through blnFlag. Answering Yes keeps whatever the
+            // Answering No stops generation through blnIncomplete. Answering Yes keeps whatever the
             // earlier checks decided.
-            if(RowId != string.Empty)
+            if(ClassSubjectName != string.Empty)
             {
-                if (MessageBox.Show("The following Subjects are not configured. Do you want to Continue?\r\n" + RowId, "", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
+                if (MessageBox.Show("The following Subjects are not configured. Do you want to Continue?\r\n" + ClassSubjectName, "", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                 {
-                    if (!blnFlag)
-                        blnFlag = false;
+                    if (!blnIncomplete)
+                        blnIncomplete = false;
                 }
                 else
-                    blnFlag = true;
+                    blnIncomplete = true;
             }
 
             blnAbort = false;
@@ -410,8 +410,8 @@ namespace TimeTable
                 AllowedPeriod = ((workingday.Length - 1) * AllowedPeriod) + HalfDayPeriods.Length;
             if (blnAbort == true)
                 return false;
-            // Placement runs only when no check or answer has set blnFlag.
-            if (blnFlag == false)
+            // Placement runs only when no check or answer has set blnIncomplete.
+            if (blnIncomplete == false)
             {       //Enter fixed ones
                 // Fixed slots are entered first so that every later pass treats them as taken. One
                 // constraint row may list several comma-separated days, classes and tutors. Rows
@@ -452,7 +452,7 @@ namespace TimeTable
                                 // is busy at that slot, or any listed class already has it filled,
                                 // no row is added for that day. Otherwise every class gets one row
                                 // per listed tutor.
-                                bool blnFlagFixed1 = true;              //Checks whether Tutor is already used for another class at same time
+                                bool blnTutorsFree = true;              //Checks whether Tutor is already used for another class at same time
                                 foreach (string strClass in ClsIds)
                                 {
                                     foreach (string Tutor in dr1["Tutor"].ToString().Split(','))
@@ -460,19 +460,19 @@ namespace TimeTable
                                         // Tutor ids are placed unquoted into the filter, so each
                                         // comma-separated entry must be a number.
                                         if (TimeTable.Select("Day='" + strDay + "' and Period=" + Convert.ToInt32(dr1["Period"]) + " and Tutor=" + Tutor + "").Length > 0)
-                                            blnFlagFixed1 = false;
+                                            blnTutorsFree = false;
                                     }
                                 }
-                                bool blnFlagFixed2 = blnFlagFixed1;              //Checks whether the selected classes already have that period filled
-                                if (blnFlagFixed1)
+                                bool blnClassesFree = blnTutorsFree;              //Checks whether the selected classes already have that period filled
+                                if (blnTutorsFree)
                                 {
                                     foreach (string strClass in ClsIds)
                                     {
                                         if (TimeTable.Select("Day='" + strDay + "' and Period=" + Convert.ToInt32(dr1["Period"]) + " and Cls_Id='" + strClass + "'").Length > 0)
-                                            blnFlagFixed2 = false;
+                                            blnClassesFree = false;
                                     }
                                 }
-                                if (blnFlagFixed2)
+                                if (blnClassesFree)
                                 {
                                     foreach (string strClass in ClsIds)
                                     {
@@ -540,7 +540,7 @@ namespace TimeTable
                 //End for class Teachers
 
                 //Start Same Time Sharing Subject
-                int FromWL = 0, ToWL = 0;
+                int MaxP = 0, Priority = 0;
                 // Simultaneous sharing: a class subject with more than one tutor in tutor_class is
                 // placed with all its tutors in the same slot, one row per tutor. The priority
                 // value picks the part of the day: 1 means periods before the Lunch period, 2
@@ -551,11 +551,11 @@ namespace TimeTable
                     DataRow[] SharingRows = TutorClass.Select("cls_id='" + dr1["cls_id"].ToString() + "' and subject=" + dr1["subject"] + "");
                     if (SharingRows.Length > 1)
                     {
-                        FromWL = Convert.ToInt32(dr1["nopweek"]);
-                        ToWL = Convert.ToInt32(dr1["priority"]);
+                        MaxP = Convert.ToInt32(dr1["nopweek"]);
+                        Priority = Convert.ToInt32(dr1["priority"]);
                         DataRow[] CheckLunch = myPeriods.Select("Period_Type='Lunch'");
                         DataRow[] CheckPeriod = new DataRow[0];
-                        if (ToWL == 1)          //First Half
+                        if (Priority == 1)          //First Half
                         {
                             if (CheckLunch.Length > 0)
                             {
@@ -569,7 +569,7 @@ namespace TimeTable
                                 CheckPeriod = myClassPeriods.Select("cls_id='" + dr1["cls_id"] + "'");
                             }
                         }
-                        else if (ToWL == 2)   //Second Half
+                        else if (Priority == 2)   //Second Half
                         {
                             if (CheckLunch.Length > 0)
                             {
@@ -605,11 +605,11 @@ namespace TimeTable
                                     // divided by the tutor count to get slots. For example, 2
                                     // tutors and 3 slots give 6 rows, and 6 / 2 = 3 is compared
                                     // with nopweek. The zero guard keeps the division defined.
-                                    int intNosPeriod = TutorClass.Select("cls_id='" + dr1["cls_id"].ToString() + "' and subject=" + Convert.ToInt32(dr1["subject"]) + "").Length;
-                                    if (intNosPeriod == 0)
-                                        intNosPeriod = 1;
+                                    int intNosTutor = TutorClass.Select("cls_id='" + dr1["cls_id"].ToString() + "' and subject=" + Convert.ToInt32(dr1["subject"]) + "").Length;
+                                    if (intNosTutor == 0)
+                                        intNosTutor = 1;
 
-                                    if (TimeTable.Select("Cls_Id='" + dr1["cls_id"] + "' and Subject=" + dr1["subject"] + "").Length / intNosPeriod < FromWL)
+                                    if (TimeTable.Select("Cls_Id='" + dr1["cls_id"] + "' and Subject=" + dr1["subject"] + "").Length / intNosTutor < MaxP)
                                     {
                                         if (TimeTable.Select("Day='" + strDay + "' and cls_id='" + dr1["cls_id"].ToString() + "' and Period=" + dr2["period"].ToString() + "").Length == 0)
                                         {
@@ -671,11 +671,11 @@ namespace TimeTable
                             DataRow[] myEntry = ClassSubject.Select("cls_id='" + rwTutor["cls_id"].ToString() + "' and subject=" + rwTutor["subject"] + "");     //Check whether that subject is there in classes
                             if (myEntry.Length > 0)
                             {
-                                FromWL = Convert.ToInt32(myEntry[0]["nopweek"]);
-                                ToWL = Convert.ToInt32(myEntry[0]["priority"]);
+                                MaxP = Convert.ToInt32(myEntry[0]["nopweek"]);
+                                Priority = Convert.ToInt32(myEntry[0]["priority"]);
                                 DataRow[] CheckLunch = myPeriods.Select("Period_Type='Lunch'");
                                 DataRow[] CheckPeriod = new DataRow[0];
-                                if (ToWL == 1)          //First Half
+                                if (Priority == 1)          //First Half
                                 {
                                     if (CheckLunch.Length > 0)
                                     {
@@ -686,7 +686,7 @@ namespace TimeTable
                                         CheckPeriod = myClassPeriods.Select("cls_id='" + rwTutor["cls_id"] + "'");
                                     }
                                 }
-                                else if (ToWL == 2)   //Second Half
+                                else if (Priority == 2)   //Second Half
                                 {
                                     if (CheckLunch.Length > 0)
                                     {
@@ -727,7 +727,7 @@ namespace TimeTable
                                                     DataRow[] Checkperiodtutsubject = TimeTable.Select("Day='" + strDay + "' and Period=" + dr4["period"] + " and Tutor=" + dr2["id"] + "");
                                                     if (Checkperiodtutsubject.Length == 0)
                                                     {
-                                                        if (TimeTable.Select("Cls_Id='" + rwTutor["cls_id"] + "' and Subject=" + rwTutor["subject"] + "").Length < FromWL)
+                                                        if (TimeTable.Select("Cls_Id='" + rwTutor["cls_id"] + "' and Subject=" + rwTutor["subject"] + "").Length < MaxP)
                                                         {
                                                             bool blnCheckWorkLoad = false;
                                                             // A periodsperweek of 0 means the tutor has no
@@ -799,7 +799,7 @@ namespace TimeTable
                             {
                                 foreach (DataRow dr3 in ClassSubject.Select("cls_id='" + dr1["cls_id"].ToString() + "'"))
                                 {
-                                    FromWL = Convert.ToInt32(dr3["nopweek"]);
+                                    MaxP = Convert.ToInt32(dr3["nopweek"]);
                                     // A subject that already has two or more rows for this class
                                     // today is not added again.
                                     if(TimeTable.Select("Day='" + strDay + "' and Cls_Id='" + dr1["cls_id"].ToString() + "' and Subject=" + dr3["subject"] + "").Length > 1)
@@ -826,7 +826,7 @@ namespace TimeTable
                                                 DataRow[] SharingRows = TutorClass.Select("tutor=" + dr4["Tutor"] + " and cls_id='" + dr1["cls_id"] + "' and subject=" + dr3["subject"] + "");
                                                 if (SharingRows.Length > 0)
                                                 {
-                                                    if (TimeTable.Select("Cls_Id='" + dr1["cls_id"] + "' and Subject=" + dr3["subject"] + "").Length < FromWL)
+                                                    if (TimeTable.Select("Cls_Id='" + dr1["cls_id"] + "' and Subject=" + dr3["subject"] + "").Length < MaxP)
                                                     {
                                                         bool blnSubjectFound = CheckSameSubject(TimeTable, dr4["period"].ToString(), strDay, dr1["cls_id"].ToString(), dr3["subject"].ToString());
                                                         if(!blnSubjectFound)
@@ -853,19 +853,19 @@ namespace TimeTable
                                         {
                                             // Swap search over this class's periods. The first
                                             // pass only looks at periods after the empty one,
-                                            // because blnFlagFix turns true on reaching it. If no
+                                            // because blnSearch turns true on reaching it. If no
                                             // swap was made, a second pass looks at all periods.
-                                            // The loop ends after a swap (blnFlagFix3) or after
+                                            // The loop ends after a swap (blnSwapped) or after
                                             // the second pass.
-                                            bool blnFlagFix = false;
-                                            bool blnFlagFix2 = false;
-                                            bool blnFlagFix3 = false;
+                                            bool blnSearch = false;
+                                            bool blnSecondPass = false;
+                                            bool blnSwapped = false;
                                             do
                                             {
                                                 DataRow[] ClassPeriodRows = myClassPeriods.Select("cls_id='" + dr1["cls_id"] + "'");
                                                 foreach (DataRow dr4 in ClassPeriodRows)
                                                 {
-                                                    if (blnFlagFix)
+                                                    if (blnSearch)
                                                     {
                                                         DataRow[] myOldPeriod = TimeTable.Select("Day='" + strDay + "' and Period=" + dr4["period"] + " and Cls_Id='" + dr1["cls_id"] + "'");
                                                         int intOldSubject = 0;
@@ -903,7 +903,7 @@ namespace TimeTable
                                                                                     DataRow[] OldSubjectFix = TutorClass.Select("subject=" + dr3["subject"] + " and cls_id='" + dr1["cls_id"] + "'");
                                                                                     if (OldSubjectFix.Length > 0)
                                                                                     {
-                                                                                        if (TimeTable.Select("Cls_Id='" + dr1["cls_id"] + "' and Subject=" + dr3["subject"] + "").Length < FromWL)
+                                                                                        if (TimeTable.Select("Cls_Id='" + dr1["cls_id"] + "' and Subject=" + dr3["subject"] + "").Length < MaxP)
                                                                                         {
                                                                                             bool blnSubjectFound = CheckSameSubject(TimeTable, NewSubject[0]["period"].ToString(), strDay, dr1["cls_id"].ToString(), dr3["subject"].ToString());
                                                                                             if (!blnSubjectFound)
@@ -917,7 +917,7 @@ namespace TimeTable
                                                                                                         NewSubject[0]["Tutor"] = OldSubjectFix[0]["tutor"];
                                                                                                         NewSubject[0]["RecordType"] = "Blank2";
                                                                                                         SetProgressValue(Convert.ToInt32(dr5["Period"]), dr5["Day"].ToString(), Convert.ToInt32(dr5["Subject"]), Convert.ToInt32(dr5["Tutor"]), dr5["Cls_Id"].ToString());
-                                                                                                        blnFlagFix3 = true;
+                                                                                                        blnSwapped = true;
                                                                                                     }
                                                                                                 }
                                                                                             }
@@ -933,8 +933,8 @@ namespace TimeTable
                                                                         OldSubject = TimeTable.Select("Day='" + strDay + "' and Period=" + dr4["period"] + " and Cls_Id='" + dr1["cls_id"] + "'");
                                                                         if (OldSubject.Length > 0)
                                                                         {
-                                                                            bool blnCheck1 = TimeTable.Select("Cls_Id='" + dr1["cls_id"] + "' and Subject=" + intOldSubject + "").Length < FromWL;
-                                                                            bool blnCheck2 = TimeTable.Select("Cls_Id='" + dr1["cls_id"] + "' and Subject=" + dr3["subject"] + "").Length < FromWL;
+                                                                            bool blnCheck1 = TimeTable.Select("Cls_Id='" + dr1["cls_id"] + "' and Subject=" + intOldSubject + "").Length < MaxP;
+                                                                            bool blnCheck2 = TimeTable.Select("Cls_Id='" + dr1["cls_id"] + "' and Subject=" + dr3["subject"] + "").Length < MaxP;
                                                                             
                                                                             if (blnCheck1 & blnCheck2)
                                                                             {
@@ -976,7 +976,7 @@ namespace TimeTable
                                                                                                 OldSubject[0]["RecordType"] = "Filling Side-2";
                                                                                                 SetProgressValue(Convert.ToInt32(dr["Period"]), dr["Day"].ToString(), Convert.ToInt32(dr["Subject"]), Convert.ToInt32(dr["Tutor"]), dr["Cls_Id"].ToString());
 
-                                                                                                blnFlagFix3 = true;
+                                                                                                blnSwapped = true;
                                                                                             }
                                                                                         }
                                                                                     }
@@ -990,19 +990,19 @@ namespace TimeTable
                                                             }
                                                         }
                                                     }
-                                                    if (blnFlagFix3)
+                                                    if (blnSwapped)
                                                         break;
                                                     // Reached after the checks, so the empty period
                                                     // itself is skipped on the first pass.
                                                     if (dr4["period"].Equals(dr2["period"]))
-                                                        blnFlagFix = true;
+                                                        blnSearch = true;
                                                 }
                                                 // Sets up exactly one more pass, over all periods. A
                                                 // swap or a finished second pass breaks out.
-                                                if (!blnFlagFix3 && !blnFlagFix2)
+                                                if (!blnSwapped && !blnSecondPass)
                                                 {
-                                                    blnFlagFix = true;
-                                                    blnFlagFix2 = true;
+                                                    blnSearch = true;
+                                                    blnSecondPass = true;
                                                 }
                                                 else
                                                     break;
@@ -1020,7 +1020,7 @@ namespace TimeTable
                                         {
                                             //Filling Method
 
-                                            if (TimeTable.Select("Cls_Id='" + dr1["cls_id"] + "' and Subject=" + dr3["subject"] + "").Length < FromWL)
+                                            if (TimeTable.Select("Cls_Id='" + dr1["cls_id"] + "' and Subject=" + dr3["subject"] + "").Length < MaxP)
                                             {
                                                 DataRow[] TutorRows = TutorClass.Select("cls_id='" + dr1["cls_id"] + "' and subject=" + dr3["subject"] + "");
                                                 foreach (DataRow dr4 in TutorRows)
@@ -1090,13 +1090,13 @@ namespace TimeTable
                                 {
                                     if (TimeTable.Select("Day='" + strDay + "' and Period=" + dr2["period"].ToString() + " and Cls_Id='" + dr1["cls_id"] + "'").Length == 0)
                                     {
-                                        int intNosPeriod = TutorClass.Select("cls_id='" + dr1["cls_id"].ToString() + "' and subject=" + Convert.ToInt32(dr3["subject"]) + "").Length;
-                                        if (intNosPeriod == 0)
-                                            intNosPeriod = 1;
+                                        int intNosTutor = TutorClass.Select("cls_id='" + dr1["cls_id"].ToString() + "' and subject=" + Convert.ToInt32(dr3["subject"]) + "").Length;
+                                        if (intNosTutor == 0)
+                                            intNosTutor = 1;
                                         // Integer division by the tutor count turns rows into
                                         // slots, as in the sharing pass. For example, 5 rows with
                                         // 2 tutors counts as 2 slots.
-                                        if (TimeTable.Select("Cls_Id='" + dr1["cls_id"].ToString() + "' and Subject=" + Convert.ToInt32(dr3["subject"]) + "").Length / intNosPeriod < Convert.ToInt32(dr3["nopweek"]))
+                                        if (TimeTable.Select("Cls_Id='" + dr1["cls_id"].ToString() + "' and Subject=" + Convert.ToInt32(dr3["subject"]) + "").Length / intNosTutor < Convert.ToInt32(dr3["nopweek"]))
                                         {
                                             if (TimeTable.Select("Day='" + strDay + "' and Cls_Id='" + dr1["cls_id"].ToString() + "' and Subject=" + Convert.ToInt32(dr3["subject"]) + "").Length < 2)
                                             {
@@ -1157,12 +1157,12 @@ namespace TimeTable
         /// </summary>
         static bool CheckSameSubject(DataTable TimeTable,string CurrentPeriod,string Day,string ClsId,string Subject)
         {
-            DataRow[] myPeriods = myClassPeriods.Select("cls_id='" + ClsId + "'", "period");
+            DataRow[] ClassPeriodRows = myClassPeriods.Select("cls_id='" + ClsId + "'", "period");
             string PreviousPeriodId = "";
             string TempPeriodId = "";
-            bool bln = false;
+            bool blnFound = false;
 
-            foreach (DataRow dr in myPeriods)
+            foreach (DataRow dr in ClassPeriodRows)
             {
                 if(dr["period"].ToString() == CurrentPeriod)
                 {
@@ -1171,30 +1171,30 @@ namespace TimeTable
                     if (PreviousPeriodId != "")
                     {
                         if (TimeTable.Select("Day='" + Day + "' and Cls_Id='" + ClsId + "' and Subject=" + Subject + " and Period=" + PreviousPeriodId + "").Length != 0)
-                            bln = true;
+                            blnFound = true;
                         break;
                     }
                 }
                 PreviousPeriodId = dr["period"].ToString();
             }
-            if (!bln)
+            if (!blnFound)
             {
-                for (int i = 0; i < myPeriods.Length; i++)
+                for (int i = 0; i < ClassPeriodRows.Length; i++)
                 {
-                    if (myPeriods[i]["period"].ToString() == CurrentPeriod)
+                    if (ClassPeriodRows[i]["period"].ToString() == CurrentPeriod)
                     {
-                        if (!((i + 1) > myPeriods.Length - 1))
+                        if (!((i + 1) > ClassPeriodRows.Length - 1))
                         {
-                            if (TimeTable.Select("Day='" + Day + "' and Cls_Id='" + ClsId + "' and Subject=" + Subject + " and Period=" + myPeriods[i + 1]["period"] + "").Length != 0)
-                                bln = true;
+                            if (TimeTable.Select("Day='" + Day + "' and Cls_Id='" + ClsId + "' and Subject=" + Subject + " and Period=" + ClassPeriodRows[i + 1]["period"] + "").Length != 0)
+                                blnFound = true;
                             break;
                         }
                     }
-                    TempPeriodId = myPeriods[i]["period"].ToString();
+                    TempPeriodId = ClassPeriodRows[i]["period"].ToString();
                 }
             }
 
-            return bln;
+            return blnFound;
         }
         /// <summary>
         /// Returns true when the tutor already teaches a run of ContinuePeriods or more consecutive
