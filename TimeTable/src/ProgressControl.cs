@@ -1,13 +1,8 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
-using System.Data.Odbc;
-
-using System.Drawing;
-using System.ComponentModel;
 using System.Windows.Forms;
 
-using SkinLibrary;
 using TimeTable.Database;
 
 namespace TimeTable
@@ -241,7 +236,6 @@ namespace TimeTable
             DataTable ClassSubject = new DataTable();
             DataTable TutorClass = new DataTable();
             DataTable TimeTable = new DataTable();
-            DataTable TempTimeTable = new DataTable();
 
             // Only locked classes' existing entries are preloaded. Their tutor bookings then block
             // clashes while the unlocked classes are rebuilt. The unlocked classes start empty.
@@ -1064,8 +1058,7 @@ namespace TimeTable
                 //Start Finalise Method
                 foreach (DataRow dr1 in Classes.Rows)    //Looping for classes
                 {
-                    DataRow[] ClassPeriodRows = new DataRow[0];
-                    ClassPeriodRows = myClassPeriods.Select("cls_id='" + dr1["cls_id"] + "'");
+                    DataRow[] ClassPeriodRows = myClassPeriods.Select("cls_id='" + dr1["cls_id"] + "'");
                     foreach (DataRow dr2 in ClassPeriodRows)
                     {
                         foreach (string strDay in ClassDaysTeacher)
@@ -1299,8 +1292,7 @@ namespace TimeTable
                 cmd.Parameters.AddWithValue("@cls_id", ClsId ?? string.Empty);
                 cmd.Parameters.AddWithValue("@period", Period);
                 cmd.Parameters.AddWithValue("@id", Id);
-                int Status = cmd.ExecuteNonQuery();
-                return Status;
+                return cmd.ExecuteNonQuery();
             }
         }
         /// <summary>
@@ -1322,8 +1314,7 @@ namespace TimeTable
                 cmd.Parameters.AddWithValue("@prevday", PrevDay ?? string.Empty);
                 cmd.Parameters.AddWithValue("@prevcls_id", PrevClsId ?? string.Empty);
                 cmd.Parameters.AddWithValue("@prevperiod", PrevPeriod);
-                int Status = cmd.ExecuteNonQuery();
-                return Status;
+                return cmd.ExecuteNonQuery();
             }
         }
         /// <summary>
@@ -1338,8 +1329,7 @@ namespace TimeTable
                 OleDbCommand cmd;
                 SQL = "Delete from Time_Table where id=" + Id + "";
                 cmd = new OleDbCommand(SQL, cn);
-                int Status = cmd.ExecuteNonQuery();
-                return Status;
+                return cmd.ExecuteNonQuery();
             }
         }
         /// <summary>
@@ -1358,8 +1348,7 @@ namespace TimeTable
                 cmd.Parameters.AddWithValue("@cday", cDay ?? string.Empty);
                 cmd.Parameters.AddWithValue("@cls_id", ClsId ?? string.Empty);
                 cmd.Parameters.AddWithValue("@period", Period);
-                int Status = cmd.ExecuteNonQuery();
-                return Status;
+                return cmd.ExecuteNonQuery();
             }
         }
         /// <summary>
@@ -1398,7 +1387,7 @@ namespace TimeTable
                 cmd.Parameters.AddWithValue("@tutorid", Tutor);
                 cmd.Parameters.AddWithValue("@subjectid", Subject);
                 cmd.Parameters.AddWithValue("@RecordType", "Ins");
-                int Status = cmd.ExecuteNonQuery();
+                cmd.ExecuteNonQuery();
                 return intId;
             }
         }
@@ -1424,7 +1413,7 @@ namespace TimeTable
                     cmd.Parameters.AddWithValue("@tutorid", dr["tutor"].ToString());
                     cmd.Parameters.AddWithValue("@subjectid", Subject);
                     cmd.Parameters.AddWithValue("@RecordType", "Sharing");
-                    int Status = cmd.ExecuteNonQuery();
+                    cmd.ExecuteNonQuery();
                     tempId ++;
                 }
                 return intId;
