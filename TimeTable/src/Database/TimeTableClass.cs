@@ -230,14 +230,14 @@ namespace TimeTable.Database
                 }
 
                 //Set Classteacher Class Period                
-                string[] WorkingDays1 = SchoolInfo.Rows[0]["Workingday"].ToString().Split(',');
+                string[] ClassTeacherDays = SchoolInfo.Rows[0]["Workingday"].ToString().Split(',');
                 // Only tutors with a class in classteacher_for are handled. Each gets
                 // classteacher_period on every working day when both the class slot and the tutor
                 // are free.
                 foreach (DataRow t in Tutors.Select("classteacher_for<>''"))
                 {
                     string CTperiod = SchoolInfo.Rows[0]["classteacher_period"].ToString();
-                    foreach (string Day in WorkingDays1)
+                    foreach (string Day in ClassTeacherDays)
                     {
                         DataRow[] drTT;
                         drTT = TimeTable.Select("Day='" + Day + "' and Period=" + CTperiod + " and Cls_Id='" + t["classteacher_for"] + "'");
@@ -275,7 +275,7 @@ namespace TimeTable.Database
                 //Start Same Time Sharing Subject
                 int MaxP = 0;
                 int Priority = 0;
-                bool CheckFlag = false;
+                bool TutorBusy = false;
                 foreach (DataRow CS in ClassSubjects.Rows)
                 {
                     DataRow[] drSH;
@@ -287,7 +287,7 @@ namespace TimeTable.Database
                         MaxP = Convert.ToInt32(CS["nopweek"]);
                         Priority = Convert.ToInt32(CS["priority"]);
                         //Class Periods
-                        DataRow[] pr1 = Periods.Select("Period_Type='Lunch'");
+                        DataRow[] LunchRows = Periods.Select("Period_Type='Lunch'");
                         DataRow[] Dperiod = new DataRow[0];
 
                         // Priority 1 tries periods before the first Lunch period and falls back to
@@ -296,15 +296,15 @@ namespace TimeTable.Database
                         // other priority uses all class periods.
                         if (Priority == 1)
                         {
-                            if (pr1.Length > 0)
-                                Dperiod = myClassPeriods.Select("cls_id='" + CS["cls_id"] + "' and period < " + pr1[0]["id"] + "");
+                            if (LunchRows.Length > 0)
+                                Dperiod = myClassPeriods.Select("cls_id='" + CS["cls_id"] + "' and period < " + LunchRows[0]["id"] + "");
                             if (Dperiod.Length == 0)
                                 Dperiod = myClassPeriods.Select("cls_id='" + CS["cls_id"] + "'");
                         }
                         else if (Priority == 2)
                         {
-                            if (pr1.Length > 0)
-                                Dperiod = myClassPeriods.Select("cls_id='" + CS["cls_id"] + "' and period > " + pr1[0]["id"] + "");
+                            if (LunchRows.Length > 0)
+                                Dperiod = myClassPeriods.Select("cls_id='" + CS["cls_id"] + "' and period > " + LunchRows[0]["id"] + "");
                             else
                                 Dperiod = myClassPeriods.Select("cls_id='" + CS["cls_id"] + "'");
                         }
@@ -341,7 +341,7 @@ namespace TimeTable.Database
 
                                         if (TimeTable.Select("Day='" + Day + "' and cls_id='" + CS["cls_id"].ToString() + "' and Period=" + P["period"].ToString() + "").Length == 0)
                                         {
-                                            CheckFlag = false;
+                                            TutorBusy = false;
                                             // Every tutor of the shared lesson must be free in the
                                             // slot. If any one of them is busy, no row is added
                                             // for that slot.
@@ -349,12 +349,12 @@ namespace TimeTable.Database
                                             {
                                                 if (TimeTable.Select("Day='" + Day + "' and tutor=" + drS["tutor"] + " and Period=" + P["period"].ToString() + "").Length > 0)
                                                 {
-                                                    CheckFlag = true;
+                                                    TutorBusy = true;
                                                 }
                                             }
-                                            if (!CheckFlag)
+                                            if (!TutorBusy)
                                             {
-                                                CheckFlag = false;
+                                                TutorBusy = false;
                                                 if (!(CheckSameSubject(TimeTable, P["period"].ToString(), Day, CS["cls_id"].ToString(), CS["subject"].ToString())))
                                                 {
                                                     // One row is added per tutor, all with the same day,
@@ -405,20 +405,20 @@ namespace TimeTable.Database
                                 MaxP = Convert.ToInt32(dr[0]["nopweek"]);
                                 Priority = Convert.ToInt32(dr[0]["priority"]);
                                 //Class Periods
-                                DataRow[] pr1 = Periods.Select("Period_Type='Lunch'");
+                                DataRow[] LunchRows = Periods.Select("Period_Type='Lunch'");
                                 DataRow[] Dperiod = new DataRow[0];
 
                                 if (Priority == 1)
                                 {
-                                    if (pr1.Length > 0)
-                                        Dperiod = myClassPeriods.Select("cls_id='" + TutorClassRow["cls_id"] + "' and period < " + pr1[0]["id"] + "");
+                                    if (LunchRows.Length > 0)
+                                        Dperiod = myClassPeriods.Select("cls_id='" + TutorClassRow["cls_id"] + "' and period < " + LunchRows[0]["id"] + "");
                                     if (Dperiod.Length == 0)
                                         Dperiod = myClassPeriods.Select("cls_id='" + TutorClassRow["cls_id"] + "'");
                                 }
                                 else if (Priority == 2)
                                 {
-                                    if (pr1.Length > 0)
-                                        Dperiod = myClassPeriods.Select("cls_id='" + TutorClassRow["cls_id"] + "' and period > " + pr1[0]["id"] + "");
+                                    if (LunchRows.Length > 0)
+                                        Dperiod = myClassPeriods.Select("cls_id='" + TutorClassRow["cls_id"] + "' and period > " + LunchRows[0]["id"] + "");
                                     else
                                         Dperiod = myClassPeriods.Select("cls_id='" + TutorClassRow["cls_id"] + "'");
                                 }
@@ -440,22 +440,22 @@ namespace TimeTable.Database
                                         }
                                         if (IsProcess)
                                         {
-                                            DataRow[] PVrows;
+                                            DataRow[] FoundRows;
                                             // A placement needs four things: the class slot is
                                             // empty, the class does not already have this subject
                                             // that day, the tutor is free in that period, and the
                                             // weekly count is below nopweek.
-                                            PVrows = TimeTable.Select("Day='" + cDay + "' and Period=" + P["period"] + " and Cls_Id='" + TutorClassRow["cls_id"] + "'");
-                                            if (PVrows.Length == 0)
+                                            FoundRows = TimeTable.Select("Day='" + cDay + "' and Period=" + P["period"] + " and Cls_Id='" + TutorClassRow["cls_id"] + "'");
+                                            if (FoundRows.Length == 0)
                                             {
-                                                PVrows = TimeTable.Select("Day='" + cDay + "' and Cls_Id='" + TutorClassRow["cls_id"] + "' and Subject=" + TutorClassRow["subject"] + "");
-                                                if (PVrows.Length == 0)
+                                                FoundRows = TimeTable.Select("Day='" + cDay + "' and Cls_Id='" + TutorClassRow["cls_id"] + "' and Subject=" + TutorClassRow["subject"] + "");
+                                                if (FoundRows.Length == 0)
                                                 {
-                                                    PVrows = TimeTable.Select("Day='" + cDay + "' and Period=" + P["period"] + " and Tutor=" + Tutor["id"] + "");
-                                                    if (PVrows.Length == 0)
+                                                    FoundRows = TimeTable.Select("Day='" + cDay + "' and Period=" + P["period"] + " and Tutor=" + Tutor["id"] + "");
+                                                    if (FoundRows.Length == 0)
                                                     {
-                                                        PVrows = TimeTable.Select("Cls_Id='" + TutorClassRow["cls_id"] + "' and Subject=" + TutorClassRow["subject"] + "");
-                                                        if (PVrows.Length < MaxP)
+                                                        FoundRows = TimeTable.Select("Cls_Id='" + TutorClassRow["cls_id"] + "' and Subject=" + TutorClassRow["subject"] + "");
+                                                        if (FoundRows.Length < MaxP)
                                                         {
                                                             bool WithinWorkLoad = false;
                                                             // A periodsperweek of 0 means the tutor has no
@@ -573,11 +573,11 @@ namespace TimeTable.Database
                                             }
                                             else
                                             {
-                                                bool Is_Break = false;
-                                                bool IsRowCopy = false;
-                                                bool IsRowCopied_LOOP = false;
+                                                bool IsSearching = false;
+                                                bool IsSecondPass = false;
+                                                bool IsRowMoved = false;
                                                 // This loop runs at most twice. The first run uses
-                                                // Is_Break as it was set up, and the second run
+                                                // IsSearching as it was set up, and the second run
                                                 // forces it true so every class period is
                                                 // considered. The loop ends as soon as a row has
                                                 // been moved.
@@ -586,7 +586,7 @@ namespace TimeTable.Database
                                                     DataRow[] dp1 = myClassPeriods.Select("cls_id='" + Cls["cls_id"] + "'");
                                                     foreach (DataRow P1 in dp1)
                                                     {
-                                                        if (Is_Break)
+                                                        if (IsSearching)
                                                         {
                                                             DataRow[] OldPeriodRows = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Cls_Id='" + Cls["cls_id"] + "'");
                                                             int PrevSubject = 0;
@@ -647,7 +647,7 @@ namespace TimeTable.Database
                                                                                                             dp2[0]["Subject"] = C["subject"];
                                                                                                             dp2[0]["Tutor"] = d2[0]["tutor"];
                                                                                                             dp2[0]["RecordType"] = "Blank2";
-                                                                                                            IsRowCopied_LOOP = true;
+                                                                                                            IsRowMoved = true;
                                                                                                             break;
                                                                                                         }
                                                                                                     }
@@ -706,7 +706,7 @@ namespace TimeTable.Database
                                                                                                     P1Rows[0]["Subject"] = C["subject"];
                                                                                                     P1Rows[0]["Tutor"] = SubjectTutors[0]["tutor"];
                                                                                                     P1Rows[0]["RecordType"] = "Filling Side-2";
-                                                                                                    IsRowCopied_LOOP = true;
+                                                                                                    IsRowMoved = true;
                                                                                                 }
                                                                                             }
                                                                                         }
@@ -717,25 +717,25 @@ namespace TimeTable.Database
                                                                     }
                                                                 }
                                                             }
-                                                            if (IsRowCopied_LOOP)
+                                                            if (IsRowMoved)
                                                             {
                                                                 break;
                                                             }
                                                         }
-                                                        if (IsRowCopied_LOOP)
+                                                        if (IsRowMoved)
                                                         {
                                                             break;
                                                         }
-                                                        if (P1["period"].Equals(P["period"])) Is_Break = true;
+                                                        if (P1["period"].Equals(P["period"])) IsSearching = true;
                                                     }
-                                                    if (IsRowCopied_LOOP | IsRowCopy)
+                                                    if (IsRowMoved | IsSecondPass)
                                                     {
                                                         break;
                                                     }
                                                     else
                                                     {
-                                                        Is_Break = true;
-                                                        IsRowCopy = true;
+                                                        IsSearching = true;
+                                                        IsSecondPass = true;
                                                         continue;
                                                     }
                                                 }
