@@ -817,8 +817,8 @@ namespace TimeTable
                                         {
                                             foreach (DataRow dr4 in DuplicatePeriod)
                                             {
-                                                DataRow[] SharingRows = TutorClass.Select("tutor=" + dr4["Tutor"] + " and cls_id='" + dr1["cls_id"] + "' and subject=" + dr3["subject"] + "");
-                                                if (SharingRows.Length > 0)
+                                                DataRow[] TutorClassRows = TutorClass.Select("tutor=" + dr4["Tutor"] + " and cls_id='" + dr1["cls_id"] + "' and subject=" + dr3["subject"] + "");
+                                                if (TutorClassRows.Length > 0)
                                                 {
                                                     if (TimeTable.Select("Cls_Id='" + dr1["cls_id"] + "' and Subject=" + dr3["subject"] + "").Length < MaxP)
                                                     {
@@ -833,7 +833,7 @@ namespace TimeTable
                                                                 // finished today can be moved, and the break moves
                                                                 // at most one row.
                                                                 dr4["Cls_Id"] = dr1["cls_id"];
-                                                                dr4["Tutor"] = SharingRows[0]["tutor"];
+                                                                dr4["Tutor"] = TutorClassRows[0]["tutor"];
                                                                 dr4["RecordType"] = "Blank1";
                                                                 SetProgressValue(Convert.ToInt32(dr4["Period"]), dr4["Day"].ToString(), Convert.ToInt32(dr4["Subject"]), Convert.ToInt32(dr4["Tutor"]), dr4["Cls_Id"].ToString());
                                                                 break;
@@ -888,8 +888,8 @@ namespace TimeTable
                                                                     {
                                                                         foreach (DataRow dr5 in OldSubject)
                                                                         {
-                                                                            DataRow[] SharingRows = TutorClass.Select("tutor=" + dr5["Tutor"] + " and cls_id='" + dr1["cls_id"] + "'");
-                                                                            if (SharingRows.Length > 0)
+                                                                            DataRow[] TutorClassRows = TutorClass.Select("tutor=" + dr5["Tutor"] + " and cls_id='" + dr1["cls_id"] + "'");
+                                                                            if (TutorClassRows.Length > 0)
                                                                             {
                                                                                 DataRow[] NewSubject = TimeTable.Select("Day='" + strDay + "' and Period=" + myOldPeriod[0]["period"] + " and Cls_Id='" + dr1["cls_id"] + "'");
                                                                                 if (NewSubject.Length > 0)

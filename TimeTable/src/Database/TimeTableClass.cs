@@ -507,7 +507,7 @@ namespace TimeTable.Database
                     // On each day this holds the quoted ids of classes already handled that day,
                     // such as "'6A','6B'". It feeds the "not in" filters so that rows of those
                     // classes are not taken again.
-                    ClassSubjectName = "";
+                    string ClassIds = "";
                     foreach (DataRow Cls in Class.Rows)
                     {
                         PreviousPeriod = "";
@@ -531,10 +531,10 @@ namespace TimeTable.Database
                                         if (TimeTable.Select("Day='" + Day + "' and Period=" + P["period"] + " and Subject=" + C["subject"] + "").Length > 0)
                                         {
                                             DataRow[] DCS1;
-                                            if (ClassSubjectName == string.Empty)
+                                            if (ClassIds == string.Empty)
                                                 DCS1 = TimeTable.Select("Day='" + Day + "' and Period=" + P["period"] + " and Subject=" + C["subject"] + "");
                                             else
-                                                DCS1 = TimeTable.Select("Day='" + Day + "' and Period=" + P["period"] + " and Subject=" + C["subject"] + " and cls_id not in (" + ClassSubjectName + ")");
+                                                DCS1 = TimeTable.Select("Day='" + Day + "' and Period=" + P["period"] + " and Subject=" + C["subject"] + " and cls_id not in (" + ClassIds + ")");
                                             if (DCS1.Length > 0)
                                             {
                                                 foreach (DataRow d1 in DCS1)
@@ -605,11 +605,11 @@ namespace TimeTable.Database
                                                                     // Seeding the list with the current class keeps the
                                                                     // IN filters below from ever receiving an empty
                                                                     // list.
-                                                                    if (ClassSubjectName == string.Empty) ClassSubjectName = "'" + Cls["cls_id"].ToString() + "'";
-                                                                    DataRow[] drD = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Subject=" + PrevSubject + " and Cls_Id in (" + ClassSubjectName + ")");
+                                                                    if (ClassIds == string.Empty) ClassIds = "'" + Cls["cls_id"].ToString() + "'";
+                                                                    DataRow[] drD = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Subject=" + PrevSubject + " and Cls_Id in (" + ClassIds + ")");
                                                                     if (drD.Length == 0)
                                                                     {
-                                                                        DataRow[] drD1 = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Subject=" + PrevSubject + " and Cls_Id not in (" + ClassSubjectName + ")");
+                                                                        DataRow[] drD1 = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Subject=" + PrevSubject + " and Cls_Id not in (" + ClassIds + ")");
                                                                         if (drD1.Length > 0)
                                                                         {
                                                                             foreach (DataRow d1 in drD1)
@@ -784,10 +784,10 @@ namespace TimeTable.Database
                         }
                         // The current class is added to the handled list only after all its
                         // periods have been tried.
-                        if (ClassSubjectName.Length > 0)
-                            ClassSubjectName = ClassSubjectName + ",'" + Cls["cls_id"].ToString() + "'";
+                        if (ClassIds.Length > 0)
+                            ClassIds = ClassIds + ",'" + Cls["cls_id"].ToString() + "'";
                         else
-                            ClassSubjectName = "'" + Cls["cls_id"].ToString() + "'";
+                            ClassIds = "'" + Cls["cls_id"].ToString() + "'";
                     }
                 }
 
