@@ -337,7 +337,6 @@ namespace TimeTable
             }
 
             blnAbort = false;
-            string ClassMessage = string.Empty;
             // Requires at least one School_Info row, and only the first row is read. Workingday
             // holds comma-separated two-letter day codes such as "Mo".
             string[] workingday = SchoolInfo.Rows[0]["Workingday"].ToString().Split(',');
@@ -396,7 +395,6 @@ namespace TimeTable
                 return false;
 
             blnAbort = false;
-            ClassMessage = string.Empty;
             int AllowedPeriod = myPeriods.Select("Period_Type='Period'").Length;
             if (HalfDayPeriods.Length == 0)
                 AllowedPeriod = AllowedPeriod * workingday.Length;
@@ -1152,7 +1150,6 @@ namespace TimeTable
         {
             DataRow[] ClassPeriodRows = myClassPeriods.Select("cls_id='" + ClsId + "'", "period");
             string PreviousPeriodId = "";
-            string TempPeriodId = "";
             bool blnFound = false;
 
             foreach (DataRow dr in ClassPeriodRows)
@@ -1183,7 +1180,6 @@ namespace TimeTable
                             break;
                         }
                     }
-                    TempPeriodId = ClassPeriodRows[i]["period"].ToString();
                 }
             }
 

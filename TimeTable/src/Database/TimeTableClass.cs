@@ -866,7 +866,6 @@ namespace TimeTable.Database
             // a match.
             DataRow[] DrP = myClassPeriods.Select("cls_id='" + ClsId + "'", "period");
             string PrevPeriod = "";
-            string NextPeriod = "";
             bool ReturnResult = false;
             foreach (DataRow DP in DrP)
             {
@@ -902,7 +901,6 @@ namespace TimeTable.Database
                             break;
                         }
                     }
-                    NextPeriod = DrP[i]["period"].ToString();
                 }
             }
             return ReturnResult;
