@@ -1224,7 +1224,6 @@ namespace TimeTable.Database
         /// </summary>
         public static DataTable WorkAllotmentDetails(string ClsIds)
         {
-            DataTable dt = new DataTable();
             DataTable dtD = new DataTable();
             DataTable dtA = new DataTable();
             DataTable dtD_Sub = new DataTable();
@@ -1411,9 +1410,9 @@ namespace TimeTable.Database
                         foreach (DataRow r2 in dtC.Select("cls_id like '%" + r1["cls_id"].ToString() + "%' and subjectid=" + Convert.ToInt32(r1["subject"]) + ""))
                         {
                             string[] str;
-                            string ss;
-                            ss = r2["Tutor"].ToString();
-                            foreach (string s in ss.Split(','))
+                            string ConstraintTutors;
+                            ConstraintTutors = r2["Tutor"].ToString();
+                            foreach (string s in ConstraintTutors.Split(','))
                             {
                                 if (s==r["id"].ToString())
                                 {
