@@ -60,7 +60,7 @@ namespace TimeTable.Database
             da = new OleDbDataAdapter("Select * from tutor_class Where cls_id in (Select cls_id from classids Where locked='N')", ConnectionClass.GetConnection());
             da.Fill(TutorClass);
             TutorClass.Columns.Add("Completed", typeof(string));
-            DataRow TutorClassRow;
+            DataRow TimeTableRow;
             //Check for necessary
             bool DataUnComplete = false;
             if (Periods.Rows.Count == 0)
@@ -87,20 +87,16 @@ namespace TimeTable.Database
             // Check no of subjects configured? 
             DataRow[] dr;
             string ClassSubjectName = string.Empty;
-            DataRow cs;
-            string Tn;
             DataRow CSRow;
-            foreach (DataRow cs_loopVariable in ClassSubjects.Rows)
+            foreach (DataRow cs in ClassSubjects.Rows)
             {
-                cs = cs_loopVariable;
                 dr = TutorClass.Select("cls_id='" + cs["cls_id"].ToString() + "' and subject=" + Convert.ToInt32(cs["subject"]) + "");
                 if (dr.Length == 0)
                 {
-                    Tn = ClassSubjectName;
                     // The [0] expects a Subject row for every subject id in class_subject. A
                     // missing row throws here.
                     CSRow = Subjects.Select("id=" + Convert.ToInt32(cs["subject"]) + "")[0];
-                    ClassSubjectName = Tn + cs["cls_id"].ToString() + " - " + CSRow["subject"].ToString() + "\r\n";
+                    ClassSubjectName = ClassSubjectName + cs["cls_id"].ToString() + " - " + CSRow["subject"].ToString() + "\r\n";
                 }
             }
             if (ClassSubjectName != string.Empty)
@@ -168,7 +164,7 @@ namespace TimeTable.Database
             if (TimeTableStoped) return false;
             //Check Generation
             TimeTableStoped = false;
-            string TimeTableStopedResult = string.Empty;
+            string PreviousPeriod = string.Empty;
             int NOP = Periods.Select("Period_Type='Period'").Length; // No Of Periods
             if (HalfDays.Length == 0)
                 NOP = WorkingDays.Length * NOP;
@@ -220,28 +216,28 @@ namespace TimeTable.Database
                                 foreach (string ClsId in ConstClassIds)
                                     foreach (string Tu in cc["Tutor"].ToString().Split(','))
                                     {
-                                        TutorClassRow = TimeTable.NewRow();
-                                        TutorClassRow["Day"] = Day;
-                                        TutorClassRow["Cls_Id"] = ClsId;
-                                        TutorClassRow["Period"] = cc["Period"];
-                                        TutorClassRow["Subject"] = cc["Subject"];
-                                        TutorClassRow["RecordType"] = "Constraints";
-                                        TutorClassRow["Tutor"] = Tu;
-                                        TimeTable.Rows.Add(TutorClassRow);
+                                        TimeTableRow = TimeTable.NewRow();
+                                        TimeTableRow["Day"] = Day;
+                                        TimeTableRow["Cls_Id"] = ClsId;
+                                        TimeTableRow["Period"] = cc["Period"];
+                                        TimeTableRow["Subject"] = cc["Subject"];
+                                        TimeTableRow["RecordType"] = "Constraints";
+                                        TimeTableRow["Tutor"] = Tu;
+                                        TimeTable.Rows.Add(TimeTableRow);
                                     }
                         }
                     }
                 }
 
                 //Set Classteacher Class Period                
-                string[] WorkingDays1 = SchoolInfo.Rows[0]["Workingday"].ToString().Split(',');
+                string[] ClassTeacherDays = SchoolInfo.Rows[0]["Workingday"].ToString().Split(',');
                 // Only tutors with a class in classteacher_for are handled. Each gets
                 // classteacher_period on every working day when both the class slot and the tutor
                 // are free.
                 foreach (DataRow t in Tutors.Select("classteacher_for<>''"))
                 {
                     string CTperiod = SchoolInfo.Rows[0]["classteacher_period"].ToString();
-                    foreach (string Day in WorkingDays1)
+                    foreach (string Day in ClassTeacherDays)
                     {
                         DataRow[] drTT;
                         drTT = TimeTable.Select("Day='" + Day + "' and Period=" + CTperiod + " and Cls_Id='" + t["classteacher_for"] + "'");
@@ -250,12 +246,12 @@ namespace TimeTable.Database
                             drTT = TimeTable.Select("Day='" + Day + "' and Period=" + CTperiod + " and Tutor=" + t["id"] + "");
                             if (drTT.Length == 0)
                             {
-                                TutorClassRow = TimeTable.NewRow();
-                                TutorClassRow["Day"] = Day;
-                                TutorClassRow["Cls_Id"] = t["classteacher_for"].ToString();
-                                TutorClassRow["Period"] = CTperiod;
-                                TutorClassRow["Tutor"] = t["id"];
-                                TutorClassRow["RecordType"] = "ClassTeacher";
+                                TimeTableRow = TimeTable.NewRow();
+                                TimeTableRow["Day"] = Day;
+                                TimeTableRow["Cls_Id"] = t["classteacher_for"].ToString();
+                                TimeTableRow["Period"] = CTperiod;
+                                TimeTableRow["Tutor"] = t["id"];
+                                TimeTableRow["RecordType"] = "ClassTeacher";
                                 // A row is added only when the tutor has a tutor_class row for
                                 // that class and the subject's weekly count is not reached. The
                                 // subject comes from the first matching tutor_class row.
@@ -267,8 +263,8 @@ namespace TimeTable.Database
                                     int maxpW = Convert.ToInt32(ClassSubjects.Select("cls_id='" + t["classteacher_for"] + "' and subject=" + drTT[0]["subject"] + "")[0]["nopweek"]);
                                     if (maxpW > TimeTable.Select("cls_id='" + t["classteacher_for"] + "' and subject=" + drTT[0]["subject"] + "").Length)
                                     {
-                                        TutorClassRow["Subject"] = drTT[0]["subject"];
-                                        TimeTable.Rows.Add(TutorClassRow);
+                                        TimeTableRow["Subject"] = drTT[0]["subject"];
+                                        TimeTable.Rows.Add(TimeTableRow);
                                     }
                                 }
                             }
@@ -276,22 +272,22 @@ namespace TimeTable.Database
                     }
                 }
 
-                //Step 1,2
+                //Start Same Time Sharing Subject
                 int MaxP = 0;
                 int Priority = 0;
-                bool CheckFlag = false;
+                bool TutorBusy = false;
                 foreach (DataRow CS in ClassSubjects.Rows)
                 {
                     DataRow[] drSH;
                     drSH = TutorClass.Select("cls_id='" + CS["cls_id"].ToString() + "' and subject=" + CS["subject"] + "");
                     // Only subjects with more than one tutor for the class are handled here as
-                    // shared lessons. Single-tutor subjects are left for Step 3.
+                    // shared lessons. Single-tutor subjects are left for the normal placement.
                     if (drSH.Length > 1)
                     {
                         MaxP = Convert.ToInt32(CS["nopweek"]);
                         Priority = Convert.ToInt32(CS["priority"]);
                         //Class Periods
-                        DataRow[] pr1 = Periods.Select("Period_Type='Lunch'");
+                        DataRow[] LunchRows = Periods.Select("Period_Type='Lunch'");
                         DataRow[] Dperiod = new DataRow[0];
 
                         // Priority 1 tries periods before the first Lunch period and falls back to
@@ -300,15 +296,15 @@ namespace TimeTable.Database
                         // other priority uses all class periods.
                         if (Priority == 1)
                         {
-                            if (pr1.Length > 0)
-                                Dperiod = myClassPeriods.Select("cls_id='" + CS["cls_id"] + "' and period < " + pr1[0]["id"] + "");
+                            if (LunchRows.Length > 0)
+                                Dperiod = myClassPeriods.Select("cls_id='" + CS["cls_id"] + "' and period < " + LunchRows[0]["id"] + "");
                             if (Dperiod.Length == 0)
                                 Dperiod = myClassPeriods.Select("cls_id='" + CS["cls_id"] + "'");
                         }
                         else if (Priority == 2)
                         {
-                            if (pr1.Length > 0)
-                                Dperiod = myClassPeriods.Select("cls_id='" + CS["cls_id"] + "' and period > " + pr1[0]["id"] + "");
+                            if (LunchRows.Length > 0)
+                                Dperiod = myClassPeriods.Select("cls_id='" + CS["cls_id"] + "' and period > " + LunchRows[0]["id"] + "");
                             else
                                 Dperiod = myClassPeriods.Select("cls_id='" + CS["cls_id"] + "'");
                         }
@@ -345,7 +341,7 @@ namespace TimeTable.Database
 
                                         if (TimeTable.Select("Day='" + Day + "' and cls_id='" + CS["cls_id"].ToString() + "' and Period=" + P["period"].ToString() + "").Length == 0)
                                         {
-                                            CheckFlag = false;
+                                            TutorBusy = false;
                                             // Every tutor of the shared lesson must be free in the
                                             // slot. If any one of them is busy, no row is added
                                             // for that slot.
@@ -353,12 +349,12 @@ namespace TimeTable.Database
                                             {
                                                 if (TimeTable.Select("Day='" + Day + "' and tutor=" + drS["tutor"] + " and Period=" + P["period"].ToString() + "").Length > 0)
                                                 {
-                                                    CheckFlag = true;
+                                                    TutorBusy = true;
                                                 }
                                             }
-                                            if (!CheckFlag)
+                                            if (!TutorBusy)
                                             {
-                                                CheckFlag = false;
+                                                TutorBusy = false;
                                                 if (!(CheckSameSubject(TimeTable, P["period"].ToString(), Day, CS["cls_id"].ToString(), CS["subject"].ToString())))
                                                 {
                                                     // One row is added per tutor, all with the same day,
@@ -367,14 +363,14 @@ namespace TimeTable.Database
                                                     // them together.
                                                     foreach (DataRow drS in drSH)
                                                     {
-                                                        TutorClassRow = TimeTable.NewRow();
-                                                        TutorClassRow["Day"] = Day;
-                                                        TutorClassRow["Cls_Id"] = CS["cls_id"].ToString();
-                                                        TutorClassRow["Period"] = P["period"].ToString();
-                                                        TutorClassRow["Subject"] = CS["subject"];
-                                                        TutorClassRow["RecordType"] = "Sharing";
-                                                        TutorClassRow["Tutor"] = drS["tutor"];
-                                                        TimeTable.Rows.Add(TutorClassRow);
+                                                        TimeTableRow = TimeTable.NewRow();
+                                                        TimeTableRow["Day"] = Day;
+                                                        TimeTableRow["Cls_Id"] = CS["cls_id"].ToString();
+                                                        TimeTableRow["Period"] = P["period"].ToString();
+                                                        TimeTableRow["Subject"] = CS["subject"];
+                                                        TimeTableRow["RecordType"] = "Sharing";
+                                                        TimeTableRow["Tutor"] = drS["tutor"];
+                                                        TimeTable.Rows.Add(TimeTableRow);
                                                     }
                                                 }
                                             }
@@ -386,49 +382,49 @@ namespace TimeTable.Database
                     }
                 }
 
-                //Step 3
+                //Start Normal Placement
                 foreach (DataRow dr1 in TutorClass.Rows) //Tutor Level
-                    foreach (DataRow s in Tutors.Rows)
+                    foreach (DataRow Tutor in Tutors.Rows)
                     {
                         DataRow[] DSH;
-                        DSH = TutorClass.Select("tutor=" + s["id"] + " and Completed is null");
+                        DSH = TutorClass.Select("tutor=" + Tutor["id"] + " and Completed is null");
                         int Index = 0;
                         // The pending row is picked at random, so repeated runs can give different
                         // timetables from the same data.
                         if (DSH.Length > 0) Index = GetRandomNos(DSH.Length - 1);
                         foreach (DataRow dr2 in DSH)
                         {
-                            DataRow DrSub1;
-                            DrSub1 = DSH[Index];
+                            DataRow TutorClassRow;
+                            TutorClassRow = DSH[Index];
                             // The row is marked before placement is tried, so it is not retried in
                             // later passes even if no period could be given to it.
-                            DrSub1["Completed"] = "Y";
-                            dr = ClassSubjects.Select("cls_id='" + DrSub1["cls_id"].ToString() + "' and subject=" + DrSub1["subject"] + "");
+                            TutorClassRow["Completed"] = "Y";
+                            dr = ClassSubjects.Select("cls_id='" + TutorClassRow["cls_id"].ToString() + "' and subject=" + TutorClassRow["subject"] + "");
                             if (dr.Length > 0)
                             {
                                 MaxP = Convert.ToInt32(dr[0]["nopweek"]);
                                 Priority = Convert.ToInt32(dr[0]["priority"]);
                                 //Class Periods
-                                DataRow[] pr1 = Periods.Select("Period_Type='Lunch'");
+                                DataRow[] LunchRows = Periods.Select("Period_Type='Lunch'");
                                 DataRow[] Dperiod = new DataRow[0];
 
                                 if (Priority == 1)
                                 {
-                                    if (pr1.Length > 0)
-                                        Dperiod = myClassPeriods.Select("cls_id='" + DrSub1["cls_id"] + "' and period < " + pr1[0]["id"] + "");
+                                    if (LunchRows.Length > 0)
+                                        Dperiod = myClassPeriods.Select("cls_id='" + TutorClassRow["cls_id"] + "' and period < " + LunchRows[0]["id"] + "");
                                     if (Dperiod.Length == 0)
-                                        Dperiod = myClassPeriods.Select("cls_id='" + DrSub1["cls_id"] + "'");
+                                        Dperiod = myClassPeriods.Select("cls_id='" + TutorClassRow["cls_id"] + "'");
                                 }
                                 else if (Priority == 2)
                                 {
-                                    if (pr1.Length > 0)
-                                        Dperiod = myClassPeriods.Select("cls_id='" + DrSub1["cls_id"] + "' and period > " + pr1[0]["id"] + "");
+                                    if (LunchRows.Length > 0)
+                                        Dperiod = myClassPeriods.Select("cls_id='" + TutorClassRow["cls_id"] + "' and period > " + LunchRows[0]["id"] + "");
                                     else
-                                        Dperiod = myClassPeriods.Select("cls_id='" + DrSub1["cls_id"] + "'");
+                                        Dperiod = myClassPeriods.Select("cls_id='" + TutorClassRow["cls_id"] + "'");
                                 }
                                 else
                                 {
-                                    Dperiod = myClassPeriods.Select("cls_id='" + DrSub1["cls_id"] + "'");
+                                    Dperiod = myClassPeriods.Select("cls_id='" + TutorClassRow["cls_id"] + "'");
                                 }
                                 //Working Days
                                 foreach (DataRow P in Dperiod)
@@ -444,50 +440,50 @@ namespace TimeTable.Database
                                         }
                                         if (IsProcess)
                                         {
-                                            System.Data.DataRow[] PVrows;
+                                            DataRow[] FoundRows;
                                             // A placement needs four things: the class slot is
                                             // empty, the class does not already have this subject
                                             // that day, the tutor is free in that period, and the
                                             // weekly count is below nopweek.
-                                            PVrows = TimeTable.Select("Day='" + cDay + "' and Period=" + P["period"] + " and Cls_Id='" + DrSub1["cls_id"] + "'");
-                                            if (PVrows.Length == 0)
+                                            FoundRows = TimeTable.Select("Day='" + cDay + "' and Period=" + P["period"] + " and Cls_Id='" + TutorClassRow["cls_id"] + "'");
+                                            if (FoundRows.Length == 0)
                                             {
-                                                PVrows = TimeTable.Select("Day='" + cDay + "' and Cls_Id='" + DrSub1["cls_id"] + "' and Subject=" + DrSub1["subject"] + "");
-                                                if (PVrows.Length == 0)
+                                                FoundRows = TimeTable.Select("Day='" + cDay + "' and Cls_Id='" + TutorClassRow["cls_id"] + "' and Subject=" + TutorClassRow["subject"] + "");
+                                                if (FoundRows.Length == 0)
                                                 {
-                                                    PVrows = TimeTable.Select("Day='" + cDay + "' and Period=" + P["period"] + " and Tutor=" + s["id"] + "");
-                                                    if (PVrows.Length == 0)
+                                                    FoundRows = TimeTable.Select("Day='" + cDay + "' and Period=" + P["period"] + " and Tutor=" + Tutor["id"] + "");
+                                                    if (FoundRows.Length == 0)
                                                     {
-                                                        PVrows = TimeTable.Select("Cls_Id='" + DrSub1["cls_id"] + "' and Subject=" + DrSub1["subject"] + "");
-                                                        if (PVrows.Length < MaxP)
+                                                        FoundRows = TimeTable.Select("Cls_Id='" + TutorClassRow["cls_id"] + "' and Subject=" + TutorClassRow["subject"] + "");
+                                                        if (FoundRows.Length < MaxP)
                                                         {
-                                                            bool CheckCP1 = false;
+                                                            bool WithinWorkLoad = false;
                                                             // A periodsperweek of 0 means the tutor has no
                                                             // weekly cap. Otherwise every row already held by
                                                             // the tutor counts toward the cap, including
                                                             // constraint and shared rows.
-                                                            if (Convert.ToInt32(s["periodsperweek"]) == 0) CheckCP1 = true;
+                                                            if (Convert.ToInt32(Tutor["periodsperweek"]) == 0) WithinWorkLoad = true;
                                                             else
                                                             {
-                                                                if (TimeTable.Select("Tutor=" + s["id"] + "").Length < Convert.ToInt32(s["periodsperweek"])) CheckCP1 = true;
-                                                                else CheckCP1 = false;
+                                                                if (TimeTable.Select("Tutor=" + Tutor["id"] + "").Length < Convert.ToInt32(Tutor["periodsperweek"])) WithinWorkLoad = true;
+                                                                else WithinWorkLoad = false;
                                                             }
                                                             // The tutor is also rejected when the periods just
                                                             // before this one already form the tutor's full run
                                                             // of consecutive lessons; see CheckContinuePeriod.
-                                                            if (CheckCP1)
+                                                            if (WithinWorkLoad)
                                                             {
-                                                                if (TutorClass.Select("cls_id='" + DrSub1["cls_id"].ToString() + "' and subject=" + DrSub1["subject"].ToString() + " and tutor=" + s["id"].ToString() + "").Length > 0)
-                                                                    if (!CheckContinuePeriod(Convert.ToInt32(s["id"]), Convert.ToInt32(s["continuesperiodsday"]), TimeTable, Periods, cDay, Convert.ToInt32(P["period"])))
+                                                                if (TutorClass.Select("cls_id='" + TutorClassRow["cls_id"].ToString() + "' and subject=" + TutorClassRow["subject"].ToString() + " and tutor=" + Tutor["id"].ToString() + "").Length > 0)
+                                                                    if (!CheckContinuePeriod(Convert.ToInt32(Tutor["id"]), Convert.ToInt32(Tutor["continuesperiodsday"]), TimeTable, Periods, cDay, Convert.ToInt32(P["period"])))
                                                                     {
-                                                                        TutorClassRow = TimeTable.NewRow();
-                                                                        TutorClassRow["Day"] = cDay;
-                                                                        TutorClassRow["Cls_Id"] = DrSub1["cls_id"].ToString();
-                                                                        TutorClassRow["Period"] = P["period"].ToString();
-                                                                        TutorClassRow["Subject"] = DrSub1["subject"];
-                                                                        TutorClassRow["RecordType"] = "Normal";
-                                                                        TutorClassRow["Tutor"] = s["id"];
-                                                                        TimeTable.Rows.Add(TutorClassRow);
+                                                                        TimeTableRow = TimeTable.NewRow();
+                                                                        TimeTableRow["Day"] = cDay;
+                                                                        TimeTableRow["Cls_Id"] = TutorClassRow["cls_id"].ToString();
+                                                                        TimeTableRow["Period"] = P["period"].ToString();
+                                                                        TimeTableRow["Subject"] = TutorClassRow["subject"];
+                                                                        TimeTableRow["RecordType"] = "Normal";
+                                                                        TimeTableRow["Tutor"] = Tutor["id"];
+                                                                        TimeTable.Rows.Add(TimeTableRow);
                                                                     }
                                                             }
                                                         }
@@ -502,7 +498,7 @@ namespace TimeTable.Database
                         }
                     }
 
-                //Step 4
+                //Start Day Filling
                 foreach (string Day in WorkingDays)
                 {
                     // This is a break, not a skip, so "Sa" and every day listed after it in
@@ -511,10 +507,10 @@ namespace TimeTable.Database
                     // On each day this holds the quoted ids of classes already handled that day,
                     // such as "'6A','6B'". It feeds the "not in" filters so that rows of those
                     // classes are not taken again.
-                    ClassSubjectName = "";
+                    string ClassIds = "";
                     foreach (DataRow Cls in Class.Rows)
                     {
-                        TimeTableStopedResult = "";
+                        PreviousPeriod = "";
                         DataRow[] Cperiod = myClassPeriods.Select("cls_id='" + Cls["cls_id"] + "'");
                         foreach (DataRow P in Cperiod)
                         {
@@ -535,10 +531,10 @@ namespace TimeTable.Database
                                         if (TimeTable.Select("Day='" + Day + "' and Period=" + P["period"] + " and Subject=" + C["subject"] + "").Length > 0)
                                         {
                                             DataRow[] DCS1;
-                                            if (ClassSubjectName == string.Empty)
+                                            if (ClassIds == string.Empty)
                                                 DCS1 = TimeTable.Select("Day='" + Day + "' and Period=" + P["period"] + " and Subject=" + C["subject"] + "");
                                             else
-                                                DCS1 = TimeTable.Select("Day='" + Day + "' and Period=" + P["period"] + " and Subject=" + C["subject"] + " and cls_id not in (" + ClassSubjectName + ")");
+                                                DCS1 = TimeTable.Select("Day='" + Day + "' and Period=" + P["period"] + " and Subject=" + C["subject"] + " and cls_id not in (" + ClassIds + ")");
                                             if (DCS1.Length > 0)
                                             {
                                                 foreach (DataRow d1 in DCS1)
@@ -577,11 +573,11 @@ namespace TimeTable.Database
                                             }
                                             else
                                             {
-                                                bool Is_Break = false;
-                                                bool IsRowCopy = false;
-                                                bool IsRowCopied_LOOP = false;
+                                                bool IsSearching = false;
+                                                bool IsSecondPass = false;
+                                                bool IsRowMoved = false;
                                                 // This loop runs at most twice. The first run uses
-                                                // Is_Break as it was set up, and the second run
+                                                // IsSearching as it was set up, and the second run
                                                 // forces it true so every class period is
                                                 // considered. The loop ends as soon as a row has
                                                 // been moved.
@@ -590,37 +586,37 @@ namespace TimeTable.Database
                                                     DataRow[] dp1 = myClassPeriods.Select("cls_id='" + Cls["cls_id"] + "'");
                                                     foreach (DataRow P1 in dp1)
                                                     {
-                                                        if (Is_Break)
+                                                        if (IsSearching)
                                                         {
-                                                            DataRow[] DrCplp1 = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Cls_Id='" + Cls["cls_id"] + "'");
+                                                            DataRow[] OldPeriodRows = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Cls_Id='" + Cls["cls_id"] + "'");
                                                             int PrevSubject = 0;
-                                                            if (DrCplp1.Length > 0)
+                                                            if (OldPeriodRows.Length > 0)
                                                             {
                                                                 // PrevSubject is the subject this class already has
                                                                 // in period P1. It is cleared when subject C is
                                                                 // already taught somewhere in that period, so that
                                                                 // period is not used for a swap.
-                                                                PrevSubject = Convert.ToInt32(DrCplp1[0]["subject"]);
-                                                                DataRow[] DrCplp2 = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Subject=" + C["subject"] + "");
-                                                                if (DrCplp2.Length > 0)
+                                                                PrevSubject = Convert.ToInt32(OldPeriodRows[0]["subject"]);
+                                                                DataRow[] SubjectRows = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Subject=" + C["subject"] + "");
+                                                                if (SubjectRows.Length > 0)
                                                                     PrevSubject = 0;
                                                                 if (PrevSubject > 0)
                                                                 {
                                                                     // Seeding the list with the current class keeps the
                                                                     // IN filters below from ever receiving an empty
                                                                     // list.
-                                                                    if (ClassSubjectName == string.Empty) ClassSubjectName = "'" + Cls["cls_id"].ToString() + "'";
-                                                                    DataRow[] drD = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Subject=" + PrevSubject + " and Cls_Id in (" + ClassSubjectName + ")");
+                                                                    if (ClassIds == string.Empty) ClassIds = "'" + Cls["cls_id"].ToString() + "'";
+                                                                    DataRow[] drD = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Subject=" + PrevSubject + " and Cls_Id in (" + ClassIds + ")");
                                                                     if (drD.Length == 0)
                                                                     {
-                                                                        DataRow[] drD1 = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Subject=" + PrevSubject + " and Cls_Id not in (" + ClassSubjectName + ")");
+                                                                        DataRow[] drD1 = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Subject=" + PrevSubject + " and Cls_Id not in (" + ClassIds + ")");
                                                                         if (drD1.Length > 0)
                                                                         {
                                                                             foreach (DataRow d1 in drD1)
                                                                             {
-                                                                                DataRow[] dxT;
-                                                                                dxT = TutorClass.Select("tutor=" + d1["Tutor"] + " and cls_id='" + Cls["cls_id"] + "'");
-                                                                                if (dxT.Length > 0)
+                                                                                DataRow[] TutorClassRows;
+                                                                                TutorClassRows = TutorClass.Select("tutor=" + d1["Tutor"] + " and cls_id='" + Cls["cls_id"] + "'");
+                                                                                if (TutorClassRows.Length > 0)
                                                                                 {
                                                                                     DataRow[] dp2;
                                                                                     dp2 = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Cls_Id='" + Cls["cls_id"] + "'");
@@ -636,9 +632,9 @@ namespace TimeTable.Database
                                                                                             {
                                                                                                 if (!(CheckSameSubject(TimeTable, dp2[0]["period"].ToString(), Day, Cls["cls_id"].ToString(), C["subject"].ToString())))
                                                                                                 {
-                                                                                                    DataRow[] dx;
-                                                                                                    dx = TutorClass.Select("tutor=" + d1["tutor"] + " and cls_id='" + Cls["cls_id"] + "' and subject=" + d1["subject"] + "");
-                                                                                                    if (dx.Length > 0)
+                                                                                                    DataRow[] TutorSubjectRows;
+                                                                                                    TutorSubjectRows = TutorClass.Select("tutor=" + d1["tutor"] + " and cls_id='" + Cls["cls_id"] + "' and subject=" + d1["subject"] + "");
+                                                                                                    if (TutorSubjectRows.Length > 0)
                                                                                                     {
                                                                                                         DataRow[] DrC;
                                                                                                         DrC = TimeTable.Select("cls_id='" + Cls["cls_id"] + "' and Day='" + dp2[0]["Day"] + "' and Period=" + dp2[0]["Period"] + "");
@@ -651,7 +647,7 @@ namespace TimeTable.Database
                                                                                                             dp2[0]["Subject"] = C["subject"];
                                                                                                             dp2[0]["Tutor"] = d2[0]["tutor"];
                                                                                                             dp2[0]["RecordType"] = "Blank2";
-                                                                                                            IsRowCopied_LOOP = true;
+                                                                                                            IsRowMoved = true;
                                                                                                             break;
                                                                                                         }
                                                                                                     }
@@ -665,52 +661,52 @@ namespace TimeTable.Database
                                                                         }
                                                                         else
                                                                         {
-                                                                            DataRow[] dx1 = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Cls_Id='" + Cls["cls_id"] + "'");
-                                                                            if (dx1.Length > 0)
+                                                                            DataRow[] P1Rows = TimeTable.Select("Day='" + Day + "' and Period=" + P1["period"] + " and Cls_Id='" + Cls["cls_id"] + "'");
+                                                                            if (P1Rows.Length > 0)
                                                                             {
-                                                                                DataRow[] dx2;
+                                                                                DataRow[] PrevSubjectTutors;
                                                                                 // Both subjects must still be under MaxP for this
                                                                                 // class before the two rows are exchanged.
-                                                                                bool dx0 = TimeTable.Select("Cls_Id='" + Cls["cls_id"] + "' and Subject=" + PrevSubject + "").Length < MaxP;
-                                                                                bool dx01 = TimeTable.Select("Cls_Id='" + Cls["cls_id"] + "' and Subject=" + C["subject"] + "").Length < MaxP;
-                                                                                if (dx0 & dx01)
+                                                                                bool PrevSubjectBelowMax = TimeTable.Select("Cls_Id='" + Cls["cls_id"] + "' and Subject=" + PrevSubject + "").Length < MaxP;
+                                                                                bool SubjectBelowMax = TimeTable.Select("Cls_Id='" + Cls["cls_id"] + "' and Subject=" + C["subject"] + "").Length < MaxP;
+                                                                                if (PrevSubjectBelowMax & SubjectBelowMax)
                                                                                 {
-                                                                                    dx2 = TutorClass.Select("cls_id='" + Cls["cls_id"] + "' and subject=" + PrevSubject + "");
-                                                                                    DataRow[] dx3;
-                                                                                    dx3 = TutorClass.Select("subject=" + C["subject"] + " and cls_id='" + dx1[0]["cls_id"] + "'");
-                                                                                    if (dx2.Length > 0 & dx3.Length > 0)
+                                                                                    PrevSubjectTutors = TutorClass.Select("cls_id='" + Cls["cls_id"] + "' and subject=" + PrevSubject + "");
+                                                                                    DataRow[] SubjectTutors;
+                                                                                    SubjectTutors = TutorClass.Select("subject=" + C["subject"] + " and cls_id='" + P1Rows[0]["cls_id"] + "'");
+                                                                                    if (PrevSubjectTutors.Length > 0 & SubjectTutors.Length > 0)
                                                                                     {
-                                                                                        bool dx4;
+                                                                                        bool PrevTutorFree;
                                                                                         // Both tutors must be free in the periods they would
                                                                                         // take.
-                                                                                        dx4 = TimeTable.Select("Day='" + Day + "' and Period=" + P["period"] + " and Tutor=" + dx2[0]["tutor"] + "").Length == 0;
-                                                                                        bool dx5;
-                                                                                        dx5 = TimeTable.Select("Day='" + Day + "' and Period=" + dx1[0]["period"] + " and Tutor=" + dx3[0]["tutor"] + "").Length == 0;
-                                                                                        if (dx4 & dx5)
+                                                                                        PrevTutorFree = TimeTable.Select("Day='" + Day + "' and Period=" + P["period"] + " and Tutor=" + PrevSubjectTutors[0]["tutor"] + "").Length == 0;
+                                                                                        bool SubjectTutorFree;
+                                                                                        SubjectTutorFree = TimeTable.Select("Day='" + Day + "' and Period=" + P1Rows[0]["period"] + " and Tutor=" + SubjectTutors[0]["tutor"] + "").Length == 0;
+                                                                                        if (PrevTutorFree & SubjectTutorFree)
                                                                                         {
                                                                                             if (PrevSubject.ToString() != C["subject"].ToString())
                                                                                             {
-                                                                                                bool CheckCRow = CheckSameSubject(TimeTable, dx1[0]["period"].ToString(), dx1[0]["Day"].ToString(), dx1[0]["Cls_Id"].ToString(), C["subject"].ToString());
-                                                                                                bool CheckCRow1 = CheckSameSubject(TimeTable, P["period"].ToString(), Day, Cls["cls_id"].ToString(), PrevSubject.ToString());
+                                                                                                bool SubjectBesideSame = CheckSameSubject(TimeTable, P1Rows[0]["period"].ToString(), P1Rows[0]["Day"].ToString(), P1Rows[0]["Cls_Id"].ToString(), C["subject"].ToString());
+                                                                                                bool PrevSubjectBesideSame = CheckSameSubject(TimeTable, P["period"].ToString(), Day, Cls["cls_id"].ToString(), PrevSubject.ToString());
                                                                                                 // Neither subject may end up next to another lesson
                                                                                                 // of itself on that day.
-                                                                                                if (!CheckCRow1 & !CheckCRow)
+                                                                                                if (!PrevSubjectBesideSame & !SubjectBesideSame)
                                                                                                 {
                                                                                                     // The Filling Side-1 row, PrevSubject in the empty
                                                                                                     // period P, and the Filling Side-2 row, subject C in
                                                                                                     // P1, are written together as a pair.
-                                                                                                    TutorClassRow = TimeTable.NewRow();
-                                                                                                    TutorClassRow["Day"] = Day;
-                                                                                                    TutorClassRow["Cls_Id"] = Cls["cls_id"].ToString();
-                                                                                                    TutorClassRow["Period"] = P["period"].ToString();
-                                                                                                    TutorClassRow["Subject"] = PrevSubject;
-                                                                                                    TutorClassRow["RecordType"] = "Filling Side-1";
-                                                                                                    TutorClassRow["Tutor"] = Convert.ToInt32(dx2[0]["tutor"]);
-                                                                                                    TimeTable.Rows.Add(TutorClassRow);
-                                                                                                    dx1[0]["Subject"] = C["subject"];
-                                                                                                    dx1[0]["Tutor"] = dx3[0]["tutor"];
-                                                                                                    dx1[0]["RecordType"] = "Filling Side-2";
-                                                                                                    IsRowCopied_LOOP = true;
+                                                                                                    TimeTableRow = TimeTable.NewRow();
+                                                                                                    TimeTableRow["Day"] = Day;
+                                                                                                    TimeTableRow["Cls_Id"] = Cls["cls_id"].ToString();
+                                                                                                    TimeTableRow["Period"] = P["period"].ToString();
+                                                                                                    TimeTableRow["Subject"] = PrevSubject;
+                                                                                                    TimeTableRow["RecordType"] = "Filling Side-1";
+                                                                                                    TimeTableRow["Tutor"] = Convert.ToInt32(PrevSubjectTutors[0]["tutor"]);
+                                                                                                    TimeTable.Rows.Add(TimeTableRow);
+                                                                                                    P1Rows[0]["Subject"] = C["subject"];
+                                                                                                    P1Rows[0]["Tutor"] = SubjectTutors[0]["tutor"];
+                                                                                                    P1Rows[0]["RecordType"] = "Filling Side-2";
+                                                                                                    IsRowMoved = true;
                                                                                                 }
                                                                                             }
                                                                                         }
@@ -721,25 +717,25 @@ namespace TimeTable.Database
                                                                     }
                                                                 }
                                                             }
-                                                            if (IsRowCopied_LOOP)
+                                                            if (IsRowMoved)
                                                             {
                                                                 break;
                                                             }
                                                         }
-                                                        if (IsRowCopied_LOOP)
+                                                        if (IsRowMoved)
                                                         {
                                                             break;
                                                         }
-                                                        if (P1["period"].Equals(P["period"])) Is_Break = true;
+                                                        if (P1["period"].Equals(P["period"])) IsSearching = true;
                                                     }
-                                                    if (IsRowCopied_LOOP | IsRowCopy)
+                                                    if (IsRowMoved | IsSecondPass)
                                                     {
                                                         break;
                                                     }
                                                     else
                                                     {
-                                                        Is_Break = true;
-                                                        IsRowCopy = true;
+                                                        IsSearching = true;
+                                                        IsSecondPass = true;
                                                         continue;
                                                     }
                                                 }
@@ -759,7 +755,7 @@ namespace TimeTable.Database
                                                     dr2 = TutorClass.Select("cls_id='" + Cls["cls_id"] + "' and subject=" + C["subject"] + "");
                                                     // Each free tutor of the subject gets a row, which
                                                     // gives a shared subject one row per tutor, as in
-                                                    // Steps 1 and 2.
+                                                    // the sharing pass.
                                                     foreach (DataRow dr1 in dr2)
                                                     {
                                                         if (TimeTable.Select("Day='" + Day + "' and Period=" + P["period"].ToString() + " and Tutor=" + dr1["tutor"] + "").Length == 0)
@@ -767,14 +763,14 @@ namespace TimeTable.Database
                                                             if (!(CheckSameSubject(TimeTable, P["period"].ToString(), Day, Cls["cls_id"].ToString(), C["subject"].ToString())))
                                                             {
 
-                                                                TutorClassRow = TimeTable.NewRow();
-                                                                TutorClassRow["Day"] = Day;
-                                                                TutorClassRow["Cls_Id"] = Cls["cls_id"].ToString();
-                                                                TutorClassRow["Period"] = P["period"].ToString();
-                                                                TutorClassRow["Subject"] = C["subject"];
-                                                                TutorClassRow["RecordType"] = "Filling";
-                                                                TutorClassRow["Tutor"] = Convert.ToInt32(dr1["tutor"]);
-                                                                TimeTable.Rows.Add(TutorClassRow);
+                                                                TimeTableRow = TimeTable.NewRow();
+                                                                TimeTableRow["Day"] = Day;
+                                                                TimeTableRow["Cls_Id"] = Cls["cls_id"].ToString();
+                                                                TimeTableRow["Period"] = P["period"].ToString();
+                                                                TimeTableRow["Subject"] = C["subject"];
+                                                                TimeTableRow["RecordType"] = "Filling";
+                                                                TimeTableRow["Tutor"] = Convert.ToInt32(dr1["tutor"]);
+                                                                TimeTable.Rows.Add(TimeTableRow);
                                                             }
                                                         }
                                                     }
@@ -784,24 +780,23 @@ namespace TimeTable.Database
                                     }
                                 }
                             }
-                            TimeTableStopedResult = P["period"].ToString();
+                            PreviousPeriod = P["period"].ToString();
                         }
                         // The current class is added to the handled list only after all its
                         // periods have been tried.
-                        if (ClassSubjectName.Length > 0)
-                            ClassSubjectName = ClassSubjectName + ",'" + Cls["cls_id"].ToString() + "'";
+                        if (ClassIds.Length > 0)
+                            ClassIds = ClassIds + ",'" + Cls["cls_id"].ToString() + "'";
                         else
-                            ClassSubjectName = "'" + Cls["cls_id"].ToString() + "'";
+                            ClassIds = "'" + Cls["cls_id"].ToString() + "'";
                     }
                 }
 
-                //4 Steps
+                //Start Finalise Method
                 foreach (DataRow Cls in Class.Rows)
                 {
                     // The final fill covers every working day and applies the half-day rule, which
-                    // Step 4 does not. It only places subjects that have exactly one tutor.
-                    DataRow[] Cperiod = new DataRow[0];
-                    Cperiod = myClassPeriods.Select("cls_id='" + Cls["cls_id"] + "'");
+                    // the day filling does not. It only places subjects that have exactly one tutor.
+                    DataRow[] Cperiod = myClassPeriods.Select("cls_id='" + Cls["cls_id"] + "'");
                     foreach (DataRow P in Cperiod)
                     {
                         foreach (string Day in WorkingDays)
@@ -838,14 +833,14 @@ namespace TimeTable.Database
                                                         {
                                                             if (!(CheckSameSubject(TimeTable, P["period"].ToString(), Day, Cls["cls_id"].ToString(), C["subject"].ToString())))
                                                             {
-                                                                TutorClassRow = TimeTable.NewRow();
-                                                                TutorClassRow["Day"] = Day;
-                                                                TutorClassRow["Cls_Id"] = Cls["cls_id"].ToString();
-                                                                TutorClassRow["Period"] = P["period"].ToString();
-                                                                TutorClassRow["Subject"] = C["subject"];
-                                                                TutorClassRow["RecordType"] = "Final";
-                                                                TutorClassRow["Tutor"] = Convert.ToInt32(dr2[0]["tutor"]);
-                                                                TimeTable.Rows.Add(TutorClassRow);
+                                                                TimeTableRow = TimeTable.NewRow();
+                                                                TimeTableRow["Day"] = Day;
+                                                                TimeTableRow["Cls_Id"] = Cls["cls_id"].ToString();
+                                                                TimeTableRow["Period"] = P["period"].ToString();
+                                                                TimeTableRow["Subject"] = C["subject"];
+                                                                TimeTableRow["RecordType"] = "Final";
+                                                                TimeTableRow["Tutor"] = Convert.ToInt32(dr2[0]["tutor"]);
+                                                                TimeTable.Rows.Add(TimeTableRow);
                                                             }
                                                         }
                                                     }
@@ -871,7 +866,6 @@ namespace TimeTable.Database
             // a match.
             DataRow[] DrP = myClassPeriods.Select("cls_id='" + ClsId + "'", "period");
             string PrevPeriod = "";
-            string NextPeriod = "";
             bool ReturnResult = false;
             foreach (DataRow DP in DrP)
             {
@@ -907,7 +901,6 @@ namespace TimeTable.Database
                             break;
                         }
                     }
-                    NextPeriod = DrP[i]["period"].ToString();
                 }
             }
             return ReturnResult;
@@ -915,7 +908,6 @@ namespace TimeTable.Database
         private static bool CheckContinuePeriod(int Tutor, int ContinuePeriods, DataTable TimeTable, DataTable Periods, string Day, int CurrentPeriod)
         {
             int Counter = 0;
-            DataRow DR;
             // A limit of 0 means the tutor has no limit on consecutive periods.
             if (ContinuePeriods == 0) return false;
             // Only rows of type Period with a lower id are read, so lunch and break rows neither
@@ -923,9 +915,8 @@ namespace TimeTable.Database
             // returned.
             foreach (DataRow Row in Periods.Select("Period_Type='Period' and id<" + CurrentPeriod + ""))
             {
-                DR = Row;
-                if (Convert.ToInt32(DR["id"]) == CurrentPeriod) break;
-                if (TimeTable.Select("Day='" + Day + "' and Tutor=" + Tutor + " and Period=" + DR["id"] + "").Length > 0)
+                if (Convert.ToInt32(Row["id"]) == CurrentPeriod) break;
+                if (TimeTable.Select("Day='" + Day + "' and Tutor=" + Tutor + " and Period=" + Row["id"] + "").Length > 0)
                     Counter = Counter + 1;
                 else
                     Counter = 0;
@@ -1008,8 +999,7 @@ namespace TimeTable.Database
                 cmd.Parameters.AddWithValue("@cls_id", ClsId ?? string.Empty);
                 cmd.Parameters.AddWithValue("@period", Period);
                 cmd.Parameters.AddWithValue("@id", Id);
-                int Result = cmd.ExecuteNonQuery();
-                return Result;
+                return cmd.ExecuteNonQuery();
             }
         }
         public static int Modify_Sharing(string ClsId, string Day, int Period, string PrevClsId, string PrevDay, int PrevPeriod)
@@ -1026,8 +1016,7 @@ namespace TimeTable.Database
                 cmd.Parameters.AddWithValue("@prevday", PrevDay ?? string.Empty);
                 cmd.Parameters.AddWithValue("@prevcls_id", PrevClsId ?? string.Empty);
                 cmd.Parameters.AddWithValue("@prevperiod", PrevPeriod);
-                int Result = cmd.ExecuteNonQuery();
-                return Result;
+                return cmd.ExecuteNonQuery();
             }
         }
         public static int Delete(int Id)
@@ -1036,8 +1025,7 @@ namespace TimeTable.Database
             {
                 Con.Open();
                 OleDbCommand cmd = new OleDbCommand("Delete from Time_Table where id=" + Id + "", Con);
-                int Result = cmd.ExecuteNonQuery();
-                return Result;
+                return cmd.ExecuteNonQuery();
             }
         }
         public static int Delete_Sharing(string ClsId, string cDay, int Period)
@@ -1051,8 +1039,7 @@ namespace TimeTable.Database
                 cmd.Parameters.AddWithValue("@day", cDay ?? string.Empty);
                 cmd.Parameters.AddWithValue("@cls_id", ClsId ?? string.Empty);
                 cmd.Parameters.AddWithValue("@period", Period);
-                int Result = cmd.ExecuteNonQuery();
-                return Result;
+                return cmd.ExecuteNonQuery();
             }
         }
         public static int MaxId()
@@ -1084,7 +1071,7 @@ namespace TimeTable.Database
                 cmd.Parameters.AddWithValue("@tutorid", Tutor);
                 cmd.Parameters.AddWithValue("@subjectid", Subject);
                 cmd.Parameters.AddWithValue("@RecordType", "Ins");
-                int i = cmd.ExecuteNonQuery();
+                cmd.ExecuteNonQuery();
                 // Returns the id given to the new row, not the number of rows affected.
                 return MaxID;
             }
@@ -1108,7 +1095,7 @@ namespace TimeTable.Database
                     cmd.Parameters.AddWithValue("@tutorid", t["tutor"].ToString());
                     cmd.Parameters.AddWithValue("@subjectid", Subject);
                     cmd.Parameters.AddWithValue("@RecordType", "Sharing");
-                    int i = cmd.ExecuteNonQuery();
+                    cmd.ExecuteNonQuery();
                     SharingMaxId = SharingMaxId + 1;
                 }
                 return MaxID;
@@ -1237,7 +1224,6 @@ namespace TimeTable.Database
         /// </summary>
         public static DataTable WorkAllotmentDetails(string ClsIds)
         {
-            DataTable dt = new DataTable();
             DataTable dtD = new DataTable();
             DataTable dtA = new DataTable();
             DataTable dtD_Sub = new DataTable();
@@ -1424,14 +1410,12 @@ namespace TimeTable.Database
                         foreach (DataRow r2 in dtC.Select("cls_id like '%" + r1["cls_id"].ToString() + "%' and subjectid=" + Convert.ToInt32(r1["subject"]) + ""))
                         {
                             string[] str;
-                            string ss;
-                            ss = r2["Tutor"].ToString();
-                            bool IsProcess = false;
-                            foreach (string s in ss.Split(','))
+                            string ConstraintTutors;
+                            ConstraintTutors = r2["Tutor"].ToString();
+                            foreach (string s in ConstraintTutors.Split(','))
                             {
                                 if (s==r["id"].ToString())
                                 {
-                                    IsProcess = true;
                                     // A Combined value other than "0" links constraint rows. The
                                     // subject names of every linked row are collected into
                                     // CombinedTutor.
@@ -1527,8 +1511,7 @@ namespace TimeTable.Database
             {
                 Con.Open();
                 OleDbCommand cmd = new OleDbCommand("Delete from Time_Table_Substitute where id=" + Id + "", Con);
-                int Result = cmd.ExecuteNonQuery();
-                return Result;
+                return cmd.ExecuteNonQuery();
             }
         }
         #endregion
