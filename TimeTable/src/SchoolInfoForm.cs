@@ -417,7 +417,7 @@ namespace TimeTable
             this.PeriodsSaveButton.TabIndex = 21;
             this.PeriodsSaveButton.Text = "&Save";
             this.PeriodsSaveButton.UseVisualStyleBackColor = true;
-            this.PeriodsSaveButton.Click += new System.EventHandler(this.vistaButton1_Click);
+            this.PeriodsSaveButton.Click += new System.EventHandler(this.PeriodsSaveButton_Click);
             // 
             // simpleTabPage1
             // 
@@ -1888,7 +1888,7 @@ namespace TimeTable
             }
         }
 
-        private void vistaButton1_Click(object sender, EventArgs e)
+        private void PeriodsSaveButton_Click(object sender, EventArgs e)
         {
             if (!m_ValidSerialKey)
                 MessageBox.Show("You can not save trail version.", "", MessageBoxButtons.OK, MessageBoxIcon.Information);
