@@ -39,8 +39,8 @@ namespace TimeTable
         /// </summary>
         private DataSet myPeriods;
         private Boot.UI.SimpleTabControl simpleTabControl1;
-        private Boot.UI.SimpleTabPage simpleTabPage1;
-        private Boot.UI.SimpleTabPage simpleTabPage2;
+        private Boot.UI.SimpleTabPage GeneralTabPage;
+        private Boot.UI.SimpleTabPage ClassesTabPage;
         private Label label1;
         private TextBox PrincipalNameTextBox;
         private Label label2;
@@ -79,7 +79,7 @@ namespace TimeTable
         private VistaButton ClearClassButton;
         private ContextMenuStrip ClassContextMenuStrip;
         private ToolStripMenuItem deleteToolStripMenuItem;
-        private Boot.UI.SimpleTabPage simpleTabPage3;
+        private Boot.UI.SimpleTabPage SubjectsTabPage;
         private TextBox ShortNameTextBox;
         private Label label15;
         private TextBox SubjectTextBox;
@@ -89,7 +89,7 @@ namespace TimeTable
         private ToolStripMenuItem editToolStripMenuItem;
         private ToolStripMenuItem deleteToolStripMenuItem1;
         private VistaButton ClearSubjectButton;
-        private Boot.UI.SimpleTabPage simpleTabPage4;
+        private Boot.UI.SimpleTabPage TutorsTabPage;
         private VistaButton ClearTutorButton;
         private VistaButton SaveTutorButton;
         private TextBox TutorShortNameTextBox;
@@ -105,7 +105,7 @@ namespace TimeTable
         private ToolStripMenuItem toolStripMenuItem2;
         private NumericControl.NumericTextBox ContPeriodsTextBox;
         private Label label20;
-        private Boot.UI.SimpleTabPage simpleTabPage5;
+        private Boot.UI.SimpleTabPage PeriodsTabPage;
         private DataGridView PeriodsDataGridView;
         private VistaButton PeriodsSaveButton;
         private Label label21;
@@ -169,7 +169,7 @@ namespace TimeTable
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle3 = new System.Windows.Forms.DataGridViewCellStyle();
             this.simpleTabControl1 = new Boot.UI.SimpleTabControl();
-            this.simpleTabPage5 = new Boot.UI.SimpleTabPage();
+            this.PeriodsTabPage = new Boot.UI.SimpleTabPage();
             this.NoofPeriodsTextBox = new NumericControl.NumericTextBox(this.components);
             this.label21 = new System.Windows.Forms.Label();
             this.PeriodsDataGridView = new System.Windows.Forms.DataGridView();
@@ -179,7 +179,7 @@ namespace TimeTable
             this.end_time = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Period_Type = new System.Windows.Forms.DataGridViewComboBoxColumn();
             this.PeriodsSaveButton = new VistaButton();
-            this.simpleTabPage1 = new Boot.UI.SimpleTabPage();
+            this.GeneralTabPage = new Boot.UI.SimpleTabPage();
             this.HalfDayPeriodsListView = new System.Windows.Forms.ListView();
             this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
             this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
@@ -201,7 +201,7 @@ namespace TimeTable
             this.label2 = new System.Windows.Forms.Label();
             this.SchoolNameTextBox = new System.Windows.Forms.TextBox();
             this.label1 = new System.Windows.Forms.Label();
-            this.simpleTabPage2 = new Boot.UI.SimpleTabPage();
+            this.ClassesTabPage = new Boot.UI.SimpleTabPage();
             this.ExistingClassesDataGridView = new System.Windows.Forms.DataGridView();
             this.dataGridViewTextBoxColumn5 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.dataGridViewTextBoxColumn6 = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -221,7 +221,7 @@ namespace TimeTable
             this.label11 = new System.Windows.Forms.Label();
             this.ClassNameTextBox = new System.Windows.Forms.TextBox();
             this.label10 = new System.Windows.Forms.Label();
-            this.simpleTabPage3 = new Boot.UI.SimpleTabPage();
+            this.SubjectsTabPage = new Boot.UI.SimpleTabPage();
             this.ClearSubjectButton = new VistaButton();
             this.SubjectsDataGridView = new System.Windows.Forms.DataGridView();
             this.subject = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -235,7 +235,7 @@ namespace TimeTable
             this.SubjectTextBox = new System.Windows.Forms.TextBox();
             this.label14 = new System.Windows.Forms.Label();
             this.SaveSubjectButton = new VistaButton();
-            this.simpleTabPage4 = new Boot.UI.SimpleTabPage();
+            this.TutorsTabPage = new Boot.UI.SimpleTabPage();
             this.ContPeriodsTextBox = new NumericControl.NumericTextBox(this.components);
             this.label20 = new System.Windows.Forms.Label();
             this.TutorsDataGridView = new System.Windows.Forms.DataGridView();
@@ -260,16 +260,16 @@ namespace TimeTable
             this.label17 = new System.Windows.Forms.Label();
             this.MessageLabel = new System.Windows.Forms.Label();
             ((System.ComponentModel.ISupportInitialize)(this.simpleTabControl1)).BeginInit();
-            this.simpleTabPage5.SuspendLayout();
+            this.PeriodsTabPage.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.PeriodsDataGridView)).BeginInit();
-            this.simpleTabPage1.SuspendLayout();
-            this.simpleTabPage2.SuspendLayout();
+            this.GeneralTabPage.SuspendLayout();
+            this.ClassesTabPage.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.ExistingClassesDataGridView)).BeginInit();
             this.ClassContextMenuStrip.SuspendLayout();
-            this.simpleTabPage3.SuspendLayout();
+            this.SubjectsTabPage.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.SubjectsDataGridView)).BeginInit();
             this.SubjectsContextMenuStrip.SuspendLayout();
-            this.simpleTabPage4.SuspendLayout();
+            this.TutorsTabPage.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.TutorsDataGridView)).BeginInit();
             this.TutorsContextMenuStrip.SuspendLayout();
             this.SuspendLayout();
@@ -295,32 +295,32 @@ namespace TimeTable
             this.simpleTabControl1.TabHeight = 20;
             this.simpleTabControl1.TabIndex = 0;
             this.simpleTabControl1.Tabs.AddRange(new Boot.UI.SimpleTabPage[] {
-            this.simpleTabPage5,
-            this.simpleTabPage1,
-            this.simpleTabPage2,
-            this.simpleTabPage3,
-            this.simpleTabPage4});
+            this.PeriodsTabPage,
+            this.GeneralTabPage,
+            this.ClassesTabPage,
+            this.SubjectsTabPage,
+            this.TutorsTabPage});
             this.simpleTabControl1.TabsBackColor = System.Drawing.Color.Aquamarine;
             this.simpleTabControl1.TabsLayout = Boot.UI.TabsLayout.Top;
             this.simpleTabControl1.Text = "simpleTabControl1";
             // 
-            // simpleTabPage5
+            // PeriodsTabPage
             // 
-            this.simpleTabPage5.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            this.PeriodsTabPage.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.simpleTabPage5.BackColor = System.Drawing.Color.Transparent;
-            this.simpleTabPage5.Controls.Add(this.NoofPeriodsTextBox);
-            this.simpleTabPage5.Controls.Add(this.label21);
-            this.simpleTabPage5.Controls.Add(this.PeriodsDataGridView);
-            this.simpleTabPage5.Controls.Add(this.PeriodsSaveButton);
-            this.simpleTabPage5.Location = new System.Drawing.Point(0, 0);
-            this.simpleTabPage5.Name = "simpleTabPage5";
-            this.simpleTabPage5.Size = new System.Drawing.Size(719, 326);
-            this.simpleTabPage5.TabIndex = 4;
-            this.simpleTabPage5.Text = "Periods";
-            this.simpleTabPage5.Paint += new System.Windows.Forms.PaintEventHandler(this.simpleTabPage5_Paint);
-            this.simpleTabPage5.ActivatedTab += new System.EventHandler(this.simpleTabPage5_ActivatedTab);
+            this.PeriodsTabPage.BackColor = System.Drawing.Color.Transparent;
+            this.PeriodsTabPage.Controls.Add(this.NoofPeriodsTextBox);
+            this.PeriodsTabPage.Controls.Add(this.label21);
+            this.PeriodsTabPage.Controls.Add(this.PeriodsDataGridView);
+            this.PeriodsTabPage.Controls.Add(this.PeriodsSaveButton);
+            this.PeriodsTabPage.Location = new System.Drawing.Point(0, 0);
+            this.PeriodsTabPage.Name = "PeriodsTabPage";
+            this.PeriodsTabPage.Size = new System.Drawing.Size(719, 326);
+            this.PeriodsTabPage.TabIndex = 4;
+            this.PeriodsTabPage.Text = "Periods";
+            this.PeriodsTabPage.Paint += new System.Windows.Forms.PaintEventHandler(this.PeriodsTabPage_Paint);
+            this.PeriodsTabPage.ActivatedTab += new System.EventHandler(this.PeriodsTabPage_ActivatedTab);
             // 
             // NoofPeriodsTextBox
             // 
@@ -419,38 +419,38 @@ namespace TimeTable
             this.PeriodsSaveButton.UseVisualStyleBackColor = true;
             this.PeriodsSaveButton.Click += new System.EventHandler(this.PeriodsSaveButton_Click);
             // 
-            // simpleTabPage1
+            // GeneralTabPage
             // 
-            this.simpleTabPage1.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            this.GeneralTabPage.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.simpleTabPage1.BackColor = System.Drawing.Color.Transparent;
-            this.simpleTabPage1.Controls.Add(this.HalfDayPeriodsListView);
-            this.simpleTabPage1.Controls.Add(this.ClassTeacherPeriodComboBox);
-            this.simpleTabPage1.Controls.Add(this.label9);
-            this.simpleTabPage1.Controls.Add(this.HalfDayPeriodsLabel);
-            this.simpleTabPage1.Controls.Add(this.HalfDayComboBox);
-            this.simpleTabPage1.Controls.Add(this.label7);
-            this.simpleTabPage1.Controls.Add(this.SaveButton);
-            this.simpleTabPage1.Controls.Add(this.WorkingDaysListBox);
-            this.simpleTabPage1.Controls.Add(this.label6);
-            this.simpleTabPage1.Controls.Add(this.PhoneNoTextBox);
-            this.simpleTabPage1.Controls.Add(this.label5);
-            this.simpleTabPage1.Controls.Add(this.PlaceTextBox);
-            this.simpleTabPage1.Controls.Add(this.label4);
-            this.simpleTabPage1.Controls.Add(this.AddressTextBox);
-            this.simpleTabPage1.Controls.Add(this.label3);
-            this.simpleTabPage1.Controls.Add(this.PrincipalNameTextBox);
-            this.simpleTabPage1.Controls.Add(this.label2);
-            this.simpleTabPage1.Controls.Add(this.SchoolNameTextBox);
-            this.simpleTabPage1.Controls.Add(this.label1);
-            this.simpleTabPage1.ForeColor = System.Drawing.Color.Black;
-            this.simpleTabPage1.Location = new System.Drawing.Point(0, 0);
-            this.simpleTabPage1.Name = "simpleTabPage1";
-            this.simpleTabPage1.Size = new System.Drawing.Size(1238, 552);
-            this.simpleTabPage1.TabIndex = 0;
-            this.simpleTabPage1.Text = "General";
-            this.simpleTabPage1.ActivatedTab += new System.EventHandler(this.simpleTabPage1_ActivatedTab);
+            this.GeneralTabPage.BackColor = System.Drawing.Color.Transparent;
+            this.GeneralTabPage.Controls.Add(this.HalfDayPeriodsListView);
+            this.GeneralTabPage.Controls.Add(this.ClassTeacherPeriodComboBox);
+            this.GeneralTabPage.Controls.Add(this.label9);
+            this.GeneralTabPage.Controls.Add(this.HalfDayPeriodsLabel);
+            this.GeneralTabPage.Controls.Add(this.HalfDayComboBox);
+            this.GeneralTabPage.Controls.Add(this.label7);
+            this.GeneralTabPage.Controls.Add(this.SaveButton);
+            this.GeneralTabPage.Controls.Add(this.WorkingDaysListBox);
+            this.GeneralTabPage.Controls.Add(this.label6);
+            this.GeneralTabPage.Controls.Add(this.PhoneNoTextBox);
+            this.GeneralTabPage.Controls.Add(this.label5);
+            this.GeneralTabPage.Controls.Add(this.PlaceTextBox);
+            this.GeneralTabPage.Controls.Add(this.label4);
+            this.GeneralTabPage.Controls.Add(this.AddressTextBox);
+            this.GeneralTabPage.Controls.Add(this.label3);
+            this.GeneralTabPage.Controls.Add(this.PrincipalNameTextBox);
+            this.GeneralTabPage.Controls.Add(this.label2);
+            this.GeneralTabPage.Controls.Add(this.SchoolNameTextBox);
+            this.GeneralTabPage.Controls.Add(this.label1);
+            this.GeneralTabPage.ForeColor = System.Drawing.Color.Black;
+            this.GeneralTabPage.Location = new System.Drawing.Point(0, 0);
+            this.GeneralTabPage.Name = "GeneralTabPage";
+            this.GeneralTabPage.Size = new System.Drawing.Size(1238, 552);
+            this.GeneralTabPage.TabIndex = 0;
+            this.GeneralTabPage.Text = "General";
+            this.GeneralTabPage.ActivatedTab += new System.EventHandler(this.GeneralTabPage_ActivatedTab);
             // 
             // HalfDayPeriodsListView
             // 
@@ -649,30 +649,30 @@ namespace TimeTable
             this.label1.TabIndex = 0;
             this.label1.Text = "Organization Name:";
             // 
-            // simpleTabPage2
+            // ClassesTabPage
             // 
-            this.simpleTabPage2.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            this.ClassesTabPage.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.simpleTabPage2.BackColor = System.Drawing.Color.Transparent;
-            this.simpleTabPage2.Controls.Add(this.ExistingClassesDataGridView);
-            this.simpleTabPage2.Controls.Add(this.ClearClassButton);
-            this.simpleTabPage2.Controls.Add(this.ExistingClassesListView);
-            this.simpleTabPage2.Controls.Add(this.label13);
-            this.simpleTabPage2.Controls.Add(this.SaveClassButton);
-            this.simpleTabPage2.Controls.Add(this.ClassIdsListView);
-            this.simpleTabPage2.Controls.Add(this.label12);
-            this.simpleTabPage2.Controls.Add(this.NoofSecsTextBox);
-            this.simpleTabPage2.Controls.Add(this.label11);
-            this.simpleTabPage2.Controls.Add(this.ClassNameTextBox);
-            this.simpleTabPage2.Controls.Add(this.label10);
-            this.simpleTabPage2.ForeColor = System.Drawing.Color.Black;
-            this.simpleTabPage2.Location = new System.Drawing.Point(0, 0);
-            this.simpleTabPage2.Name = "simpleTabPage2";
-            this.simpleTabPage2.Size = new System.Drawing.Size(719, 326);
-            this.simpleTabPage2.TabIndex = 1;
-            this.simpleTabPage2.Text = "Classes";
-            this.simpleTabPage2.ActivatedTab += new System.EventHandler(this.simpleTabPage2_ActivatedTab);
+            this.ClassesTabPage.BackColor = System.Drawing.Color.Transparent;
+            this.ClassesTabPage.Controls.Add(this.ExistingClassesDataGridView);
+            this.ClassesTabPage.Controls.Add(this.ClearClassButton);
+            this.ClassesTabPage.Controls.Add(this.ExistingClassesListView);
+            this.ClassesTabPage.Controls.Add(this.label13);
+            this.ClassesTabPage.Controls.Add(this.SaveClassButton);
+            this.ClassesTabPage.Controls.Add(this.ClassIdsListView);
+            this.ClassesTabPage.Controls.Add(this.label12);
+            this.ClassesTabPage.Controls.Add(this.NoofSecsTextBox);
+            this.ClassesTabPage.Controls.Add(this.label11);
+            this.ClassesTabPage.Controls.Add(this.ClassNameTextBox);
+            this.ClassesTabPage.Controls.Add(this.label10);
+            this.ClassesTabPage.ForeColor = System.Drawing.Color.Black;
+            this.ClassesTabPage.Location = new System.Drawing.Point(0, 0);
+            this.ClassesTabPage.Name = "ClassesTabPage";
+            this.ClassesTabPage.Size = new System.Drawing.Size(719, 326);
+            this.ClassesTabPage.TabIndex = 1;
+            this.ClassesTabPage.Text = "Classes";
+            this.ClassesTabPage.ActivatedTab += new System.EventHandler(this.ClassesTabPage_ActivatedTab);
             // 
             // ExistingClassesDataGridView
             // 
@@ -843,26 +843,26 @@ namespace TimeTable
             this.label10.TabIndex = 0;
             this.label10.Text = "Class Name:";
             // 
-            // simpleTabPage3
+            // SubjectsTabPage
             // 
-            this.simpleTabPage3.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            this.SubjectsTabPage.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.simpleTabPage3.BackColor = System.Drawing.Color.Transparent;
-            this.simpleTabPage3.Controls.Add(this.ClearSubjectButton);
-            this.simpleTabPage3.Controls.Add(this.SubjectsDataGridView);
-            this.simpleTabPage3.Controls.Add(this.ShortNameTextBox);
-            this.simpleTabPage3.Controls.Add(this.label15);
-            this.simpleTabPage3.Controls.Add(this.SubjectTextBox);
-            this.simpleTabPage3.Controls.Add(this.label14);
-            this.simpleTabPage3.Controls.Add(this.SaveSubjectButton);
-            this.simpleTabPage3.ForeColor = System.Drawing.Color.Black;
-            this.simpleTabPage3.Location = new System.Drawing.Point(0, 0);
-            this.simpleTabPage3.Name = "simpleTabPage3";
-            this.simpleTabPage3.Size = new System.Drawing.Size(719, 326);
-            this.simpleTabPage3.TabIndex = 2;
-            this.simpleTabPage3.Text = "Subjects";
-            this.simpleTabPage3.ActivatedTab += new System.EventHandler(this.simpleTabPage3_ActivatedTab);
+            this.SubjectsTabPage.BackColor = System.Drawing.Color.Transparent;
+            this.SubjectsTabPage.Controls.Add(this.ClearSubjectButton);
+            this.SubjectsTabPage.Controls.Add(this.SubjectsDataGridView);
+            this.SubjectsTabPage.Controls.Add(this.ShortNameTextBox);
+            this.SubjectsTabPage.Controls.Add(this.label15);
+            this.SubjectsTabPage.Controls.Add(this.SubjectTextBox);
+            this.SubjectsTabPage.Controls.Add(this.label14);
+            this.SubjectsTabPage.Controls.Add(this.SaveSubjectButton);
+            this.SubjectsTabPage.ForeColor = System.Drawing.Color.Black;
+            this.SubjectsTabPage.Location = new System.Drawing.Point(0, 0);
+            this.SubjectsTabPage.Name = "SubjectsTabPage";
+            this.SubjectsTabPage.Size = new System.Drawing.Size(719, 326);
+            this.SubjectsTabPage.TabIndex = 2;
+            this.SubjectsTabPage.Text = "Subjects";
+            this.SubjectsTabPage.ActivatedTab += new System.EventHandler(this.SubjectsTabPage_ActivatedTab);
             // 
             // ClearSubjectButton
             // 
@@ -983,32 +983,32 @@ namespace TimeTable
             this.SaveSubjectButton.UseVisualStyleBackColor = true;
             this.SaveSubjectButton.Click += new System.EventHandler(this.SaveSubjectButton_Click);
             // 
-            // simpleTabPage4
+            // TutorsTabPage
             // 
-            this.simpleTabPage4.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            this.TutorsTabPage.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.simpleTabPage4.BackColor = System.Drawing.Color.Transparent;
-            this.simpleTabPage4.Controls.Add(this.ContPeriodsTextBox);
-            this.simpleTabPage4.Controls.Add(this.label20);
-            this.simpleTabPage4.Controls.Add(this.TutorsDataGridView);
-            this.simpleTabPage4.Controls.Add(this.ClassTeacherForComboBox);
-            this.simpleTabPage4.Controls.Add(this.label19);
-            this.simpleTabPage4.Controls.Add(this.PeriodsperWeekTextBox);
-            this.simpleTabPage4.Controls.Add(this.label18);
-            this.simpleTabPage4.Controls.Add(this.ClearTutorButton);
-            this.simpleTabPage4.Controls.Add(this.SaveTutorButton);
-            this.simpleTabPage4.Controls.Add(this.TutorShortNameTextBox);
-            this.simpleTabPage4.Controls.Add(this.label16);
-            this.simpleTabPage4.Controls.Add(this.TutorNameTextBox);
-            this.simpleTabPage4.Controls.Add(this.label17);
-            this.simpleTabPage4.ForeColor = System.Drawing.Color.Black;
-            this.simpleTabPage4.Location = new System.Drawing.Point(0, 0);
-            this.simpleTabPage4.Name = "simpleTabPage4";
-            this.simpleTabPage4.Size = new System.Drawing.Size(719, 326);
-            this.simpleTabPage4.TabIndex = 3;
-            this.simpleTabPage4.Text = "Tutors";
-            this.simpleTabPage4.ActivatedTab += new System.EventHandler(this.simpleTabPage4_ActivatedTab);
+            this.TutorsTabPage.BackColor = System.Drawing.Color.Transparent;
+            this.TutorsTabPage.Controls.Add(this.ContPeriodsTextBox);
+            this.TutorsTabPage.Controls.Add(this.label20);
+            this.TutorsTabPage.Controls.Add(this.TutorsDataGridView);
+            this.TutorsTabPage.Controls.Add(this.ClassTeacherForComboBox);
+            this.TutorsTabPage.Controls.Add(this.label19);
+            this.TutorsTabPage.Controls.Add(this.PeriodsperWeekTextBox);
+            this.TutorsTabPage.Controls.Add(this.label18);
+            this.TutorsTabPage.Controls.Add(this.ClearTutorButton);
+            this.TutorsTabPage.Controls.Add(this.SaveTutorButton);
+            this.TutorsTabPage.Controls.Add(this.TutorShortNameTextBox);
+            this.TutorsTabPage.Controls.Add(this.label16);
+            this.TutorsTabPage.Controls.Add(this.TutorNameTextBox);
+            this.TutorsTabPage.Controls.Add(this.label17);
+            this.TutorsTabPage.ForeColor = System.Drawing.Color.Black;
+            this.TutorsTabPage.Location = new System.Drawing.Point(0, 0);
+            this.TutorsTabPage.Name = "TutorsTabPage";
+            this.TutorsTabPage.Size = new System.Drawing.Size(719, 326);
+            this.TutorsTabPage.TabIndex = 3;
+            this.TutorsTabPage.Text = "Tutors";
+            this.TutorsTabPage.ActivatedTab += new System.EventHandler(this.TutorsTabPage_ActivatedTab);
             // 
             // ContPeriodsTextBox
             // 
@@ -1239,21 +1239,21 @@ namespace TimeTable
             this.Text = "Organization Information";
             this.Load += new System.EventHandler(this.SchoolInfoForm_Load);
             ((System.ComponentModel.ISupportInitialize)(this.simpleTabControl1)).EndInit();
-            this.simpleTabPage5.ResumeLayout(false);
-            this.simpleTabPage5.PerformLayout();
+            this.PeriodsTabPage.ResumeLayout(false);
+            this.PeriodsTabPage.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.PeriodsDataGridView)).EndInit();
-            this.simpleTabPage1.ResumeLayout(false);
-            this.simpleTabPage1.PerformLayout();
-            this.simpleTabPage2.ResumeLayout(false);
-            this.simpleTabPage2.PerformLayout();
+            this.GeneralTabPage.ResumeLayout(false);
+            this.GeneralTabPage.PerformLayout();
+            this.ClassesTabPage.ResumeLayout(false);
+            this.ClassesTabPage.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.ExistingClassesDataGridView)).EndInit();
             this.ClassContextMenuStrip.ResumeLayout(false);
-            this.simpleTabPage3.ResumeLayout(false);
-            this.simpleTabPage3.PerformLayout();
+            this.SubjectsTabPage.ResumeLayout(false);
+            this.SubjectsTabPage.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.SubjectsDataGridView)).EndInit();
             this.SubjectsContextMenuStrip.ResumeLayout(false);
-            this.simpleTabPage4.ResumeLayout(false);
-            this.simpleTabPage4.PerformLayout();
+            this.TutorsTabPage.ResumeLayout(false);
+            this.TutorsTabPage.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.TutorsDataGridView)).EndInit();
             this.TutorsContextMenuStrip.ResumeLayout(false);
             this.ResumeLayout(false);
@@ -1443,7 +1443,7 @@ namespace TimeTable
                         // The handlers are called directly with null arguments. They ignore sender
                         // and e, so this clears the inputs and reloads the classes grid.
                         ClearClassButton_Click(null, null);
-                        simpleTabPage2_ActivatedTab(null, null);
+                        ClassesTabPage_ActivatedTab(null, null);
                     }
                     else
                         MessageLabel.Text = "Class already exists";
@@ -1451,7 +1451,7 @@ namespace TimeTable
             }
         }
 
-        private void simpleTabPage2_ActivatedTab(object sender, EventArgs e)
+        private void ClassesTabPage_ActivatedTab(object sender, EventArgs e)
         {
             MessageLabel.Text = "";
             DataTable dt = Class_InfoClass.GetClasses();
@@ -1551,7 +1551,7 @@ namespace TimeTable
                         {
                             MessageLabel.Text = "Subject Information Saved";
                             ClearSubjectButton_Click(null, null);
-                            simpleTabPage3_ActivatedTab(null, null);
+                            SubjectsTabPage_ActivatedTab(null, null);
                         }
                         else
                             MessageLabel.Text = "Subject Information already exists";
@@ -1564,7 +1564,7 @@ namespace TimeTable
                         {
                             MessageLabel.Text = "Subject Information Modified";
                             ClearSubjectButton_Click(null, null);
-                            simpleTabPage3_ActivatedTab(null, null);
+                            SubjectsTabPage_ActivatedTab(null, null);
                             this.PkId_Subject = 0;
                         }
                     }
@@ -1572,7 +1572,7 @@ namespace TimeTable
             }
         }
 
-        private void simpleTabPage3_ActivatedTab(object sender, EventArgs e)
+        private void SubjectsTabPage_ActivatedTab(object sender, EventArgs e)
         {
             MessageLabel.Text = "";
             DataTable dt = SubjectClass.GetSubjects();
@@ -1627,7 +1627,7 @@ namespace TimeTable
                             if (ret > 0)
                             {
                                 MessageLabel.Text = "Selected Subject Deleted";
-                                simpleTabPage3_ActivatedTab(null, null);
+                                SubjectsTabPage_ActivatedTab(null, null);
                                 ClearSubjectButton_Click(null, null);
                             }
                             else
@@ -1684,7 +1684,7 @@ namespace TimeTable
                         {
                             MessageLabel.Text = "Tutor Information Saved";
                             ClearTutorButton_Click(null, null);
-                            simpleTabPage4_ActivatedTab(null, null);
+                            TutorsTabPage_ActivatedTab(null, null);
                         }
                         else
                             MessageLabel.Text = "Tutor Information already exists";
@@ -1697,7 +1697,7 @@ namespace TimeTable
                         {
                             MessageLabel.Text = "Tutor Information Modified";
                             ClearTutorButton_Click(null, null);
-                            simpleTabPage4_ActivatedTab(null, null);
+                            TutorsTabPage_ActivatedTab(null, null);
                             this.PkId_Tutor = 0;
                         }
                     }
@@ -1705,7 +1705,7 @@ namespace TimeTable
             }
         }
 
-        private void simpleTabPage4_ActivatedTab(object sender, EventArgs e)
+        private void TutorsTabPage_ActivatedTab(object sender, EventArgs e)
         {
             MessageLabel.Text = "";
             // A blank cls_id row is appended so the combo offers an empty choice. SelectedIndex -1
@@ -1781,7 +1781,7 @@ namespace TimeTable
                             if (ret > 0)
                             {
                                 MessageLabel.Text = "Selected Tutor Deleted";
-                                simpleTabPage4_ActivatedTab(null, null);
+                                TutorsTabPage_ActivatedTab(null, null);
                                 ClearTutorButton_Click(null, null);
                             }
                             else
@@ -1798,7 +1798,7 @@ namespace TimeTable
         /// This reloads periods and the stored school record every time the General tab opens, so
         /// unsaved edits on this tab are replaced.
         /// </summary>
-        private void simpleTabPage1_ActivatedTab(object sender, EventArgs e)
+        private void GeneralTabPage_ActivatedTab(object sender, EventArgs e)
         {
             MessageLabel.Text = "";
             DataSet myPeriods = PeriodsClass.GetPeriods();
@@ -1959,7 +1959,7 @@ namespace TimeTable
             }
         }
 
-        private void simpleTabPage5_ActivatedTab(object sender, EventArgs e)
+        private void PeriodsTabPage_ActivatedTab(object sender, EventArgs e)
         {
             MessageLabel.Text = "";
         }
@@ -1989,7 +1989,7 @@ namespace TimeTable
             TutorShortNameTextBox.Text = sh;
         }
 
-        private void simpleTabPage5_Paint(object sender, PaintEventArgs e)
+        private void PeriodsTabPage_Paint(object sender, PaintEventArgs e)
         {
 
         }
