@@ -171,9 +171,9 @@ namespace TimeTable.Tests
             Click("SaveClassButton");
             Assert.Equal("Class already exists", Message());
 
-            Assert.Equal(new[] { "Are you sure you want to delete" }, Click("deleteToolStripMenuItem", "ExistingClassesDataGridView", 1));
+            Assert.Equal(new[] { "Are you sure you want to delete" }, Click("deleteClassToolStripMenuItem", "ExistingClassesDataGridView", 1));
             Assert.Equal("Class Data already exists", Message());
-            Click("deleteToolStripMenuItem", "ExistingClassesDataGridView", 0);
+            Click("deleteClassToolStripMenuItem", "ExistingClassesDataGridView", 0);
             Assert.Equal("Selected Class Deleted", Message());
             Assert.Equal("VII,VIII", Db("select group_concat(Class) from class_info"));
             Assert.Equal(0L, Db("select count(*) from classids where cls_id='VI-A'"));
@@ -190,15 +190,15 @@ namespace TimeTable.Tests
             Click("SaveSubjectButton");
             Assert.Equal(3, Field<DataGridView>("SubjectsDataGridView").Rows.Count);
 
-            Click("editToolStripMenuItem", "SubjectsDataGridView", 2);
+            Click("editSubjectToolStripMenuItem", "SubjectsDataGridView", 2);
             Assert.Equal("&Modify", Field<Button>("SaveSubjectButton").Text);
             Type("ShortNameTextBox", "Maths");
             Click("SaveSubjectButton");
             Assert.Equal("Mathematics Maths", Db("select subject||' '||shortname from Subject where id=3"));
 
-            Click("deleteToolStripMenuItem1", "SubjectsDataGridView", 0);
+            Click("deleteSubjectToolStripMenuItem", "SubjectsDataGridView", 0);
             Assert.Equal("Subject Data already exists", Message());
-            Click("deleteToolStripMenuItem1", "SubjectsDataGridView", 2);
+            Click("deleteSubjectToolStripMenuItem", "SubjectsDataGridView", 2);
             Assert.Equal("Physics,Chemistry", Db("select group_concat(subject) from Subject"));
         }
 
@@ -214,15 +214,15 @@ namespace TimeTable.Tests
             Click("SaveTutorButton");
             Assert.Equal("Head  of Science HoS 0 VII-A 3", Db("select tutor_name||' '||sht_name||' '||periodsperweek||' '||classteacher_for||' '||continuesperiodsday from Tutor where id=3"));
 
-            Click("toolStripMenuItem1", "TutorsDataGridView", 2);
+            Click("editTutorToolStripMenuItem", "TutorsDataGridView", 2);
             Assert.Equal("VII-A", Field<ComboBox>("ClassTeacherForComboBox").SelectedValue);
             Type("ContPeriodsTextBox", "4");
             Click("SaveTutorButton");
             Assert.Equal(4L, Db("select continuesperiodsday from Tutor where id=3"));
 
-            Click("toolStripMenuItem2", "TutorsDataGridView", 1);
+            Click("deleteTutorToolStripMenuItem", "TutorsDataGridView", 1);
             Assert.Equal("Tutor Data already exists", Message());
-            Click("toolStripMenuItem2", "TutorsDataGridView", 0);
+            Click("deleteTutorToolStripMenuItem", "TutorsDataGridView", 0);
             Assert.Equal("Carl Dunn,Head  of Science", Db("select group_concat(tutor_name) from Tutor"));
         }
 
@@ -254,7 +254,7 @@ namespace TimeTable.Tests
             Tab(SubjectsTab);
             Type("SubjectTextBox", "Biology");
             Assert.Equal(new[] { "You can not save trail version." }, Click("SaveSubjectButton"));
-            Assert.Equal(new[] { "You can not delete trail version." }, Click("deleteToolStripMenuItem1", "SubjectsDataGridView", 1));
+            Assert.Equal(new[] { "You can not delete trail version." }, Click("deleteSubjectToolStripMenuItem", "SubjectsDataGridView", 1));
             Assert.Equal("Physics,Chemistry", Db("select group_concat(subject) from Subject"));
         }
 

@@ -78,7 +78,7 @@ namespace TimeTable
         private ColumnHeader columnHeader6;
         private VistaButton ClearClassButton;
         private ContextMenuStrip ClassContextMenuStrip;
-        private ToolStripMenuItem deleteToolStripMenuItem;
+        private ToolStripMenuItem deleteClassToolStripMenuItem;
         private Boot.UI.SimpleTabPage SubjectsTabPage;
         private TextBox ShortNameTextBox;
         private Label label15;
@@ -86,8 +86,8 @@ namespace TimeTable
         private Label label14;
         private VistaButton SaveSubjectButton;
         private ContextMenuStrip SubjectsContextMenuStrip;
-        private ToolStripMenuItem editToolStripMenuItem;
-        private ToolStripMenuItem deleteToolStripMenuItem1;
+        private ToolStripMenuItem editSubjectToolStripMenuItem;
+        private ToolStripMenuItem deleteSubjectToolStripMenuItem;
         private VistaButton ClearSubjectButton;
         private Boot.UI.SimpleTabPage TutorsTabPage;
         private VistaButton ClearTutorButton;
@@ -100,9 +100,9 @@ namespace TimeTable
         private Label label18;
         private ComboBox ClassTeacherForComboBox;
         private Label label19;
-        private ToolStripMenuItem toolStripMenuItem1;
+        private ToolStripMenuItem editTutorToolStripMenuItem;
         private ContextMenuStrip TutorsContextMenuStrip;
-        private ToolStripMenuItem toolStripMenuItem2;
+        private ToolStripMenuItem deleteTutorToolStripMenuItem;
         private NumericControl.NumericTextBox ContPeriodsTextBox;
         private Label label20;
         private Boot.UI.SimpleTabPage PeriodsTabPage;
@@ -206,7 +206,7 @@ namespace TimeTable
             this.dataGridViewTextBoxColumn5 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.dataGridViewTextBoxColumn6 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.ClassContextMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.deleteToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.deleteClassToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.ClearClassButton = new VistaButton();
             this.ExistingClassesListView = new System.Windows.Forms.ListView();
             this.columnHeader5 = new System.Windows.Forms.ColumnHeader();
@@ -228,8 +228,8 @@ namespace TimeTable
             this.shortname = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.id = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.SubjectsContextMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.editToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.deleteToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.editSubjectToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.deleteSubjectToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.ShortNameTextBox = new System.Windows.Forms.TextBox();
             this.label15 = new System.Windows.Forms.Label();
             this.SubjectTextBox = new System.Windows.Forms.TextBox();
@@ -246,8 +246,8 @@ namespace TimeTable
             this.continuesperiodsday = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.dataGridViewTextBoxColumn3 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.TutorsContextMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
+            this.editTutorToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.deleteTutorToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.ClassTeacherForComboBox = new System.Windows.Forms.ComboBox();
             this.label19 = new System.Windows.Forms.Label();
             this.PeriodsperWeekTextBox = new NumericControl.NumericTextBox(this.components);
@@ -708,16 +708,16 @@ namespace TimeTable
             // ClassContextMenuStrip
             // 
             this.ClassContextMenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.deleteToolStripMenuItem});
+            this.deleteClassToolStripMenuItem});
             this.ClassContextMenuStrip.Name = "ClassContextMenuStrip";
             this.ClassContextMenuStrip.Size = new System.Drawing.Size(108, 26);
             // 
-            // deleteToolStripMenuItem
+            // deleteClassToolStripMenuItem
             // 
-            this.deleteToolStripMenuItem.Name = "deleteToolStripMenuItem";
-            this.deleteToolStripMenuItem.Size = new System.Drawing.Size(107, 22);
-            this.deleteToolStripMenuItem.Text = "Delete";
-            this.deleteToolStripMenuItem.Click += new System.EventHandler(this.deleteToolStripMenuItem_Click);
+            this.deleteClassToolStripMenuItem.Name = "deleteClassToolStripMenuItem";
+            this.deleteClassToolStripMenuItem.Size = new System.Drawing.Size(107, 22);
+            this.deleteClassToolStripMenuItem.Text = "Delete";
+            this.deleteClassToolStripMenuItem.Click += new System.EventHandler(this.deleteClassToolStripMenuItem_Click);
             // 
             // ClearClassButton
             // 
@@ -918,24 +918,24 @@ namespace TimeTable
             // SubjectsContextMenuStrip
             // 
             this.SubjectsContextMenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.editToolStripMenuItem,
-            this.deleteToolStripMenuItem1});
+            this.editSubjectToolStripMenuItem,
+            this.deleteSubjectToolStripMenuItem});
             this.SubjectsContextMenuStrip.Name = "SubjectsContextMenuStrip";
             this.SubjectsContextMenuStrip.Size = new System.Drawing.Size(108, 48);
             // 
-            // editToolStripMenuItem
+            // editSubjectToolStripMenuItem
             // 
-            this.editToolStripMenuItem.Name = "editToolStripMenuItem";
-            this.editToolStripMenuItem.Size = new System.Drawing.Size(107, 22);
-            this.editToolStripMenuItem.Text = "Edit";
-            this.editToolStripMenuItem.Click += new System.EventHandler(this.editToolStripMenuItem_Click);
+            this.editSubjectToolStripMenuItem.Name = "editSubjectToolStripMenuItem";
+            this.editSubjectToolStripMenuItem.Size = new System.Drawing.Size(107, 22);
+            this.editSubjectToolStripMenuItem.Text = "Edit";
+            this.editSubjectToolStripMenuItem.Click += new System.EventHandler(this.editSubjectToolStripMenuItem_Click);
             // 
-            // deleteToolStripMenuItem1
+            // deleteSubjectToolStripMenuItem
             // 
-            this.deleteToolStripMenuItem1.Name = "deleteToolStripMenuItem1";
-            this.deleteToolStripMenuItem1.Size = new System.Drawing.Size(107, 22);
-            this.deleteToolStripMenuItem1.Text = "Delete";
-            this.deleteToolStripMenuItem1.Click += new System.EventHandler(this.deleteToolStripMenuItem1_Click);
+            this.deleteSubjectToolStripMenuItem.Name = "deleteSubjectToolStripMenuItem";
+            this.deleteSubjectToolStripMenuItem.Size = new System.Drawing.Size(107, 22);
+            this.deleteSubjectToolStripMenuItem.Text = "Delete";
+            this.deleteSubjectToolStripMenuItem.Click += new System.EventHandler(this.deleteSubjectToolStripMenuItem_Click);
             // 
             // ShortNameTextBox
             // 
@@ -1100,24 +1100,24 @@ namespace TimeTable
             // TutorsContextMenuStrip
             // 
             this.TutorsContextMenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.toolStripMenuItem1,
-            this.toolStripMenuItem2});
-            this.TutorsContextMenuStrip.Name = "SubjectsContextMenuStrip";
+            this.editTutorToolStripMenuItem,
+            this.deleteTutorToolStripMenuItem});
+            this.TutorsContextMenuStrip.Name = "TutorsContextMenuStrip";
             this.TutorsContextMenuStrip.Size = new System.Drawing.Size(108, 48);
             // 
-            // toolStripMenuItem1
+            // editTutorToolStripMenuItem
             // 
-            this.toolStripMenuItem1.Name = "toolStripMenuItem1";
-            this.toolStripMenuItem1.Size = new System.Drawing.Size(107, 22);
-            this.toolStripMenuItem1.Text = "Edit";
-            this.toolStripMenuItem1.Click += new System.EventHandler(this.toolStripMenuItem1_Click);
+            this.editTutorToolStripMenuItem.Name = "editTutorToolStripMenuItem";
+            this.editTutorToolStripMenuItem.Size = new System.Drawing.Size(107, 22);
+            this.editTutorToolStripMenuItem.Text = "Edit";
+            this.editTutorToolStripMenuItem.Click += new System.EventHandler(this.editTutorToolStripMenuItem_Click);
             // 
-            // toolStripMenuItem2
+            // deleteTutorToolStripMenuItem
             // 
-            this.toolStripMenuItem2.Name = "toolStripMenuItem2";
-            this.toolStripMenuItem2.Size = new System.Drawing.Size(107, 22);
-            this.toolStripMenuItem2.Text = "Delete";
-            this.toolStripMenuItem2.Click += new System.EventHandler(this.toolStripMenuItem2_Click);
+            this.deleteTutorToolStripMenuItem.Name = "deleteTutorToolStripMenuItem";
+            this.deleteTutorToolStripMenuItem.Size = new System.Drawing.Size(107, 22);
+            this.deleteTutorToolStripMenuItem.Text = "Delete";
+            this.deleteTutorToolStripMenuItem.Click += new System.EventHandler(this.deleteTutorToolStripMenuItem_Click);
             // 
             // ClassTeacherForComboBox
             // 
@@ -1480,7 +1480,7 @@ namespace TimeTable
                 }                
             }
         }
-        private void deleteToolStripMenuItem_Click(object sender, EventArgs e)
+        private void deleteClassToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (!m_ValidSerialKey)
                 MessageBox.Show("You can not delete trail version.", "", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -1584,7 +1584,7 @@ namespace TimeTable
         /// Column order comes from the designer: 0 subject, 1 shortname, 2 hidden id. A DBNull id
         /// means there is no stored row to edit.
         /// </summary>
-        private void editToolStripMenuItem_Click(object sender, EventArgs e)
+        private void editSubjectToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (this.SubjectsDataGridView.Rows.Count > 0)
             {
@@ -1609,7 +1609,7 @@ namespace TimeTable
             SubjectTextBox.Focus();
         }
 
-        private void deleteToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void deleteSubjectToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (!m_ValidSerialKey)
                 MessageBox.Show("You can not delete trail version.", "", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -1742,7 +1742,7 @@ namespace TimeTable
         /// classteacher_for, 4 continuesperiodsday, 5 hidden id. Editing is offered only when cell
         /// 4 holds a value.
         /// </summary>
-        private void toolStripMenuItem1_Click(object sender, EventArgs e)
+        private void editTutorToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (this.TutorsDataGridView.Rows.Count > 0)
             {
@@ -1763,7 +1763,7 @@ namespace TimeTable
             }
         }
 
-        private void toolStripMenuItem2_Click(object sender, EventArgs e)
+        private void deleteTutorToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (!m_ValidSerialKey)
                 MessageBox.Show("You can not delete trail version.", "", MessageBoxButtons.OK, MessageBoxIcon.Information);
