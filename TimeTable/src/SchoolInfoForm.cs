@@ -1979,14 +1979,14 @@ namespace TimeTable
         {
             // The short name is built from the initial of each word, for example "Head of Science"
             // gives "HoS". Repeated spaces produce empty words, which are skipped.
-            string[] xx = TutorNameTextBox.Text.Split(' ');
-            string sh="";
-            foreach (string word in xx)
+            string[] words = TutorNameTextBox.Text.Split(' ');
+            string shortName="";
+            foreach (string word in words)
             {
                 if(word.Trim().Length>0)
-                    sh += word.Substring(0, 1);
+                    shortName += word.Substring(0, 1);
             }
-            TutorShortNameTextBox.Text = sh;
+            TutorShortNameTextBox.Text = shortName;
         }
 
         private void PeriodsTabPage_Paint(object sender, PaintEventArgs e)
