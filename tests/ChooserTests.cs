@@ -42,7 +42,7 @@ namespace TimeTable.Tests
 
         TaskItem[] Links()
         {
-            return Field<TableLayoutPanel>("tableLayoutPanel1").Controls.Cast<TaskItem>().ToArray();
+            return Field<TableLayoutPanel>("TimeTablesLayoutPanel").Controls.Cast<TaskItem>().ToArray();
         }
 
         MainScreenForm OpenedMainScreen()
@@ -72,7 +72,7 @@ namespace TimeTable.Tests
         public void ListsBasicAndSavedTimetablesWithDeleteLinksButForBasic()
         {
             Assert.Equal(new[] { "BASIC", "Term 0", "Delete" }, Links().Select(l => l.Text));
-            Assert.Equal(new[] { 0, 1, 1 }, Links().Select(Field<TableLayoutPanel>("tableLayoutPanel1").GetRow));
+            Assert.Equal(new[] { 0, 1, 1 }, Links().Select(Field<TableLayoutPanel>("TimeTablesLayoutPanel").GetRow));
         }
 
         [Fact]

@@ -24,7 +24,7 @@ namespace TimeTable
         private SkinLibrary.ScreenTitle screenTitle1;
         private TaskItem CreateExistingTaskItem;
         private ComboBox ExistingComboBox;
-        private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
+        private System.Windows.Forms.TableLayoutPanel TimeTablesLayoutPanel;
         private System.ComponentModel.IContainer components = null;
 
         public ChooseTimeTableForm()
@@ -40,8 +40,8 @@ namespace TimeTable
 
             // There is one table row per saved timetable. The designer's single autosize row style
             // is cleared so that only the 20 pixel rows added below apply.
-            tableLayoutPanel1.RowCount = myTimeTables.Rows.Count;
-            tableLayoutPanel1.RowStyles.Clear();
+            TimeTablesLayoutPanel.RowCount = myTimeTables.Rows.Count;
+            TimeTablesLayoutPanel.RowStyles.Clear();
             TaskItem myTaskItem;
             RowStyle TTRowStyle = new RowStyle(SizeType.Absolute, 16);
             int rn = 0;
@@ -54,7 +54,7 @@ namespace TimeTable
                 myTaskItem.Size = new System.Drawing.Size(154, 16);
                 myTaskItem.Image = ((System.Drawing.Image)(resources.GetObject("CreateBlankTaskItem.Image")));
                 myTaskItem.Click += new EventHandler(TaskItem_Click);
-                tableLayoutPanel1.Controls.Add(myTaskItem, 0, rn);
+                TimeTablesLayoutPanel.Controls.Add(myTaskItem, 0, rn);
                 // Only administrators get a Delete link, and never for the timetable titled BASIC.
                 // The check ignores case, so "basic" is protected too.
                 if (m_Admin == true)
@@ -69,16 +69,16 @@ namespace TimeTable
                         myTaskItem.Tag = myRow["title"].ToString() + "~" + myRow["dbName"].ToString();
                         myTaskItem.Size = new System.Drawing.Size(50, 16);
                         myTaskItem.Click += new EventHandler(TaskItemDelete_Click);
-                        tableLayoutPanel1.Controls.Add(myTaskItem, 1, rn);
+                        TimeTablesLayoutPanel.Controls.Add(myTaskItem, 1, rn);
                     }
                 }
                 TTRowStyle = new RowStyle(SizeType.Absolute, 20);
-                tableLayoutPanel1.RowStyles.Add(TTRowStyle);
+                TimeTablesLayoutPanel.RowStyles.Add(TTRowStyle);
                 rn++;
             }
             // The panel autosizes to its rows, and 60 pixels are added for the header and margins.
             // For example, a 60 pixel panel gives an expanded height of 120.
-            OpenExistingBox.ExpandedHeight = 60 + tableLayoutPanel1.Height;
+            OpenExistingBox.ExpandedHeight = 60 + TimeTablesLayoutPanel.Height;
 
             ExistingComboBox.DataSource = myTimeTables;
             ExistingComboBox.DisplayMember = "title";
@@ -176,9 +176,9 @@ namespace TimeTable
                     // The row is read before the link is removed, because the panel no longer
                     // knows the link's position after removal. The title link in column 0 of the
                     // same row is removed as well.
-                    int rn = tableLayoutPanel1.GetRow(myTaskItem);
-                    tableLayoutPanel1.Controls.Remove(myTaskItem);
-                    tableLayoutPanel1.Controls.Remove(tableLayoutPanel1.GetControlFromPosition(0, rn));
+                    int rn = TimeTablesLayoutPanel.GetRow(myTaskItem);
+                    TimeTablesLayoutPanel.Controls.Remove(myTaskItem);
+                    TimeTablesLayoutPanel.Controls.Remove(TimeTablesLayoutPanel.GetControlFromPosition(0, rn));
                     // The Create Copy list shows this same table, so the deleted file is no
                     // longer offered as a source. Removing rows moves the list's selection, so
                     // the earlier choice is put back, or none when it was the deleted timetable.
@@ -256,7 +256,7 @@ namespace TimeTable
             this.CreateExistingTaskItem = new XPExplorerBar.TaskItem();
             this.ExistingComboBox = new System.Windows.Forms.ComboBox();
             this.OpenExistingBox = new XPExplorerBar.Expando();
-            this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
+            this.TimeTablesLayoutPanel = new System.Windows.Forms.TableLayoutPanel();
             this.screenTitle1 = new SkinLibrary.ScreenTitle(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.taskPane1)).BeginInit();
             this.taskPane1.SuspendLayout();
@@ -348,7 +348,7 @@ namespace TimeTable
             this.OpenExistingBox.ExpandedHeight = 99;
             this.OpenExistingBox.Font = new System.Drawing.Font("Tahoma", 8.25F);
             this.OpenExistingBox.Items.AddRange(new System.Windows.Forms.Control[] {
-            this.tableLayoutPanel1});
+            this.TimeTablesLayoutPanel});
             this.OpenExistingBox.Location = new System.Drawing.Point(12, 114);
             this.OpenExistingBox.Name = "OpenExistingBox";
             this.OpenExistingBox.Size = new System.Drawing.Size(374, 99);
@@ -357,18 +357,18 @@ namespace TimeTable
             this.OpenExistingBox.Text = "Open Existing";
             this.OpenExistingBox.TitleImage = global::TimeTable.Properties.Resources.documents_yellow_exec;
             // 
-            // tableLayoutPanel1
+            // TimeTablesLayoutPanel
             // 
-            this.tableLayoutPanel1.AutoSize = true;
-            this.tableLayoutPanel1.ColumnCount = 2;
-            this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 82.52688F));
-            this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 17.47312F));
-            this.tableLayoutPanel1.Location = new System.Drawing.Point(12, 46);
-            this.tableLayoutPanel1.Name = "tableLayoutPanel1";
-            this.tableLayoutPanel1.RowCount = 1;
-            this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle());
-            this.tableLayoutPanel1.Size = new System.Drawing.Size(372, 42);
-            this.tableLayoutPanel1.TabIndex = 0;
+            this.TimeTablesLayoutPanel.AutoSize = true;
+            this.TimeTablesLayoutPanel.ColumnCount = 2;
+            this.TimeTablesLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 82.52688F));
+            this.TimeTablesLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 17.47312F));
+            this.TimeTablesLayoutPanel.Location = new System.Drawing.Point(12, 46);
+            this.TimeTablesLayoutPanel.Name = "TimeTablesLayoutPanel";
+            this.TimeTablesLayoutPanel.RowCount = 1;
+            this.TimeTablesLayoutPanel.RowStyles.Add(new System.Windows.Forms.RowStyle());
+            this.TimeTablesLayoutPanel.Size = new System.Drawing.Size(372, 42);
+            this.TimeTablesLayoutPanel.TabIndex = 0;
             // 
             // screenTitle1
             // 
