@@ -503,7 +503,7 @@ namespace TimeTable
             this.Name = "ViewTimeTableSchoolForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "View TimeTable";
-            this.Load += new System.EventHandler(this.ViewTimeTableForm_Load);
+            this.Load += new System.EventHandler(this.ViewTimeTableSchoolForm_Load);
             this.Activated += new System.EventHandler(this.ViewTimeTableSchoolForm_Activated);
             this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.ViewTimeTableSchoolForm_MouseMove);
             this.MainPanel.ResumeLayout(false);
@@ -527,7 +527,7 @@ namespace TimeTable
         }
         #endregion
 
-        private void ViewTimeTableForm_Load(object sender, EventArgs e)
+        private void ViewTimeTableSchoolForm_Load(object sender, EventArgs e)
         {
  
 
