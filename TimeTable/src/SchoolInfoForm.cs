@@ -3,7 +3,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Microsoft.VisualBasic;
 
 using TimeTable.Database;
 
@@ -1404,7 +1403,7 @@ namespace TimeTable
                 // 3 sections gives VI-A, VI-B, VI-C.
                 for (int i = 1; i <= Convert.ToInt32(this.NoofSecsTextBox.Text); i++)
                 {
-                    ClassIdsListView.Items.Add(this.ClassNameTextBox.Text + "-" + Strings.Chr(i + 64));
+                    ClassIdsListView.Items.Add(this.ClassNameTextBox.Text + "-" + (char)(i + 64));
                 }
             }
         }

@@ -24,7 +24,7 @@ namespace TimeTable
         /// Suffix for the names of data-cell controls. It is never reset, so names stay unique
         /// across repeated Show clicks on the same form.
         /// </summary>
-        private int z = 1;
+        private int LabelNumber = 1;
         private System.ComponentModel.IContainer components = null;
        
         public ViewTimeTableForm()
@@ -321,21 +321,21 @@ namespace TimeTable
                 flpPanel.FlowDirection = FlowDirection.TopDown;
                 flpPanel.ForeColor = Color.Black;
                 flpPanel.Margin = new Padding(1);
-                flpPanel.Name = "x" + z;
+                flpPanel.Name = "x" + LabelNumber;
 
                 Label lblSubject = new Label();
                 lblSubject.AutoSize = true;
                 lblSubject.ForeColor = Color.Black;
                 lblSubject.Margin = new Padding(3, 5, 3, 10);
                 lblSubject.Text = Subject;
-                lblSubject.Name = "y" + z;
+                lblSubject.Name = "y" + LabelNumber;
 
                 Label lblTutor = new Label();
                 lblTutor.AutoSize = true;
                 lblTutor.ForeColor = Color.Black;
                 lblTutor.Margin = new Padding(3, 0, 3, 0);
                 lblTutor.Text = Tutor;
-                lblTutor.Name = "z" + z;
+                lblTutor.Name = "z" + LabelNumber;
 
                 flpPanel.Controls.Add(lblSubject);
                 flpPanel.Controls.Add(lblTutor);
@@ -346,7 +346,7 @@ namespace TimeTable
 
                 // Advances only when a new cell is created. Merged entries reuse the existing
                 // cell's names.
-                z++;
+                LabelNumber++;
             }
             else
             {

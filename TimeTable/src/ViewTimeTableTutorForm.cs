@@ -4,7 +4,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using TimeTable.Database;
-using Microsoft.VisualBasic.CompilerServices;
 using System.Collections;
 using Word.Net;
 namespace TimeTable
@@ -26,7 +25,7 @@ namespace TimeTable
 		/// <summary>
 		/// Running suffix for the names of created cell controls.
 		/// </summary>
-		private int z = 1;
+		private int LabelNumber = 1;
 		private TableLayoutPanel TimeTableLayoutPanel;
 		private Panel MainPanel;
 		private VistaButton PrintButton;
@@ -47,26 +46,26 @@ namespace TimeTable
 				flowLayoutPanel.FlowDirection = FlowDirection.TopDown;
 				flowLayoutPanel.ForeColor = Color.Black;
 				flowLayoutPanel.Margin = new Padding(1);
-				// z is never reset, so these names stay unique across repeated Show clicks.
-				flowLayoutPanel.Name = "x" + Conversions.ToString(this.z);
+				// LabelNumber is never reset, so these names stay unique across repeated Show clicks.
+				flowLayoutPanel.Name = "x" + this.LabelNumber;
 				Label subjectLabel = new Label();
 				subjectLabel.AutoSize = true;
 				subjectLabel.ForeColor = Color.Black;
 				subjectLabel.Margin = new Padding(3, 5, 3, 10);
 				subjectLabel.Text = Subject;
-				subjectLabel.Name = "y" + Conversions.ToString(this.z);
+				subjectLabel.Name = "y" + this.LabelNumber;
 				Label tutorLabel = new Label();
 				tutorLabel.AutoSize = true;
 				tutorLabel.ForeColor = Color.Black;
 				tutorLabel.Margin = new Padding(3, 0, 3, 0);
 				tutorLabel.Text = Tutor;
-				tutorLabel.Name = "z" + Conversions.ToString(this.z);
+				tutorLabel.Name = "z" + this.LabelNumber;
 				flowLayoutPanel.Controls.Add(subjectLabel);
 				flowLayoutPanel.Controls.Add(tutorLabel);
 				this.TimeTableLayoutPanel.Controls.Add(flowLayoutPanel);
 				this.TimeTableLayoutPanel.SetRow(flowLayoutPanel, Row);
 				this.TimeTableLayoutPanel.SetColumn(flowLayoutPanel, Col);
-				this.z++;
+				this.LabelNumber++;
 				this.WorkLoad++;
 				return;
 			}
@@ -141,43 +140,43 @@ namespace TimeTable
 				string day = workingDays[i];
 				// An unrecognised code leaves dayName at the previous day's text, so that header
 				// repeats the earlier label.
-				if (Operators.CompareString(day, "Mo", false) == 0)
+				if (day == "Mo")
 				{
 					dayName = "Mon";
 				}
 				else
 				{
-					if (Operators.CompareString(day, "Tu", false) == 0)
+					if (day == "Tu")
 					{
 						dayName = "Tue";
 					}
 					else
 					{
-						if (Operators.CompareString(day, "We", false) == 0)
+						if (day == "We")
 						{
 							dayName = "Wed";
 						}
 						else
 						{
-							if (Operators.CompareString(day, "Th", false) == 0)
+							if (day == "Th")
 							{
 								dayName = "Thu";
 							}
 							else
 							{
-								if (Operators.CompareString(day, "Fr", false) == 0)
+								if (day == "Fr")
 								{
 									dayName = "Fri";
 								}
 								else
 								{
-									if (Operators.CompareString(day, "Sa", false) == 0)
+									if (day == "Sa")
 									{
 										dayName = "Sat";
 									}
 									else
 									{
-										if (Operators.CompareString(day, "Su", false) == 0)
+										if (day == "Su")
 										{
 											dayName = "Sun";
 										}
@@ -226,7 +225,7 @@ namespace TimeTable
 			for (int i = 0; i < periodRows.Length; i++)
 			{
 				DataRow periodRow = periodRows[i];
-				if (Operators.CompareString(periodRow["Period_Type"].ToString(), "Period", false) == 0)
+				if (periodRow["Period_Type"].ToString() == "Period")
 				{
 					columnStyle = new ColumnStyle(SizeType.Absolute, 100f);
 					tableWidth += 100;
@@ -245,7 +244,7 @@ namespace TimeTable
 			for (int i = 0; i < periodRows.Length; i++)
 			{
 				DataRow periodRow = periodRows[i];
-				if (Operators.CompareString(periodRow["Period_Type"].ToString(), "Period", false) == 0)
+				if (periodRow["Period_Type"].ToString() == "Period")
 				{
 					panel = new Panel();
 					panel.BackColor = Color.RosyBrown;
@@ -263,7 +262,7 @@ namespace TimeTable
 				}
 				else
 				{
-					if (Operators.CompareString(periodRow["Period_Type"].ToString(), "Break", false) == 0)
+					if (periodRow["Period_Type"].ToString() == "Break")
 					{
 						panel = new Panel();
 						panel.BackColor = Color.Red;
@@ -281,7 +280,7 @@ namespace TimeTable
 					}
 					else
 					{
-						if (Operators.CompareString(periodRow["Period_Type"].ToString(), "Lunch", false) == 0)
+						if (periodRow["Period_Type"].ToString() == "Lunch")
 						{
 							panel = new Panel();
 							panel.BackColor = Color.Green;
@@ -329,43 +328,43 @@ namespace TimeTable
 					{
 						continue;
 					}
-					if (Operators.CompareString(entry["cDay"].ToString(), "Mo", false) == 0)
+					if (entry["cDay"].ToString() == "Mo")
 					{
 						this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "Mo") + 1, index);
 					}
 					else
 					{
-						if (Operators.CompareString(entry["cDay"].ToString(), "Tu", false) == 0)
+						if (entry["cDay"].ToString() == "Tu")
 						{
 							this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "Tu") + 1, index);
 						}
 						else
 						{
-							if (Operators.CompareString(entry["cDay"].ToString(), "We", false) == 0)
+							if (entry["cDay"].ToString() == "We")
 							{
 								this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "We") + 1, index);
 							}
 							else
 							{
-								if (Operators.CompareString(entry["cDay"].ToString(), "Th", false) == 0)
+								if (entry["cDay"].ToString() == "Th")
 								{
 									this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "Th") + 1, index);
 								}
 								else
 								{
-									if (Operators.CompareString(entry["cDay"].ToString(), "Fr", false) == 0)
+									if (entry["cDay"].ToString() == "Fr")
 									{
 										this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "Fr") + 1, index);
 									}
 									else
 									{
-										if (Operators.CompareString(entry["cDay"].ToString(), "Sa", false) == 0)
+										if (entry["cDay"].ToString() == "Sa")
 										{
 											this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "Sa") + 1, index);
 										}
 										else
 										{
-											if (Operators.CompareString(entry["cDay"].ToString(), "Su", false) == 0)
+											if (entry["cDay"].ToString() == "Su")
 											{
 												this.AddDataControl(entry["shortname"].ToString(), entry["cls_id"].ToString(), Array.IndexOf(workingDays, "Su") + 1, index);
 											}
@@ -420,43 +419,43 @@ namespace TimeTable
 			for (int i = 0; i < workingDays.Length; i++)
 			{
 				string day = workingDays[i];
-				if (Operators.CompareString(day, "Mo", false) == 0)
+				if (day == "Mo")
 				{
 					dayName = "Mon";
 				}
 				else
 				{
-					if (Operators.CompareString(day, "Tu", false) == 0)
+					if (day == "Tu")
 					{
 						dayName = "Tue";
 					}
 					else
 					{
-						if (Operators.CompareString(day, "We", false) == 0)
+						if (day == "We")
 						{
 							dayName = "Wed";
 						}
 						else
 						{
-							if (Operators.CompareString(day, "Th", false) == 0)
+							if (day == "Th")
 							{
 								dayName = "Thu";
 							}
 							else
 							{
-								if (Operators.CompareString(day, "Fr", false) == 0)
+								if (day == "Fr")
 								{
 									dayName = "Fri";
 								}
 								else
 								{
-									if (Operators.CompareString(day, "Sa", false) == 0)
+									if (day == "Sa")
 									{
 										dayName = "Sat";
 									}
 									else
 									{
-										if (Operators.CompareString(day, "Su", false) == 0)
+										if (day == "Su")
 										{
 											dayName = "Sun";
 										}
@@ -476,7 +475,7 @@ namespace TimeTable
 			for (int i = 0; i < periodRows.Length; i++)
 			{
 				DataRow periodRow = periodRows[i];
-				if (Operators.CompareString(periodRow["Period_Type"].ToString(), "Period", false) == 0)
+				if (periodRow["Period_Type"].ToString() == "Period")
 				{
 					wordTable.Rows[0][index].SetFont(new Font("Arial", 10f, FontStyle.Bold));
 					wordTable.Rows[0][index].SetTextAlign(WordTextAlign.Center);
@@ -485,14 +484,14 @@ namespace TimeTable
 				}
 				else
 				{
-					if (Operators.CompareString(periodRow["Period_Type"].ToString(), "Break", false) == 0)
+					if (periodRow["Period_Type"].ToString() == "Break")
 					{
 						wordTable.Rows[0][index].SetTextAlign(WordTextAlign.Center);
 						wordTable.Rows[0][index].Write(periodRow["period"].ToString() + '\n' + periodRow["st_time"].ToString() + " - " + periodRow["end_time"].ToString());
 					}
 					else
 					{
-						if (Operators.CompareString(periodRow["Period_Type"].ToString(), "Lunch", false) == 0)
+						if (periodRow["Period_Type"].ToString() == "Lunch")
 						{
 							wordTable.Rows[0][index].SetTextAlign(WordTextAlign.Center);
 							wordTable.Rows[0][index].Write(periodRow["period"].ToString() + '\n' + periodRow["st_time"].ToString() + " - " + periodRow["end_time"].ToString());
@@ -522,7 +521,7 @@ namespace TimeTable
 					{
 						continue;
 					}
-					if (Operators.CompareString(entry["cDay"].ToString(), "Mo", false) == 0)
+					if (entry["cDay"].ToString() == "Mo")
 					{
 						if (!sortedList.ContainsKey("Mo"))
 						{
@@ -560,7 +559,7 @@ namespace TimeTable
 					}
 					else
 					{
-						if (Operators.CompareString(entry["cDay"].ToString(), "Tu", false) == 0)
+						if (entry["cDay"].ToString() == "Tu")
 						{
 							if (!sortedList.ContainsKey("Tu"))
 							{
@@ -595,7 +594,7 @@ namespace TimeTable
 						}
 						else
 						{
-							if (Operators.CompareString(entry["cDay"].ToString(), "We", false) == 0)
+							if (entry["cDay"].ToString() == "We")
 							{
 								if (!sortedList.ContainsKey("We"))
 								{
@@ -630,7 +629,7 @@ namespace TimeTable
 							}
 							else
 							{
-								if (Operators.CompareString(entry["cDay"].ToString(), "Th", false) == 0)
+								if (entry["cDay"].ToString() == "Th")
 								{
 									if (!sortedList.ContainsKey("Th"))
 									{
@@ -665,7 +664,7 @@ namespace TimeTable
 								}
 								else
 								{
-									if (Operators.CompareString(entry["cDay"].ToString(), "Fr", false) == 0)
+									if (entry["cDay"].ToString() == "Fr")
 									{
 										if (!sortedList.ContainsKey("Fr"))
 										{
@@ -700,7 +699,7 @@ namespace TimeTable
 									}
 									else
 									{
-										if (Operators.CompareString(entry["cDay"].ToString(), "Sa", false) == 0)
+										if (entry["cDay"].ToString() == "Sa")
 										{
 											if (!sortedList.ContainsKey("Sa"))
 											{
@@ -735,7 +734,7 @@ namespace TimeTable
 										}
 										else
 										{
-											if (Operators.CompareString(entry["cDay"].ToString(), "Su", false) == 0)
+											if (entry["cDay"].ToString() == "Su")
 											{
 												if (!sortedList.ContainsKey("Su"))
 												{
